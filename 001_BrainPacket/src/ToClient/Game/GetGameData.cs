@@ -1,0 +1,36 @@
+using System.Text;
+using MyLib.ValueTypes;
+using BrainPacket.ValueTypes;
+
+namespace BrainPacket.ToClient.Game
+{
+    public class GetGameData : BasePacket
+    {
+        public int Rankscore;
+        public int Highscore;
+        public byte PercentileRank;
+
+        public bool HavePlayedBefore()
+        {
+            return Highscore == 0 ? false : true;
+        }
+
+        public GetGameData(int rankscore, int highscore, byte pecentileRank)
+            : base()
+        {
+            Rankscore = rankscore;
+            Highscore = highscore;
+            PercentileRank = pecentileRank;
+        }
+
+        public override string ToString()
+        {
+            StringBuilder sText = new StringBuilder();
+            sText.Append(base.ToString() + "\n");
+            sText.Append("Rankscore: " + Rankscore + "\n");
+            sText.Append("Highscore: " + Highscore + "\n");
+            sText.Append("PercentileRank: " + PercentileRank);
+            return sText.ToString();
+        }
+    }
+}

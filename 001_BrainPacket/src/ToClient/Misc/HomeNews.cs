@@ -1,0 +1,13 @@
+namespace BrainPacket.ToClient.Misc
+{
+    public class HomeNews : BasePacket
+    {
+        public string JsonObject;
+
+        public HomeNews(string jsonObject)
+            : base()
+        {
+            JsonObject = jsonObject;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrainPacket.ToServer.Misc
+{
+    public class HomeNews
+    {
+        public HomeNews()
+        {
+        }
+    }
+}

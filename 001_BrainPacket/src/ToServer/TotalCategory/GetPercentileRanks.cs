@@ -1,0 +1,12 @@
+namespace BrainPacket.ToServer.TotalCategory
+{
+    public class GetPercentileRanks
+    {
+        public ulong FacebookID;
+
+        public GetPercentileRanks(ulong facebookID)
+        {
+            FacebookID = facebookID;
+        }
+    }
+}

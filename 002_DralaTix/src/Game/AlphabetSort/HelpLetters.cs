@@ -1,0 +1,219 @@
+using System;
+using System.Text;
+using DralaTix.GameMisc;
+using TMPro;
+using UnityEngine;
+
+namespace DralaTix.Game.AlphabetSort
+{
+    public class HelpLetters : MonoBehaviour
+    {
+        public ShowHide ShowHide;
+
+        public TextMeshProUGUI Text;
+
+        public GameManager GameMGR;
+
+        private char[] Letters = new char[]
+        {
+            'A',
+            'B',
+            'C',
+            'D',
+            'E',
+            'F',
+            'G',
+            'H',
+            'I',
+            'J',
+            'K',
+            'L',
+            'M',
+            'N',
+            'O',
+            'P',
+            'Q',
+            'R',
+            'S',
+            'T',
+            'U',
+            'V',
+            'W',
+            'X',
+            'Y',
+            'Z'
+        };
+
+        public string LetterFrom = "0";
+
+        public string LetterTo = "0";
+
+        public string ColorTag_Highlight;
+
+        public string ColorTag_Focused;
+
+        public bool IsColorRangeInitialized
+        {
+            get
+            {
+                return this.LetterFrom[0] != '0';
+            }
+        }
+
+        public int LetterFromIndex
+        {
+            get
+            {
+                for (int i = 0; i < this.Letters.Length; i++)
+                {
+                    bool flag = this.Letters[i] == this.LetterFrom[0];
+                    if (flag)
+                    {
+                        return i;
+                    }
+                }
+                throw new ArgumentException("Letter not found");
+            }
+        }
+
+        public int LetterToIndex
+        {
+            get
+            {
+                for (int i = 0; i < this.Letters.Length; i++)
+                {
+                    bool flag = this.Letters[i] == this.LetterTo[0];
+                    if (flag)
+                    {
+                        return i;
+                    }
+                }
+                throw new ArgumentException("Letter not found");
+            }
+        }
+
+        public int LetterRangeCount
+        {
+            get
+            {
+                return this.LetterToIndex - this.LetterFromIndex + 1;
+            }
+        }
+
+        private void Awake()
+        {
+            this.UpdateTextColorsFormatting("AZ");
+        }
+
+        public void UpdateTextColorsFormatting(char startLetter, char endLetter, char? focusedLetter)
+        {
+            this.LetterFrom = startLetter.ToString();
+            this.LetterTo = endLetter.ToString();
+            string[] array = new string[26];
+            for (int i = 0; i < "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Length; i++)
+            {
+                array[i] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ"[i].ToString();
+            }
+            bool flag = Screen.height > Screen.width;
+            if (flag)
+            {
+                array[14] = array[14].Insert(0, "\n");
+            }
+            int charIndex = GameManager.CharIndexDictionary[startLetter];
+            int charIndex2 = GameManager.CharIndexDictionary[endLetter];
+            bool flag2 = focusedLetter != null;
+            if (flag2)
+            {
+                int charIndex3 = GameManager.CharIndexDictionary[focusedLetter.Value];
+                array[charIndex3] = "<" + this.ColorTag_Focused + ">" + array[charIndex3] + "</color>";
+                bool flag3 = charIndex3 <= charIndex;
+                if (flag3)
+                {
+                    array[charIndex + 1] = array[charIndex + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                    array[charIndex2] += "</color>";
+                }
+                else
+                {
+                    bool flag4 = charIndex3 >= charIndex2;
+                    if (flag4)
+                    {
+                        array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                        array[charIndex2 - 1] += "</color>";
+                    }
+                    else
+                    {
+                        bool flag5 = charIndex3 - 1 == charIndex;
+                        if (flag5)
+                        {
+                            array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                            array[charIndex] += "</color>";
+                        }
+                        else
+                        {
+                            array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                            array[charIndex3 - 1] += "</color>";
+                        }
+                        bool flag6 = charIndex3 + 1 == charIndex2;
+                        if (flag6)
+                        {
+                            array[charIndex2] = "<" + this.ColorTag_Highlight + ">" + array[charIndex2] + "</color>";
+                        }
+                        else
+                        {
+                            array[charIndex3 + 1] = array[charIndex3 + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                            array[charIndex2] += "</color>";
+                        }
+                    }
+                }
+            }
+            else
+            {
+                array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                array[charIndex2] += "</color>";
+            }
+            StringBuilder stringBuilder = new StringBuilder();
+            foreach (string value in array)
+            {
+                stringBuilder.Append(value);
+            }
+            this.Text.text = stringBuilder.ToString();
+        }
+
+        public void UpdateTextColorsFormatting(string startEndFocus)
+        {
+            bool flag = startEndFocus.Length == 3;
+            if (flag)
+            {
+                this.UpdateTextColorsFormatting(startEndFocus[0], startEndFocus[1], new char?(startEndFocus[2]));
+            }
+            else
+            {
+                this.UpdateTextColorsFormatting(startEndFocus[0], startEndFocus[1], null);
+            }
+        }
+
+        public void Show()
+        {
+            this.ShowHide.Show();
+        }
+
+        public void Hide()
+        {
+            this.ShowHide.Hide();
+        }
+
+        private void Update()
+        {
+            bool keyDown = Input.GetKeyDown(KeyCode.Space);
+            if (keyDown)
+            {
+                this.Show();
+            }
+            bool keyDown2 = Input.GetKeyDown(KeyCode.B);
+            if (keyDown2)
+            {
+                this.Hide();
+            }
+        }
+    }
+}

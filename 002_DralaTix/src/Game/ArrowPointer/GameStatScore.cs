@@ -1,0 +1,15 @@
+using UnityEngine;
+using DralaTix.Misc;
+
+namespace DralaTix.Game.ArrowPointer {
+	public class GameStatScore {
+		public IntSecure RankScore;
+		public IntSecure Highscore;
+
+		public GameStatScore(int rankScore, int highscore)
+		{
+			RankScore = rankScore;
+			Highscore = highscore;
+		}
+	}
+}

@@ -1,0 +1,55 @@
+namespace DralaTix.Game.LogicStep {
+    using DralaTix.GameStats;
+    using BrainPacket;
+    using DralaTix.Misc;
+    using UnityEngine;
+
+	using Byte_IntSecure = DralaTix.Misc.IntSecure;
+
+    public class HeadManager : DralaTix.GameMisc.BaseHeadManager
+    {
+		public GameManager GameMGR;
+        public GameStatScore OrgScore;
+
+		protected override void StartGame()
+        {
+            DralaTix.GameStats.LogicStep gameStat = (DralaTix.GameStats.LogicStep)DralaTix.Core.CoreManager.Inst.GameStatMGR.GameStats[Mid.GameEnum.LogicStep];
+            OrgScore = new GameStatScore(
+                gameStat.Rankscore,
+                gameStat.Highscore.Score,
+                gameStat.CustomGameData["LastLevelPlayed"],
+                gameStat.CustomGameData["MaxLevelReached"]
+            );
+
+            GameMGR.StartGame();
+        }
+
+        public override void SubmitGameScore()
+        {
+            Button_Pause.interactable = false;
+            GameScore = new GameScore(50, DralaTix.GameStats.LogicStep.CreateCustomValuesDic());
+            GameScore.Score = GameMGR.Score;
+            GameScore.BlobValues["LastLevelPlayed"] = GameMGR.Level;
+            GameScore.BlobValues["MaxLevelReached"] = (int)GameMGR.MaxLevelReached;
+            base.SubmitGameScore();
+        }
+
+        // --------------------------------------
+
+        public class GameStatScore
+        {
+            public Byte_IntSecure RankScore;
+            public Byte_IntSecure Highscore;
+            public Byte_IntSecure LastLevelPlayed;
+            public Byte_IntSecure MaxLevelReached;
+
+            public GameStatScore(int rankScore, int highscore, int lastLevelPlayed, int maxLevelReached)
+            {
+                RankScore = rankScore;
+                Highscore = highscore;
+                LastLevelPlayed = lastLevelPlayed;
+                MaxLevelReached = maxLevelReached;
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+namespace DralaTix.GameMisc
+{
+	public static class GameObjectExt
+	{
+		public static RectTransform InstantiateUI(GameObject prefab, RectTransform parent)
+		{
+			RectTransform component = UnityEngine.Object.Instantiate<GameObject>(prefab).GetComponent<RectTransform>();
+			RectTransform component2 = prefab.GetComponent<RectTransform>();
+			component.SetParent(parent);
+			component.localPosition = component2.localPosition;
+			component.localEulerAngles = component2.localEulerAngles;
+			component.localScale = component2.localScale;
+			component.anchorMin = component2.anchorMin;
+			component.anchorMax = component2.anchorMax;
+			component.offsetMin = component2.offsetMin;
+			component.offsetMax = component2.offsetMax;
+			return component;
+		}
+
+		public static T InstantiateUI<T>(GameObject prefab, RectTransform parent) where T : Component
+		{
+			return GameObjectExt.InstantiateUI(prefab, parent).GetComponent<T>();
+		}
+	}
+}

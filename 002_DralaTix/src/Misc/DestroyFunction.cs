@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace DralaTix.Misc
+{
+    public class DestroyFunction : MonoBehaviour
+    {
+        public void DestroyNow()
+        {
+            Destroy(gameObject);
+        }
+    }
+}

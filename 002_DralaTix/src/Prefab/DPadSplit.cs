@@ -1,0 +1,152 @@
+using DralaTix.Core;
+using DralaTix.Misc;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace DralaTix.Prefab
+{
+    public class DPadSplit : MonoBehaviour
+    {
+        Color orgColor;
+
+        public Color ColorPushed;
+
+        public UnityEvent OnArrowUp;
+        public UnityEvent OnArrowDown;
+        public UnityEvent OnArrowLeft;
+        public UnityEvent OnArrowRight;
+
+        public Image Image_ArrowUp1;
+        public Image Image_ArrowUp2;
+        public Image Image_ArrowDown1;
+        public Image Image_ArrowDown2;
+        public Image Image_ArrowLeft;
+        public Image Image_ArrowRight;
+
+        public Image Image_ButtonUp1;
+        public Image Image_ButtonUp2;
+        public Image Image_ButtonDown1;
+        public Image Image_ButtonDown2;
+        public Image Image_ButtonLeft;
+        public Image Image_ButtonRight;
+
+        Direction? curDirection;
+        public Direction? CurDirection
+        {
+            get
+            {
+                return curDirection;
+            }
+            set
+            {
+                if (curDirection != null)
+                {
+                    if (curDirection != value)
+                    {
+                        GetImageFromDirection(curDirection.Value).CrossFadeColor(orgColor, 0.1f, false, true);
+
+                        if (curDirection.Value == Direction.Up)
+                        {
+                            Image_ArrowUp2.CrossFadeColor(orgColor, 0.1f, false, true);
+                        }
+                        else if (curDirection.Value == Direction.Down)
+                        {
+                            Image_ArrowDown2.CrossFadeColor(orgColor, 0.1f, false, true);
+                        }
+                    }
+                }
+
+                if (curDirection != value)
+                {
+                    curDirection = value;
+                    if (curDirection != null)
+                    {
+                        GetImageFromDirection(curDirection.Value).CrossFadeColor(ColorPushed, 0.1f, false, true);
+                        if (curDirection.Value == Direction.Up)
+                        {
+                            Image_ArrowUp2.CrossFadeColor(ColorPushed, 0.1f, false, true);
+                        }
+                        else if (curDirection.Value == Direction.Down)
+                        {
+                            Image_ArrowDown2.CrossFadeColor(ColorPushed, 0.1f, false, true);
+                        }
+                    }
+                }
+            }
+        }
+
+        void Awake()
+        {
+            orgColor = Image_ArrowUp1.color;
+        }
+
+        void Update()
+        {
+            PointerEventData pointerData = new PointerEventData(EventSystem.current);
+
+            if (Input.touchCount > 0)
+            {
+
+            }
+            else
+            {
+                CurDirection = null;
+                return;
+            }
+
+            pointerData.position = Input.touches[Input.touchCount - 1].position;
+
+            var results = new List<RaycastResult>();
+            EventSystem.current.RaycastAll(pointerData, results);
+
+            if (results.Count > 0)
+            {
+                GameObject hitObject = results[0].gameObject;
+                if (hitObject == Image_ButtonLeft.gameObject)
+                {
+                    CurDirection = Direction.Left;
+                    OnArrowLeft.Invoke();
+                }
+                else if (hitObject == Image_ButtonRight.gameObject)
+                {
+                    CurDirection = Direction.Right;
+                    OnArrowRight.Invoke();
+                }
+                else if (hitObject == Image_ButtonUp1.gameObject || hitObject == Image_ButtonUp2.gameObject)
+                {
+                    CurDirection = Direction.Up;
+                    OnArrowUp.Invoke();
+                }
+                else if (hitObject == Image_ButtonDown1.gameObject || hitObject == Image_ButtonDown2.gameObject)
+                {
+                    CurDirection = Direction.Down;
+                    OnArrowDown.Invoke();
+                }
+                else
+                {
+                    CurDirection = null;
+                }
+            }
+            else
+            {
+                CurDirection = null;
+            }
+        }
+
+        Image GetImageFromDirection(Direction direction)
+        {
+            switch (direction)
+            {
+                case Direction.Up: return Image_ArrowUp1;
+                case Direction.Down: return Image_ArrowDown1;
+                case Direction.Left: return Image_ArrowLeft;
+                case Direction.Right: return Image_ArrowRight;
+                default: throw new ArgumentException("No other direction");
+            }
+        }
+    }
+}

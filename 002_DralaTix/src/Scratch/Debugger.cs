@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Scratch {
+	public class Debugger : MonoBehaviour {
+		public void Hmm() {
+			Debug.Log("Hmm");
+		}
+	}
+}

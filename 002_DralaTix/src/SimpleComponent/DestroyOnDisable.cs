@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace DralaTix.SimpleComponent
+{
+    public class DestroyOnDisable : MonoBehaviour
+    {
+        private void OnDisable()
+        {
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using DralaTix;
+using DralaTix.Misc;
+using DralaTix.Core;
+using DralaTix.UI.View;
+using BrainPacket.Mid;
+using Blur;
+
+namespace DralaTix.UI.Controller
+{
+    public class GameList : BaseController
+    {
+        public GameObject Prefab_View_GameList;
+
+        [SerializeField][Disabled]
+        private View.GameList view_GameList;
+
+        [Disabled][SerializeField]
+        private TopPanel view_TopPanel;
+
+        private GameCategory LoadSearchCategory()
+        {
+            return (GameCategory)PlayerPrefs.GetInt("core_gameList_searchcategory", 4);
+        }
+        private void SaveSearchCategories(GameCategory searchCategory)
+        {
+            PlayerPrefs.SetInt("core_gameList_searchcategory", (int)searchCategory);
+        }
+
+        private void Click_Game(GameEnum gameEnum)
+        {
+            SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Click.Click);
+
+            view_GameList.Destruct(Direction.Left, 0.5f);
+
+            var view_HomeCategory = UIMGR.SetCreateNewController<GamePage>(PrefabControls.GamePage);
+            view_HomeCategory.Construct(view_TopPanel, Direction.Right, 0.5f, gameEnum);
+        }
+        private void Click_Back()
+        {
+            CoreManager.Inst.SoundMGR.PlaySound(CoreManager.Inst.SoundMGR.Prefabs_Click.Click);
+            view_GameList.Destruct(Direction.Right, 0.5f);
+            var view_Home = UIMGR.SetCreateNewController<Home>(PrefabControls.Home);
+            view_Home.Construct(Direction.Left, view_TopPanel);
+        }
+
+        private void OnSearchCategoryChanged(BrainPacket.Mid.GameCategory gameCat)
+        {
+            SaveSearchCategories(view_GameList.CurSearchCategory);
+            view_TopPanel.SetTitle(IsChinese ? "遊戲列表|" + ChineseMisc.GetCategoryName(gameCat) : "GameList|" + gameCat);
+        }
+    }
+}

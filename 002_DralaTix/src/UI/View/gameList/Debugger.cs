@@ -1,0 +1,27 @@
+using DralaTix.GameMisc;
+using DralaTix.Misc;
+using DralaTix.UI.View.gameList;
+using BrainPacket.Mid;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DralaTix.UI.View.gameList
+{
+    public class Debugger : MonoBehaviour
+    {
+        public GameList GameList;
+        public GameCategory GameCat;
+        private List<GameCategorySprite> gameCatSprites;
+        private List<GameItemInfo> gameItemInfos;
+        void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Space))
+            {
+                this.GameList.Construct(Direction.Right, 0.5f, GameCategory.cat_face, gameCatSprites, gameItemInfos,
+                    (BrainPacket.Mid.GameEnum gameEnum) => { }, (GameCategory gameCat) => { }
+                    );
+            }
+        }
+
+    }
+}
