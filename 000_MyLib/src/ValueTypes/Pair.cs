@@ -1,0 +1,11 @@
+using System;
+
+namespace MyLib.ValueTypes
+{
+    [Serializable]
+    public struct Pair<T>
+    {
+        public T ValueA;
+        public T ValueB;
+    }
+}
