@@ -1,0 +1,208 @@
+// Stand-in for Unity's assets and plain components: Sprite, Texture2D (reads a PNG/JPEG's size), Material, AudioClip, AudioSource, AudioListener, Camera, Canvas, ParticleSystem, Animator.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        RGB24 = 3,
+        RGBA32 = 4,
+        DXT1 = 10
+    }
+
+    public class Texture : Object
+    {
+        internal int w;
+        internal int h;
+
+        public int width
+        {
+            get { return w; }
+        }
+
+        public int height
+        {
+            get { return h; }
+        }
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        private byte[] encoded;
+
+        public Texture2D(int width, int height)
+        {
+            w = width;
+            h = height;
+        }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height)
+        {
+        }
+
+        // Takes the size from a PNG or JPEG header; false (texture unchanged) for other data.
+        public bool LoadImage(byte[] data)
+        {
+            int width;
+            int height;
+            if (data == null || !ImageHeader.TryReadSize(data, out width, out height))
+            {
+                return false;
+            }
+            w = width;
+            h = height;
+            encoded = (byte[])data.Clone();
+            return true;
+        }
+
+        // No pixels are kept: returns the image last loaded, or an empty array.
+        public byte[] EncodeToJPG()
+        {
+            return encoded == null ? new byte[0] : (byte[])encoded.Clone();
+        }
+    }
+
+    internal static class ImageHeader
+    {
+        internal static bool TryReadSize(byte[] d, out int width, out int height)
+        {
+            width = 0;
+            height = 0;
+            if (d.Length >= 24 && d[0] == 0x89 && d[1] == (byte)'P' && d[2] == (byte)'N' && d[3] == (byte)'G')
+            {
+                width = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+                height = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+                return true;
+            }
+            if (d.Length >= 4 && d[0] == 0xFF && d[1] == 0xD8)
+            {
+                int i = 2;
+                while (i + 9 < d.Length)
+                {
+                    if (d[i] != 0xFF)
+                    {
+                        i++;
+                        continue;
+                    }
+                    byte marker = d[i + 1];
+                    if (marker == 0xFF)
+                    {
+                        i++;
+                        continue;
+                    }
+                    int length = (d[i + 2] << 8) | d[i + 3];
+                    // Start-of-frame markers carry the size (C0-CF, except C4 DHT, C8, CC DAC).
+                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+                    {
+                        height = (d[i + 5] << 8) | d[i + 6];
+                        width = (d[i + 7] << 8) | d[i + 8];
+                        return true;
+                    }
+                    i += 2 + length;
+                }
+            }
+            return false;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        private Texture2D tex;
+        private Rect area;
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            Sprite sprite = new Sprite();
+            sprite.tex = texture;
+            sprite.area = rect;
+            return sprite;
+        }
+
+        public Texture2D texture
+        {
+            get { return tex; }
+        }
+
+        public Rect rect
+        {
+            get { return area; }
+        }
+    }
+
+    public class Material : Object
+    {
+    }
+
+    public sealed class AudioClip : Object
+    {
+        // No sound data is kept: a clip lasts 0 s.
+        public float length
+        {
+            get { return 0f; }
+        }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+    }
+
+    public sealed class AudioListener : Behaviour
+    {
+    }
+
+    public sealed class Camera : Behaviour
+    {
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public sealed class Canvas : Behaviour
+    {
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        public float emissionRate { get; set; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string stateName;
+
+        public bool IsName(string name)
+        {
+            return stateName != null && stateName == name;
+        }
+    }
+
+    // Records triggers and the state set by Play/CrossFade per layer; nothing is animated.
+    public sealed class Animator : Behaviour
+    {
+        internal readonly List<string> triggers = new List<string>();
+        internal readonly Dictionary<int, string> states = new Dictionary<int, string>();
+
+        public float speed { get; set; } = 1f;
+
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+        }
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            states[layer < 0 ? 0 : layer] = stateName;
+        }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset)
+        {
+            states[layer < 0 ? 0 : layer] = stateName;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            string state;
+            states.TryGetValue(layerIndex, out state);
+            return new AnimatorStateInfo { stateName = state };
+        }
+    }
+}
