@@ -26,7 +26,7 @@ namespace BrainPacket.Mid
             return new string(chars);
         }
 
-        public static GameCategory GetGameCategoryByGame(GameEnum gameEnum)
+        public static GameCategory GetGameCategoryByGame(this GameEnum gameEnum)
         {
             switch (gameEnum)
             {
@@ -68,7 +68,7 @@ namespace BrainPacket.Mid
         /// <summary>
         /// Returns max score by the game
         /// </summary>
-        public static int GetMaxScoreByGame(GameEnum gameEnum)
+        public static int GetMaxScoreByGame(this GameEnum gameEnum)
         {
             switch (gameEnum)
             {

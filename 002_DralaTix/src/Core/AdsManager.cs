@@ -2,7 +2,6 @@ namespace DralaTix.Core {
   using UnityEngine;
   using System;
   using GoogleMobileAds.Api;
-  using GoogleMobileAds.Api.Mediation;
   using UnityEngine.Advertisements;
 
   public class AdsManager : MonoBehaviour {

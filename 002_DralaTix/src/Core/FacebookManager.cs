@@ -7,6 +7,7 @@ namespace DralaTix.Core {
   using BrainPacket.ValueTypes;
   using DralaTix.Misc;
   using DralaTix.Core.facebookManager;
+  using MyLib.ValueTypes;
 
   public class FacebookManager : MonoBehaviour {
     // CONTROLLERS
@@ -188,6 +189,7 @@ namespace DralaTix.Core {
             Account.SetMeInfo(ulong.Parse(Json_API_Me.id), Json_API_Me.name, Date.CreateDateFromFacebookBirthday(Json_API_Me.birthday), (Json_API_Me.gender == "male") ? true : false, Json_API_Me.locale);
           } catch {
             callback_onLogin.Invoke(false, "Couldn't login. Unknown Error");
+            yield break;
           }
           Account.SetFriendsInfo(Json_API_Me_Friends.FacebookFriends, Json_API_Me_Friends.TotalFriendCount);
           StartCoroutine(Coro_LoadFacebookProfileImage(Account.FacebookID, delegate(ulong facebookID, Sprite sprite) {
@@ -228,6 +230,7 @@ namespace DralaTix.Core {
                 Account.SetMeInfo(ulong.Parse(Json_API_Me.id), Json_API_Me.name, Date.CreateDateFromFacebookBirthday(Json_API_Me.birthday), (Json_API_Me.gender == "male") ? true : false, Json_API_Me.locale);
               } catch {
                 callback_onLogin.Invoke(false, "Couldn't lokgin. Unknkown Error");
+                return;
               }
               LoadFacebookProfileImage(Account.FacebookID, delegate(ulong facebookID, Sprite sprite) {
                 if(Account != null) {

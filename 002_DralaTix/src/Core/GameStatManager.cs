@@ -4,12 +4,9 @@ using DralaTix.Misc;
 using DralaTix.GameStats;
 using System.Collections.Generic;
 using BrainPacket.ToClient;
-using BrainPacket.ToClient.Facebook;
 using BrainPacket.ToClient.Game;
 using BrainPacket.ToServer;
 using BrainPacket.ToServer.Game;
-using BrainPacket.ToServer.Facebook;
-using BrainPacket.ToServer.Shop;
 using BrainPacket.Mid;
 
 namespace DralaTix.Core
@@ -53,6 +50,15 @@ namespace DralaTix.Core
         {
         	foreach(var gameStatPair in GameStats)
 				gameStatPair.Value.InitializeFirstTimeNewPlayer();
+        }
+        
+        /// <summary>
+        /// Deletes the PlayerPrefs of all the games and leaves them uninitialized
+        /// </summary>
+        public void DeletePPAndUnInitializeAllGames()
+        {
+        	foreach(var gameStatPair in GameStats)
+				gameStatPair.Value.PP_DeleteAndUnInitialize();
         }
         
         public void LoadAllExistingGamesFromPP()

@@ -146,7 +146,7 @@ namespace DralaTix.Core
 				var dataText = PlayerPrefs.GetString(ppKey_GenderAgeGroup, String.Empty);
 				if (dataText == String.Empty)
 				{
-					GenderAgeGroup = new BrainPacket.ValueTypes.GenderAgeGroup(BrainPacket.Mid.Gender.Reject, BrainPacket.Mid.AgeGroupEnum.All, 13, 79);
+					GenderAgeGroup = new BrainPacket.ValueTypes.GenderAgeGroup(BrainPacket.Mid.Gender.Both, BrainPacket.Mid.AgeGroupEnum.All, 13, 79);
 				}
 				else
 				{
@@ -174,7 +174,6 @@ namespace DralaTix.Core
 			
 			public _AutoFillLogin()
 			{
-				ClearData();
 				Name = PlayerPrefs.GetString(ppKey_AutoFillLoginName);
 				Password = PlayerPrefs.GetString(ppKey_AutoFillLoginPass);
 			}

@@ -77,7 +77,7 @@ namespace DralaTix.Core
         public void SetSaltToken()
         {
             string s = JsonConvert.SerializeObject(new BrainPacket.ToServer.Login.GetSaltToken(ulong.Parse(this.id), this.accessToken));
-            CoreManager.Inst.NetMGR.CallWebservice("login/getsalt", s, delegate (bool success, string jsonData)
+            CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("login/getsalt", s, delegate (bool success, string jsonData)
             {
                 if (success)
                 {
@@ -88,7 +88,7 @@ namespace DralaTix.Core
                 {
                     this.SaltToken = string.Empty;
                 }
-            });
+            }));
         }
 
         public void EncryptStringBuffer()

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DralaTix.GameStats;
+using MyLib.ValueTypes;
 
 namespace DralaTix.GameMisc
 {
@@ -120,12 +121,12 @@ namespace DralaTix.GameMisc
             this.GotoGameOver(null);
         }
 
-        public virtual void GotoGameOver(string[] notes)
+        public virtual void GotoGameOver(params string[] notes)
         {
             CoreManager.SetScreenOrientationAuto();
             this.ScreenSize = this.Canvas.GetComponent<RectTransform>().GetSize();
 
-            ulong[] highscores = CoreManager.Inst.GameStatMGR.GameStats[GameEnum].Highscores;
+            ScoreDate[] highscores = CoreManager.Inst.GameStatMGR.GameStats[GameEnum].Highscores;
             CoreManager.Inst.UIMGR.SetCreateNewController<GameOver>(CoreManager.Inst.UIMGR.Prefabs_Controllers.GameOver).Construct(gameObject, this.GameEnum, this.GameScore.Score, notes, (int)CoreManager.Inst.GameStatMGR.GameStats[GameEnum].Rankscore, rankscoreDiffer, highscores);
         }
 

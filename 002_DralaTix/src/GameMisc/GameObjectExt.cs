@@ -5,7 +5,7 @@ namespace DralaTix.GameMisc
 {
 	public static class GameObjectExt
 	{
-		public static RectTransform InstantiateUI(GameObject prefab, RectTransform parent)
+		public static RectTransform InstantiateUI(this GameObject prefab, RectTransform parent)
 		{
 			RectTransform component = UnityEngine.Object.Instantiate<GameObject>(prefab).GetComponent<RectTransform>();
 			RectTransform component2 = prefab.GetComponent<RectTransform>();
@@ -20,9 +20,17 @@ namespace DralaTix.GameMisc
 			return component;
 		}
 
-		public static T InstantiateUI<T>(GameObject prefab, RectTransform parent) where T : Component
+		public static T InstantiateUI<T>(this GameObject prefab, RectTransform parent) where T : Component
 		{
 			return GameObjectExt.InstantiateUI(prefab, parent).GetComponent<T>();
+		}
+
+		public static void SetActiveEx(this GameObject gameObject, bool value)
+		{
+			if (gameObject.activeSelf != value)
+			{
+				gameObject.SetActive(value);
+			}
 		}
 	}
 }

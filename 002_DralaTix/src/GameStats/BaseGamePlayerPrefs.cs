@@ -153,7 +153,7 @@ namespace DralaTix.GameStats
         /// <summary>
         /// Initializes the game statistics from a server packet 
         /// </summary>
-        public void InitializeFromServer(GetTotalGameData totalPlayerData)
+        public void InitializeFromServer(BrainPacket.ToClient.Game.GetTotalGameData totalPlayerData)
         {
 			Rankscore = totalPlayerData.Rankscore;
 			
@@ -235,7 +235,7 @@ namespace DralaTix.GameStats
             foreach(var pair in newScore.BlobValues)
             	CustomGameData[pair.Key] = newScore.BlobValues[pair.Key]; 
             
-            Action<GetPercentileRank> callback = (rPacket) =>
+            Action<BrainPacket.ToClient.Game.GetPercentileRank> callback = (rPacket) =>
             {
                 if (rPacket.HasError())
 				{

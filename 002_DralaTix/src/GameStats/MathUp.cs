@@ -6,7 +6,7 @@ namespace DralaTix.GameStats
 {
     public class MathUp : BaseGame
     {
-        public MathUp(string id) : base(GameEnum.Math_Up, id)
+        public MathUp(string id) : base(GameEnum.MathUp, id)
         {
             CustomGameData = CreateCustomValuesDic();
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DralaTix.MyLib;
 
 namespace DralaTix.Misc {
     public static class RectTExtend {
@@ -394,7 +393,7 @@ namespace DralaTix.Misc {
 			return Tween_MoveToEdge(rectT, direction, time, tweenType, null);
 		}
 
-		public static LTDescr Tween_MoveToEdge(this RectTransform rectT, Direction direction, float time, LeanTweenType tweenType, Action onComplete) {
+		public static LTDescr Tween_MoveToEdge(this RectTransform rectT, Direction direction, float time, LeanTweenType tweenType = LeanTweenType.easeOutQuad, Action onComplete = null) {
 			if(direction == Direction.Up || direction == Direction.Down) {
 				float targetPos = rectT.GetOuterParentPosition(direction).y;
 				return LeanTween.value(rectT.gameObject, 

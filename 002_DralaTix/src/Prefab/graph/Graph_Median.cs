@@ -26,7 +26,7 @@ namespace DralaTix.Prefab.graph
             foreach (var pair in values)
             {
                 var gender = pair.Key;
-                if (gender == Gender.All) continue;
+                if (gender == Gender.Both) continue;
 
                 foreach (var item in values[gender])
                 {
@@ -43,6 +43,21 @@ namespace DralaTix.Prefab.graph
             }
 
             Construct(minValueX, minValueY, maxValueX, maxValueY, values);
+        }
+
+        public void Construct(int minValueX, int minValueY, int maxValueX, int maxValueY, Dictionary<Gender, GetMedianGraph.Item[]> values)
+        {
+            var valueItems = new List<ValueItem>();
+            foreach (var pair in values)
+            {
+                var materialItem = MaterialItems.Find(item => item.Gender == pair.Key);
+                var points = pair.Value.Select(item => new Vector2(item.GenderAgeGroup.FromAge, item.Median)).ToArray();
+                valueItems.Add(new ValueItem(points, materialItem.Mat_Line, materialItem.Mat_Dot));
+            }
+
+            Graph.Construct(minValueX, minValueY, maxValueX, maxValueY, valueItems.ToArray());
+            Graph.E_OnRectTransformDimensionChange += Graph_E_OnRectTransformDimensionChange;
+            Graph_E_OnRectTransformDimensionChange();
         }
 
         void Graph_E_OnRectTransformDimensionChange()

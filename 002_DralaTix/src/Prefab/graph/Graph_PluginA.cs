@@ -1,4 +1,5 @@
 using DralaTix.Core;
+using DralaTix.GameMisc;
 using DralaTix.Misc;
 using DralaTix.Prefab.graph.pluginA;
 using BrainPacket.Mid;
@@ -211,9 +212,9 @@ namespace DralaTix.Prefab.graph
                 Graph_Median = Prefab_GraphMedian.InstantiateUI<Graph_Median>(Folder_Graph);
 
                 var dic = new Dictionary<Gender, GetMedianGraph.Item[]>();
-                dic.Add(Gender.All, Items.Where(x => x.GenderAgeGroup.Gender == Gender.All).ToArray());
+                dic.Add(Gender.Both, Items.Where(x => x.GenderAgeGroup.Gender == Gender.Both).ToArray());
                 dic.Add(Gender.Male, Items.Where(x => x.GenderAgeGroup.Gender == Gender.Male).ToArray());
-                dic.Add(Gender.FeMale, Items.Where(x => x.GenderAgeGroup.Gender == Gender.FeMale).ToArray());
+                dic.Add(Gender.Female, Items.Where(x => x.GenderAgeGroup.Gender == Gender.Female).ToArray());
 
                 Graph_Median.Construct(dic);
             }

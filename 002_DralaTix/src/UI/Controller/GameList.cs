@@ -3,8 +3,9 @@ using DralaTix;
 using DralaTix.Misc;
 using DralaTix.Core;
 using DralaTix.UI.View;
+using DralaTix.UI.View.gameList;
+using DralaTix.GameMisc;
 using BrainPacket.Mid;
-using Blur;
 
 namespace DralaTix.UI.Controller
 {
@@ -17,6 +18,26 @@ namespace DralaTix.UI.Controller
 
         [Disabled][SerializeField]
         private TopPanel view_TopPanel;
+
+        public void Construct(Direction fromDir, float tweenTime, TopPanel topPanel)
+        {
+            //- TopPanel: none after a game, as the game start destroyed it.
+            view_TopPanel = topPanel;
+            if (view_TopPanel == null)
+            {
+                view_TopPanel = UIMGR.Prefabs_Misc.TopPanel.InstantiateUI<TopPanel>(UIMGR.Folder_TopPanel);
+                view_TopPanel.Construct(Direction.Up, tweenTime, string.Empty);
+            }
+            view_TopPanel.ClearTopRightButtons();
+            view_TopPanel.SetButtonBackClickEvent(Click_Back);
+
+            var gameCategorySprites = UIMGR.GameCatSprites.ConvertAll(item => new GameCategorySprite(item.GameCategory, item.Sprite));
+            var gameItemInfos = UIMGR.GameItemInfos.ConvertAll(item => new GameItemInfo(item.Name, item.GameEnum, item.Sprite));
+
+            view_GameList = Prefab_View_GameList.InstantiateUI<View.GameList>(UIMGR.Folder_Mid);
+            view_GameList.Construct(fromDir, tweenTime, LoadSearchCategory(), gameCategorySprites, gameItemInfos, Click_Game, OnSearchCategoryChanged);
+            UIMGR.SetBGColor(view_GameList.Color_BG);
+        }
 
         private GameCategory LoadSearchCategory()
         {

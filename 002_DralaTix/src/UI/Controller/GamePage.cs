@@ -6,7 +6,6 @@ using BrainPacket.ToClient.Game;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Page = DralaTix.UI.View.GamePage;
 
 namespace DralaTix.UI.Controller

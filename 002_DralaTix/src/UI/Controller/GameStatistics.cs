@@ -168,7 +168,7 @@ namespace DralaTix.UI.Controller
 
                 if (_.HasError())
                 {
-                    view_GameStatistics.CreateMedianGraph( _.ErrorCode.ToString(), null, null);
+                    view_GameStatistics.CreateMedianGraph( _.ErrorCode.ToString(), null, -1);
                 }
                 else
                 {
@@ -191,9 +191,9 @@ namespace DralaTix.UI.Controller
                     {
                         GetMedianGraph.Item value = contract.Medians[i];
 
-                        if (contract.YourMedian.FromAge == value.GenderAgeGroup.FromAge &&
-                        contract.YourMedian.Gender == value.GenderAgeGroup.Gender && 
-                        contract.YourMedian.AgeGroupEnum == value.GenderAgeGroup.AgeGroupEnum)
+                        if (contract.YourMedian.GenderAgeGroup.FromAge == value.GenderAgeGroup.FromAge &&
+                        contract.YourMedian.GenderAgeGroup.Gender == value.GenderAgeGroup.Gender && 
+                        contract.YourMedian.GenderAgeGroup.AgeGroupEnum == value.GenderAgeGroup.AgeGroupEnum)
                         {
                             if (playerMedianIndex != -1)
                             {
@@ -204,7 +204,7 @@ namespace DralaTix.UI.Controller
                             playerMedianIndex = i;
 
                             GetMedianGraph.Item youItem = contract.YourMedian;
-                            youItem.Median = (float)((double)CoreManager.Inst.GameStatMGR.GameStats[gameEnum].Rankscore / 23);
+                            youItem.Median = (int)((double)CoreManager.Inst.GameStatMGR.GameStats[gameEnum].Rankscore / 23);
 
                             gridValues.Add(youItem);
                             continue;

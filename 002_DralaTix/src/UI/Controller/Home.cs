@@ -2,10 +2,8 @@ namespace DralaTix.UI.Controller
 {
     using DralaTix.Core;
     using DralaTix.Misc;
-    using DralaTix.UI.Controller.Game.Control;
     using DralaTix.UI.View;
     using DralaTix.UI.View.topPanel;
-    using DralaTix.Core.NetManager;
     using BrainPacket.ToClient.Misc;
     using BrainPacket.ValueTypes;
     using UnityEngine;

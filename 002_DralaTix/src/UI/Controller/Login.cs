@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 using Facebook.Unity;
-using UnityEngine.Networking;
-using BrainPacket.ToClient.Setting.OnlineGame;
-using BrainPacket.ToServer.Tutorial;
 using DralaTix.Core;
 using DralaTix.Core.facebookManager;
 using DralaTix.UI.View;
@@ -11,21 +8,11 @@ using DralaTix.UI.View;
 
 using DralaTix.GameMisc;
 using DralaTix.Misc;
-using BrainPacket.ToClient.Setting;
-using BrainPacket.ToServer.Setting;
 using BrainPacket.Mid;
-using BrainPacket.ToServer.Home;
 using BrainPacket.ToClient.Login;
 using BrainPacket.ToClient.Login2;
 using BrainPacket.ToServer.Login;
-using BrainPacket.ToServer.GameStat;
-using BrainPacket.ToClient.GameStat;
-using BrainPacket.ToServer.Setting.SingleGame;
-using ExtDebug = DralaTix.Misc.ExtDebug;
 using DralaTix.Misc;
-using BrainPacket.ToClient.Home;
-using BrainPacket.ToClient.Setting.SingleGame;
-using BrainPacket.ToServer.Setting.OnlineGame;
 
 namespace DralaTix.UI.Controller
 {

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Facebook.Unity;
-using UnityEngine.Networking;
-using BrainPacket.ToClient.Setting.OnlineGame;
-using BrainPacket.ToServer.Tutorial;
 using DralaTix.Core;
 using DralaTix.Core.facebookManager;
 using DralaTix.UI.View;
@@ -12,21 +9,11 @@ using DralaTix.UI.View;
 
 using DralaTix.GameMisc;
 using DralaTix.Misc;
-using BrainPacket.ToClient.Setting;
-using BrainPacket.ToServer.Setting;
 using BrainPacket.Mid;
-using BrainPacket.ToServer.Home;
 using BrainPacket.ToClient.Login;
 using BrainPacket.ToClient.Login2;
 using BrainPacket.ToServer.Login;
-using BrainPacket.ToServer.GameStat;
-using BrainPacket.ToClient.GameStat;
-using BrainPacket.ToServer.Setting.SingleGame;
-using ExtDebug = DralaTix.Misc.ExtDebug;
 using DralaTix.Misc;
-using BrainPacket.ToClient.Home;
-using BrainPacket.ToClient.Setting.SingleGame;
-using BrainPacket.ToServer.Setting.OnlineGame;
 using DralaTix.UI.View.login2;
 using MyLib.ValueTypes;
 
@@ -63,7 +50,7 @@ namespace DralaTix.UI.Controller
         {
             view_Login = Prefab_Login2.InstantiateUI<View.Login2>(UIMGR.Folder_UIArea);
             view_Login.transform.SetSiblingIndex(1);
-            view_Login.Construct(CoreManager.Inst.PlayerPrefsMGR.AutoFillLogin.Name, CoreManager.Inst.PlayerPrefsMGR.AutoFillLogin.Password, callbackText, ValidChars, MAX_ACCOUNTNAME_LEN, MAX_PASSWORD_LEN, Del_Login, Del_CreateAccount, Del_PlayOffline);
+            view_Login.Construct(callbackText, CoreManager.Inst.PlayerPrefsMGR.AutoFillLogin.Name, CoreManager.Inst.PlayerPrefsMGR.AutoFillLogin.Password, ValidChars, MAX_ACCOUNTNAME_LEN, MAX_PASSWORD_LEN, Del_Login, Del_CreateAccount, Del_PlayOffline);
 
             CoreManager.Inst.UIMGR.LoadingScreen.RectT.SetOffsetBot(0);
             UIMGR.SetBGColor(view_Login.Color_BG);
@@ -98,14 +85,14 @@ namespace DralaTix.UI.Controller
 
                     switch(login.LoginState)
                     {
-                        case BrainPacket.ToClient.Login2.Login._LoginState.UsernameAndPasswordCombinationDoesntExist:
+                        case BrainPacket.ToClient.Login2.Login._LoginState.Fail_WrongAccountOrPassword:
                             {
                                 view_Login.Text_TopLeftCornerMessage.text = "錯誤：不正確的帳戶名和密碼";
                                 break;
                             }
                         //If we got a valid login, parse the gamestats and init them. Also change account managers'.
                         //Finally set the save them if storing account is present, then proceed to main menu
-                        case BrainPacket.ToClient.Login2.Login._LoginState.Login:
+                        case BrainPacket.ToClient.Login2.Login._LoginState.Success:
                             {
                                 MyDebug.Log(login.ToString());
                                 CoreManager.Inst.FacebookMGR.Account = new DralaTix.Core.facebookManager.Account(login.FacebookID, accountName, login.Birthday, login.IsMale, login.AccessToken);
@@ -150,10 +137,12 @@ namespace DralaTix.UI.Controller
             if(accountName.Length > MAX_ACCOUNTNAME_LEN)
             {
                 callback(false, "最大用戶名長度：" + MAX_ACCOUNTNAME_LEN);
+                return;
             }
             if(password.Length > MAX_PASSWORD_LEN)
             {
                 callback(false, "最大密碼長度：" + MAX_PASSWORD_LEN);
+                return;
             }
 
             MyDebug.Log("Create Account");
@@ -171,18 +160,18 @@ namespace DralaTix.UI.Controller
 
                     switch (rMsg.CreateAccountState)
                     {
-                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.AccountAlreadyExist:
+                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.Fail_AccountExist:
                             {
                                 callback(false, "用戶名已經存在");
                                 return;
                             }
-                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.TooManyAccountsCreated:
-                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.TooManySimultAccountCreations:
+                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.Fail_CreatedTooManyDevice:
+                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.Fail_CreatedTooManyIP:
                             {
                                 callback(false, "您已經創建了太多的用戶在同一天。明天再試");
                                 return;
                             }
-                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.CreatedAccount:
+                        case BrainPacket.ToClient.Login2.CreateAccount._CreateAccountState.Success:
                             {
                                 callback(true, "您的帳戶已創建: " + accountName);
                                 return;

@@ -5,9 +5,7 @@ using UnityEngine;
 using DralaTix.Core;
 using UnityEngine.UI;
 using MyLib;
-using MyLib.AppTime;
 using TMPro;
-using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using DralaTix.UI.View;
 

@@ -8,9 +8,7 @@ using UnityEngine;
 using DralaTix.Core;
 using UnityEngine.UI;
 using MyLib;
-using MyLib.AppTime;
 using TMPro;
-using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 
 namespace DralaTix.UI.Controller

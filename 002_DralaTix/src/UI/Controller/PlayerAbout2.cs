@@ -3,7 +3,6 @@ using DralaTix.UI.View;
 using DralaTix.Prefab.playerSelector;
 using System.Collections.Generic;
 using DralaTix.UI.View.playerAbout2;
-using DralaTix.UI.Layout;
 using DralaTix.Core;
 using DralaTix.Misc;
 using DralaTix.GameMisc;
@@ -130,7 +129,7 @@ namespace DralaTix.UI.Controller
                     return;
                 }
 
-                if (addFriend.CallbackType == BrainPacket.ToClient.Login2.AddFriend._CallbackType.AccountDoesntExist)
+                if (addFriend.CallbackType == BrainPacket.ToClient.Login2.AddFriend._CallbackType.NoExist)
                 {
                     callback(false, "用戶不存在");
                     return;

@@ -2,7 +2,6 @@ using DralaTix;
 using DralaTix.Core;
 using DralaTix.GameMisc;
 using DralaTix.Misc;
-using DralaTix.UI.CoreUI;
 using DralaTix.UI.View.gameList;
 using BrainPacket.Mid;
 using System;

@@ -2,10 +2,10 @@ namespace DralaTix.UI.View
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using DralaTix.GameMisc;
     using DralaTix.Misc;
     using DralaTix.Prefab;
-    using DralaTix.Prefab.AutoComplete;
     using DralaTix.Prefab.graph;
     using DralaTix.Prefab.playerSelector;
     using UnityEngine;
@@ -79,14 +79,14 @@ namespace DralaTix.UI.View
             }
         }
 
-        public void CreateMedianGraph(string error, Dictionary<BrainPacket.Mid.Gender, BrainPacket.ToClient.Game.GetMedianGraph.Item[]> values)
+        public void CreateMedianGraph(string error, BrainPacket.ToClient.Game.GetMedianGraph.Item[] values, int playerMedianIndex)
         {
             ShowHide_Loading.Hide();
 
             if (error == string.Empty)
             {
                 var graph = this.GraphPrefabs.Median.InstantiateUI<Graph_Median>(this.Folder_Graph);
-                graph.Construct(values);
+                graph.Construct(values.GroupBy(item => item.GenderAgeGroup.Gender).ToDictionary(group => group.Key, group => group.ToArray()));
                 this.CurGraph = graph.gameObject;
             }
             else

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using DralaTix.Misc;
 
 //This class sets the login and facebook frame offscreen, then moves them and the brainloginlogo in.
 

@@ -3,7 +3,6 @@ using DralaTix.GameMisc;
 using DralaTix.Misc;
 using BrainPacket.Mid;
 using MyLib;
-using MyLib.AppTime;
 using MyLib.ValueTypes;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,12 +4,9 @@ using BrainPacket.Mid;
 using UnityEngine;
 using UnityEngine.UI;
 using DralaTix.Core;
-using MyLib.AppTime;
 using TMPro;
-using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using DralaTix.UI.Controller;
-using MyLib.Math;
 
 namespace DralaTix.UI.View
 {

@@ -1,3 +1,4 @@
+using DralaTix.GameMisc;
 using DralaTix.Misc;
 using DralaTix.Prefab.graph.pluginA;
 using System;

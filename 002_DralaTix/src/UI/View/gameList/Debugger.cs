@@ -17,7 +17,7 @@ namespace DralaTix.UI.View.gameList
         {
             if (Input.GetKeyDown(KeyCode.Space))
             {
-                this.GameList.Construct(Direction.Right, 0.5f, GameCategory.cat_face, gameCatSprites, gameItemInfos,
+                this.GameList.Construct(Direction.Right, 0.5f, GameCategory.Memory, gameCatSprites, gameItemInfos,
                     (BrainPacket.Mid.GameEnum gameEnum) => { }, (GameCategory gameCat) => { }
                     );
             }

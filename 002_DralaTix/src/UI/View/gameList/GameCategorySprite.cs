@@ -5,7 +5,6 @@ using TMPro;
 using DralaTix;
 using DralaTix.Core;
 using DralaTix.Misc;
-using DralaTix.UI.CoreUI;
 using BrainPacket.Mid;
 
 namespace DralaTix.UI.View.gameList

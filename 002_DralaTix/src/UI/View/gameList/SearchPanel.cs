@@ -1,5 +1,4 @@
 using DralaTix.Core;
-using DralaTix.UI.CoreUI;
 using BrainPacket.Mid;
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,8 +3,6 @@ using DralaTix.Core;
 using TMPro;
 using UnityEngine.UI;
 using DralaTix.Misc;
-using BrainPacket.ToServer.GameStat;
-using BrainPacket.ToClient.GameStat;
 using BrainPacket.Mid;
 
 namespace DralaTix.UI.View.login

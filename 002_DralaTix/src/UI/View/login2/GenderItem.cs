@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MyLib;
-using MyLib.AppTime;
 using DralaTix.Misc;
 using DralaTix.Core;
 using DralaTix.GameMisc;

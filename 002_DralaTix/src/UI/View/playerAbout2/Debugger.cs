@@ -4,7 +4,6 @@ using DralaTix.Prefab.playerSelector;
 using System.Linq;
 using DralaTix.Core;
 using DralaTix.UI.Controller;
-using DralaTix.UI.Layout;
 using System;
 
 namespace DralaTix.UI.View.playerAbout2
@@ -89,7 +88,7 @@ namespace DralaTix.UI.View.playerAbout2
                     return;
                 }
 
-                if (addFriend.CallbackType == BrainPacket.ToClient.Login2.AddFriend._CallbackType.AccountDoesntExist)
+                if (addFriend.CallbackType == BrainPacket.ToClient.Login2.AddFriend._CallbackType.NoExist)
                 {
                     callback(false, "Account doesn't exist");
                     return;

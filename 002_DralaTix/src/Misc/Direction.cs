@@ -1,0 +1,10 @@
+namespace DralaTix.Misc
+{
+    public enum Direction
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

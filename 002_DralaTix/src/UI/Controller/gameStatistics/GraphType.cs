@@ -1,0 +1,8 @@
+namespace DralaTix.UI.Controller.gameStatistics
+{
+    public enum GraphType
+    {
+        Rankscore,
+        Median
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace DralaTix.UnityEventExtend
+{
+    [Serializable]
+    public class UnityEventGameObj : UnityEvent<GameObject>
+    {
+    }
+}

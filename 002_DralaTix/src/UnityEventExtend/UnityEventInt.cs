@@ -1,0 +1,10 @@
+using System;
+using UnityEngine.Events;
+
+namespace DralaTix.UnityEventExtend
+{
+    [Serializable]
+    public class UnityEventInt : UnityEvent<int>
+    {
+    }
+}
