@@ -2,7 +2,6 @@ using DralaTix.Core;
 using DralaTix.GameMisc;
 using DralaTix.GameStats;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
-using UnityEngine.SocialPlatforms.Impl;
 using TMPro;
 using System;
 using UnityEngine.UI;

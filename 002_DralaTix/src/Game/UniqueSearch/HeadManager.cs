@@ -1,6 +1,5 @@
 using DralaTix.Core;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DralaTix.Misc;
 using DralaTix.GameStats;

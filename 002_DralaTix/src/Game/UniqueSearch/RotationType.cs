@@ -1,0 +1,9 @@
+namespace DralaTix.Game.UniqueSearch
+{
+    public enum RotationType
+    {
+        Static,
+        Clockwise,
+        CounterClockwise
+    }
+}
