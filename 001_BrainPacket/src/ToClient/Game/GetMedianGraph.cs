@@ -29,19 +29,21 @@ namespace BrainPacket.ToClient.Game
             }
         }
 
-        public List<Item> Items;
+        public Item[] Medians;
+        public Item YourMedian;
 
-        public GetMedianGraph(List<Item> items)
+        public GetMedianGraph(Item[] medians, Item yourMedian)
             : base()
         {
-            Items = items;
+            Medians = medians;
+            YourMedian = yourMedian;
         }
 
         public override string ToString()
         {
             StringBuilder sText = new StringBuilder();
             sText.Append(base.ToString() + "\n");
-            foreach (Item item in Items)
+            foreach (Item item in Medians)
                 sText.Append(item.ToString() + "\n");
             sText.Remove(sText.Length - 1, 1);
             return sText.ToString();
