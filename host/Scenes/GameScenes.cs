@@ -1,14 +1,17 @@
 // Game scenes: CoreManager.LoadGame(g) loads the scene named g.ToString(). Each game's scene is its own file under
 // host/Scenes/Games, a static class marked [GameScene(GameEnum.X)] with a static void Build(); RegisterAll finds them.
-// Example (host/Scenes/Games/FooScene.cs, for a made-up game Foo):
+// Example (host/Scenes/Games/FooScene.cs, for a made-up game Foo whose GameManager keeps a TimeBar in a [Serializable] holder):
 //   [GameScene(GameEnum.Foo)]
 //   public static class FooScene
 //   {
 //       public static void Build()
 //       {
-//           var head = GameSceneBase.CreateHeadManager<Foo.HeadManager>(GameEnum.Foo, BaseHeadManager._ScreenOrientation.Portrait,
-//               h => h.GameMGR = Kit.Child<Foo.GameManager>(h.transform, "GameManager", m => m.Prefab_Tile = Kit.Go<Foo.Tile>("Tile")));
-//           GameSceneBase.TimeBar(head.GameMGR.transform, 60f, head.GameMGR.OnTimeUp);
+//           GameSceneBase.CreateHeadManager<Foo.HeadManager>(GameEnum.Foo, BaseHeadManager._ScreenOrientation.Portrait,
+//               h => h.GameMGR = Kit.Child<Foo.GameManager>(h.transform, "GameManager", m =>
+//               {
+//                   m.Prefab_Tile = Kit.Go<Foo.Tile>("Tile");
+//                   m.MiscObjects.TimeBar = GameSceneBase.TimeBar(m.transform, 60f, m.OnTimeUp);
+//               }));
 //       }
 //   }
 using System;
