@@ -19,6 +19,7 @@ namespace DralaTix.Game.AlphabetSort
         public override void SubmitGameScore()
         {
             this.GameScore = new GameScore(50, DralaTix.GameStats.AlphabetSort.CreateCustomValuesDic());
+            this.GameScore.BlobValues["MaxLevelReached"] = this.OrgScore.MaxLevelReached;
             this.GameScore.Score = this.GameMGR.Score;
             bool flag = !this.GameMGR.IsMasterLevel && this.GameMGR.DidWinAll;
             if (flag)

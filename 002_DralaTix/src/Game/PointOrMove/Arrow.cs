@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using System;
 using MyLib;
 using MyLib.Extends;
-using MyLib.Extends.UnityEngineExtends;
-using MyLib.StateMachine;
-using MyLib.Global;
 
 namespace DralaTix.Game.PointOrMove
 {

@@ -1,4 +1,3 @@
-using DralaTix._Secured;
 using DralaTix.Core;
 using DralaTix.GameMisc;
 using DralaTix.GameStats;
@@ -17,7 +16,7 @@ namespace DralaTix.Game.PointOrMove {
 
 
         protected override void StartGame() {
-            GameStats.PointOrMove GameStat = (GameStats.PointOrMove)CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum._1_PointOrMove_];
+            GameStats.PointOrMove GameStat = (GameStats.PointOrMove)CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.PointOrMove];
             OrgScore = new GameStatScore(
                 (int)GameStat.Rankscore,
                 GameStat.Highscore.Score

@@ -1,0 +1,8 @@
+namespace DralaTix.Game.PointOrMove
+{
+    public enum Focus
+    {
+        Pointing,
+        Moving
+    }
+}

@@ -1,0 +1,8 @@
+namespace DralaTix.Game.ShapeProcess
+{
+    public enum GameType
+    {
+        Shapes,
+        SpatialTable
+    }
+}
