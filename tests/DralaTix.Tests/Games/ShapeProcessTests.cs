@@ -68,6 +68,7 @@ namespace DralaTix.Tests
                 MethodInfo next = typeof(GameManager).GetMethod("ProcessNextCard", BindingFlags.Instance | BindingFlags.NonPublic);
                 int kinds = game == GameEnum.ShapeProcess ? head.Sprite_Shapes.Length : 3;
                 int repeats = 0;
+                UnityEngine.Random.InitState(4);
                 next.Invoke(m, null);
                 for (int i = 0; i < 400; i++)
                 {
