@@ -1,0 +1,9 @@
+namespace DralaTix.Game.ColorBox
+{
+    public enum ColorEnum
+    {
+        Red,
+        Green,
+        Blue
+    }
+}

@@ -1,0 +1,11 @@
+namespace DralaTix.Game.MemoryGrid
+{
+    public enum ShowType
+    {
+        Hide,
+        Normal,
+        Correct,
+        AllCorrect,
+        InCorrect
+    }
+}

@@ -1,0 +1,9 @@
+namespace DralaTix.Game.MemoryGridFlag
+{
+    public enum ActionType
+    {
+        Idling,
+        Moving,
+        Finding
+    }
+}
