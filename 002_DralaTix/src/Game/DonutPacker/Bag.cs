@@ -1,4 +1,5 @@
 using DralaTix.GameMisc;
+using DralaTix.Misc;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
