@@ -7,7 +7,6 @@ using DralaTix.GameMisc;
 using DralaTix.Misc;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TMPro;
 using DralaTix.Prefab.bar;

@@ -2,7 +2,6 @@ using System;
 using DralaTix.Prefab;
 using DralaTix.GameMisc;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TMPro;
 using DralaTix.Prefab.bar;

@@ -1,0 +1,9 @@
+namespace DralaTix.Game.RouteTracker
+{
+    public enum TurnType
+    {
+        Straight,
+        Turn,
+        ZigZag
+    }
+}
