@@ -249,9 +249,6 @@ namespace DralaTix.Game.SpinBoard {
         private IEnumerator Coro_OnBoardClickDone(bool didWin) {
             Board.EnableClick(false);
 
-            if (GamesLeft <= 0)
-                HeadMGR.SubmitGameScore();
-
             yield return new WaitForSeconds(1);
 
             if (!didWin) {
@@ -265,6 +262,7 @@ namespace DralaTix.Game.SpinBoard {
                 if (didWin)
                     Level++;
 
+                HeadMGR.SubmitGameScore();
                 HeadMGR.GotoGameOver();
             }
             else {

@@ -26,7 +26,7 @@ namespace DralaTix.Game.SpinBoard {
         }
 
         public override void SubmitGameScore() {
-            GameScore = new GameScore(50, CubeMapper.CreateCustomValuesDic());
+            GameScore = new GameScore(50, DralaTix.GameStats.SpinBoard.CreateCustomValuesDic());
 
             GameScore.Score = GameMGR.Score;
 
