@@ -86,10 +86,10 @@ namespace DralaTix.Game.CubeMapper
                             return new CubeData(faceLeft, faceBot, faceFront, faceTop, faceBack, faceRight, rotationCount);
                         case FacePosition.Front:
                             faceBot--; faceRight++; faceTop--; faceLeft--;
-                            return new CubeData(faceFront, faceBot, faceRight, faceTop, faceLeft, faceLeft, rotationCount);
+                            return new CubeData(faceFront, faceBot, faceRight, faceTop, faceLeft, faceBack, rotationCount);
                         case FacePosition.Right:
                             faceBot++; faceBot++; faceBack++; faceFront--;
-                            return new CubeData(faceRight, faceBot, faceBack, faceTop, faceFront, faceBot, rotationCount);
+                            return new CubeData(faceRight, faceBot, faceBack, faceTop, faceFront, faceLeft, rotationCount);
                         default:
                             throw new ArgumentException("No other FacePosition");
                     }
@@ -314,7 +314,7 @@ namespace DralaTix.Game.CubeMapper
                             return new CubeData(faceBot, faceLeft, faceBack, faceRight, faceFront, faceTop, rotationCount);
                         case FacePosition.Front:
                             faceBot++; faceRight++; faceTop++; faceTop++; faceLeft++; faceLeft++;
-                            return new CubeData(faceFront, faceBot, faceRight, faceTop, faceLeft, faceBot, rotationCount);
+                            return new CubeData(faceFront, faceBot, faceRight, faceTop, faceLeft, faceBack, rotationCount);
                         case FacePosition.Back:
                             faceRight--; faceBot--;
                             return new CubeData(faceBack, faceLeft, faceTop, faceRight, faceBot, faceFront, rotationCount);

@@ -29,6 +29,10 @@ namespace DralaTix.Game.CubeMapper
             {
                 GameScore.BlobValues["HardModeUnlocked"] = GameMGR.Score > 1400 ? 1 : 0;
             }
+            else
+            {
+                GameScore.BlobValues["HardModeUnlocked"] = OrgScore.HardModeUnlocked;
+            }
             
             base.SubmitGameScore();
         }

@@ -1,0 +1,13 @@
+namespace DralaTix.Game.CubeMapper
+{
+    public enum ColorEnum
+    {
+        Red,
+        Green,
+        Blue,
+        Yellow,
+        Orange,
+        Teal,
+        Purple
+    }
+}
