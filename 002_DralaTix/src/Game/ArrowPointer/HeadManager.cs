@@ -2,7 +2,6 @@ using UnityEngine;
 using DralaTix.Core;
 using DralaTix.GameStats;
 using DralaTix.GameMisc;
-using BrainPacket.PacketClasses.GameStat;
 
 namespace DralaTix.Game.ArrowPointer {
 	public class HeadManager : BaseHeadManager {

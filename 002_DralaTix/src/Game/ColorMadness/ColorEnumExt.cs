@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
-using MyLib.Extends.UnityEngineExtends;
 using MyLib;
-using MyLib.StateMachine;
 using MyLib.Extends;
-using BrainPacket.Utils;
 using DralaTix.Core;
 
 namespace DralaTix.Game.ColorMadness

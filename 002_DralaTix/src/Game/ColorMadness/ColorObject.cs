@@ -2,7 +2,6 @@ using DralaTix.Game.ColorMadness;
 using System;
 using MyLib.Extends;
 using UnityEngine;
-using MyLib.StateMachine;
 using TMPro;
 
 namespace DralaTix.Game.ColorMadness

@@ -4,8 +4,6 @@ using DralaTix.GameStats;
 using DralaTix.Prefab;
 using DralaTix.Prefab.bar;
 using MyLib;
-using MyLib.Extends.UnityEngineExtends;
-using MyLib.StateMachine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using MyLib;
-using MyLib.Extends.UnityEngineExtends;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,10 +9,6 @@ using MyLib.Extends;
 using DralaTix.Prefab.bar;
 using DralaTix.GameMisc;
 using TMPro;
-using MyLib.Extends.UnityExtend;
-using MyLib.StateMachine;
-using MyLib.Global;
-using MyLib.Game.HeadMGR;
 using BrainPacket.Mid;
 using DralaTix.Core;
 using DralaTix.Misc;

@@ -1,8 +1,5 @@
-using MyLib.Extends.UnityEngineExtends;
 using MyLib.Extends;
-using MyLib.StateMachine;
 using UnityEngine;
-using MyLib.Game.HeadMGR;
 using BrainPacket.Mid;
 using MyLib;
 using DralaTix.Core;

@@ -2,11 +2,9 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using MyLib;
-using MyLib.Extends.UnityEngineExtends;
 using MyLib.Extends;
 using DralaTix.GameMisc;
 using TMPro;
-using MyLib.Extends.UnityExtend;
 
 namespace DralaTix.Game.EvenAndVowel
 {

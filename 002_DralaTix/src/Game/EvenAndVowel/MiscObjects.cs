@@ -1,5 +1,6 @@
 using DralaTix.GameMisc;
 using DralaTix.Prefab;
+using DralaTix.Prefab.bar;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,10 +3,6 @@ using MyLib;
 using UnityEngine;
 using UnityEngine.UI;
 using MyLib.Extends;
-using MyLib.Extends.UnityEngineExtends;
-using MyLib.Extends.UnityExtend;
-using MyLib.StateMachine;
-using MyLib.Game.HeadMGR;
 
 namespace DralaTix.Game.EvenAndVowel
 {

@@ -13,7 +13,7 @@ namespace DralaTix.Game.LogicStep {
 
 		protected override void StartGame()
         {
-            DralaTix.GameStats.LogicStep gameStat = (DralaTix.GameStats.LogicStep)DralaTix.Core.CoreManager.Inst.GameStatMGR.GameStats[Mid.GameEnum.LogicStep];
+            DralaTix.GameStats.LogicStep gameStat = (DralaTix.GameStats.LogicStep)DralaTix.Core.CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.LogicStep];
             OrgScore = new GameStatScore(
                 gameStat.Rankscore,
                 gameStat.Highscore.Score,

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DralaTix.UI;
-using BrainPacket.App;
 using DralaTix.Misc;
 using DralaTix.GameMisc;
 using DralaTix.GameStats;
@@ -15,7 +14,7 @@ namespace DralaTix.Game.MathUp
 
         protected override void StartGame()
         {
-            var gameScore = (DralaTix.GameStats.MathUp)CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.Math_Up];
+            var gameScore = (DralaTix.GameStats.MathUp)CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.MathUp];
             OrgScore = new GameStatScore(gameScore.Rankscore, gameScore.Highscore.Score,
                         gameScore.CustomGameData["LastLevelPlayed"], gameScore.CustomGameData["MaxLevelReached"]);
 

@@ -1,0 +1,15 @@
+namespace DralaTix.Game.ColorMadness
+{
+    public enum ColorEnum
+    {
+        White,
+        Black,
+        Blue,
+        Purple,
+        Red,
+        Orange,
+        Yellow,
+        Green,
+        Teal
+    }
+}

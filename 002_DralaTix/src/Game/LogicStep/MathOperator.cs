@@ -1,0 +1,11 @@
+namespace DralaTix.Game.LogicStep
+{
+    public enum MathOperator
+    {
+        None,
+        Addition,
+        Subtraction,
+        Multiply,
+        Division
+    }
+}

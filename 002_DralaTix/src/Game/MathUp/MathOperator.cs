@@ -1,0 +1,10 @@
+namespace DralaTix.Game.MathUp
+{
+    public enum MathOperator
+    {
+        Addition,
+        Subtraction,
+        Division,
+        Multiplication
+    }
+}
