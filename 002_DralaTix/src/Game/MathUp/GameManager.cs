@@ -107,6 +107,7 @@ namespace DralaTix.Game.MathUp
         {
             foreach (var box in boxes) box.FailAnimate();
             boxes.Clear();
+            Lives--;
             SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Core.Fail);
             if (Lives <= 0) OnGameDone();
             else if (!IsSpawning) OnGameDone();
@@ -328,6 +329,11 @@ namespace DralaTix.Game.MathUp
         void OnGameDone()
         {
             StartCoroutine(Coro_OnGameDone());
+        }
+
+        public void OnTimeUp()
+        {
+            if (boxes.Count == 0) OnGameDone();
         }
 
         void Update()
