@@ -156,7 +156,7 @@ namespace DralaTix.Game.LogicStep {
                 ladder.DifferItemInfo itemInfo = differItemInfos[n];
                 float posY = Items[n].RectT.anchoredPosition.y - ItemHeight - (SpaceHeight / 2);
 
-                if (itemInfo.mathOperator == MathOperator.None && itemInfo.Number < 0)
+                if (itemInfo.mathOperator == MathOperator.Addition && itemInfo.Number < 0)
                 {
                     itemInfo.mathOperator = MathOperator.Subtraction;
                     itemInfo.Number = -itemInfo.Number;
