@@ -37,7 +37,13 @@ namespace Host
                     m.MiscObjects.Timebar = GameSceneBase.TimeBar(m.transform, 60f, m.OnGameDone);
                     m.MiscObjects.CountdownTimer = GameSceneBase.ReadyGo(m.transform);
                     m.MiscObjects.BonusUI = GameSceneBase.BonusUI(m.transform);
-                    m.MiscObjects.Prefab_ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    // a popup of its own size (not stretched): it is moved from the arrow to the whole ArrowArea
+                    m.MiscObjects.Prefab_ResultPopup = Kit.Go<ResultPopup>("ResultPopup", r =>
+                    {
+                        RectTransform rt = (RectTransform)r.transform;
+                        rt.anchorMin = rt.anchorMax = new Vector2(0.5f, 0.5f);
+                        rt.sizeDelta = new Vector2(150f, 150f);
+                    });
                     m.MiscObjects.Swiper = Kit.Child<Swiper>(m.transform, "Swiper", s =>
                     {
                         Kit.Stretch(s.transform);
