@@ -74,7 +74,7 @@ namespace DralaTix.Prefab.graph
 
         public void SetGridLines(float[] verticalLineAnchorPosXs, float[] horizontalLineAnchorPosYs, float extraLength)
         {
-            if (GridLines.rectTransform != null) Destroy(GridLines.rectTransform.gameObject);
+            if (GridLines != null && GridLines.rectTransform != null) Destroy(GridLines.rectTransform.gameObject);
 
             Vector2[] hLinePoints = new Vector2[horizontalLineAnchorPosYs.Length * 2];
             for (int i = 0; i < hLinePoints.Length; i += 2)
