@@ -121,6 +121,11 @@ namespace DralaTix.UI.Controller {
 				new BrainPacket.ToServer.TotalCategory.GetPercentileRanks(facebookID), 
 				catPRanks => {
 					var l = new List<CategoryStats>();
+					if (catPRanks.HasError()) {
+						MyDebug.LogError(catPRanks.GetErrorString());
+						callback.Invoke(-1, l);
+						return;
+					}
 					foreach (var pair in catPRanks.GameCat_PercentileRanks) {
 						l.Add(new CategoryStats(pair.Key, pair.Value.PercentileRank));
 					}
