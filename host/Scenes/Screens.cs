@@ -236,12 +236,13 @@ namespace Host
                         m.RightHandle = Handle(m, "RightHandle", MinMaxSlider._HandleEnum.Right);
                     });
                     Clicks(Kit.Child<Button>(f.transform, "Button_GraphType"), f.Click_GraphType);
+                    Clicks(Kit.Child<Button>(f.transform, "Button_Done"), f.Click_Done);
                 });
                 v.GraphPrefabs.Rankscore = Kit.Go<Graph_PluginA>("Graph_Rankscore", g => g.Graph = Graph(g.transform));
                 v.GraphPrefabs.Median = Kit.Go<Graph_Median>("Graph_Median", g =>
                 {
                     g.Graph = Graph(g.transform);
-                    foreach (Gender gender in new[] { Gender.Male, Gender.Female })
+                    foreach (Gender gender in Enum.GetValues(typeof(Gender)))
                     {
                         g.MaterialItems.Add(new Graph_Median.MaterialItem { Gender = gender, Mat_Dot = new Material(), Mat_Line = new Material() });
                     }
