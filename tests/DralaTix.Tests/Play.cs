@@ -1,6 +1,8 @@
 // Shared helpers of the tests that play through the main scene as host/ builds it, clicking the screens' own buttons.
 using System;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using BrainPacket.Mid;
 using DralaTix.Core;
 using DralaTix.GameMisc;
@@ -46,6 +48,22 @@ namespace DralaTix.Tests
         public static void Seconds(float seconds)
         {
             StandIn.Step(Mathf.CeilToInt(seconds * 60f));
+        }
+
+        // Frames until `done`, with a few ms of real time between them (server replies arrive on a worker thread);
+        // fails after maxSeconds of real time.
+        public static void Until(Func<bool> done, float maxSeconds = 30f)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.Elapsed.TotalSeconds > maxSeconds)
+                {
+                    throw new TimeoutException("not done after " + maxSeconds + " s");
+                }
+                StandIn.Step();
+                Thread.Sleep(2);
+            }
         }
 
         // The screen now up (UIManager's current controller) as T, or null.
