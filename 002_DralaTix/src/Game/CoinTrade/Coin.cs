@@ -16,7 +16,7 @@ namespace DralaTix.Game.CoinTrade {
 
 		public void MoveTo(RectTransform target, float moveTime, Action onComplete)
 		{
-			LeanTween.moveLocal(gameObject, target.localPosition, moveTime).setOnComplete( () => Destroy(gameObject)).setOnComplete(onComplete);
+			LeanTween.moveLocal(gameObject, target.localPosition, moveTime).setOnComplete( () => { onComplete(); Destroy(gameObject); });
 		}
 
 		public void MoveOut(Direction direction, float moveTime)

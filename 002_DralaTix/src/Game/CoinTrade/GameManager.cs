@@ -6,7 +6,6 @@ using DralaTix.GameMisc;
 using DralaTix.GameStats;
 using BrainPacket.Mid;
 using DralaTix.Prefab;
-using UnityEngine.SocialPlatforms.Impl;
 using DralaTix.Core;
 
 namespace DralaTix.Game.CoinTrade {
@@ -190,7 +189,7 @@ namespace DralaTix.Game.CoinTrade {
 					RandomInsertOrRemoveCoin (hand);
 				}
 				else if (difficulty == 2) {
-					if (TotalCoins > 3 &&  Random.Range(0,2) == 0) {
+					if (TotalCoins > 3 &&  Random.Range(0,2) == 0 && System.Array.Exists(Map.Hands, h => h.CoinCount > 0)) {
 						Hand sourceHand = null;
 						Hand targetHand = null;
 						do {
@@ -212,7 +211,7 @@ namespace DralaTix.Game.CoinTrade {
 					}
 				}
 				else {
-					if (TotalCoins > 3 &&  Random.Range(0,2) == 0) {
+					if (TotalCoins > 3 &&  Random.Range(0,2) == 0 && System.Array.Exists(Map.Hands, h => h.CoinCount > 0)) {
 						Hand sourceHand = null;
 						Hand targetHand = null;
 						do {

@@ -3,7 +3,6 @@ using DralaTix.Core;
 using DralaTix.GameStats;
 using DralaTix.Misc;
 using DralaTix.GameMisc;
-using BrainPacket.PacketClasses.GameStat;
 
 namespace DralaTix.Game.CoinTrade {
 	public class HeadManager : BaseHeadManager {

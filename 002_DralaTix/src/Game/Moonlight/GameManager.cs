@@ -4,7 +4,6 @@ using System;
 using DralaTix.Core;
 using DralaTix.GameMisc;
 using System.Collections;
-using DralaTix.TouchGestureCore;
 using DralaTix.Misc;
 using DralaTix.Prefab;
 

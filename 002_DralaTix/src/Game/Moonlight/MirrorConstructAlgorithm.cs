@@ -248,6 +248,45 @@ namespace DralaTix.Game.Moonlight {
 
             public HashSet<Point> PlacedUsedTiles;
 
+            public BounceInfo(MirrorConstructAlgorithm refMirrorAlgorithm, Point start, Direction direction, bool isLast) {
+                RefMirrorAlgorithm = refMirrorAlgorithm;
+                Start = start;
+                Direction = direction;
+                PlacedUsedTiles = new HashSet<Point>();
+                AvailableRoutes = new List<PointDir>();
+
+                // Along the ray every free tile may get a new mirror turning either way;
+                // a placed mirror turns the beam its own way and the ray ends there.
+                Point point = start;
+
+                while (point.X >= 0 && point.Y >= 0 && point.X < RefMirrorAlgorithm.TableSize.X && point.Y < RefMirrorAlgorithm.TableSize.Y) {
+                    MirrorAxis placedAxis;
+
+                    if (RefMirrorAlgorithm.PlacedPointMirrors.TryGetValue(point, out placedAxis)) {
+                        AddRouteIfUsable(point, placedAxis.Turn(direction), isLast);
+                        break;
+                    }
+
+                    if (!RefMirrorAlgorithm.UsedTiles.Contains(point)) {
+                        AddRouteIfUsable(point, MirrorAxis.TopLeftBotRight.Turn(direction), isLast);
+                        AddRouteIfUsable(point, MirrorAxis.BotLeftTopRight.Turn(direction), isLast);
+                    }
+
+                    switch (direction) {
+                        case Direction.Up: point.Y++; break;
+                        case Direction.Down: point.Y--; break;
+                        case Direction.Left: point.X--; break;
+                        case Direction.Right: point.X++; break;
+                    }
+                }
+            }
+
+            // The last bounce must send the beam out of the table, the others must leave it room to bounce on.
+            void AddRouteIfUsable(Point point, Direction direction, bool isLast) {
+                if (isLast ? IsPointDirExit(point, direction) : CanPointDirContinueBounce(point, direction))
+                    AvailableRoutes.Add(new PointDir(point, direction));
+            }
+
             public PointDir? NextPointDir {
 
                 get {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DralaTix.Misc;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TMPro;
 

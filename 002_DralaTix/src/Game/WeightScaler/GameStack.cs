@@ -176,7 +176,6 @@ namespace DralaTix.Game.WeightScaler {
 					yield return new WaitForSeconds(1);
 					NonAction.LevelUpNote.Hide();
 				} else {
-					Level--;
 					NonAction.LevelUpNote.Show(level, false);
 					showedLevelUpNote = true;
 					MiscObjects.TimeBar.SetMaxTime(GetTimeSolveAmount(level));

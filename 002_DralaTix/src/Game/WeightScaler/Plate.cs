@@ -1,6 +1,5 @@
 using DralaTix.Misc;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TMPro;
 

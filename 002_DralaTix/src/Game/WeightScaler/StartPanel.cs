@@ -2,7 +2,6 @@ using DralaTix.Core;
 using DralaTix.GameMisc;
 using DralaTix.Prefab;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TMPro;
 

@@ -5,7 +5,6 @@ using DralaTix.Core;
 using DralaTix.Misc;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TMPro;
 

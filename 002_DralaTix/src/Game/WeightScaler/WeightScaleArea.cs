@@ -3,7 +3,6 @@ using DralaTix.Core;
 using DralaTix.GameMisc;
 using DralaTix.Prefab;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.EventSystems;

@@ -1,0 +1,9 @@
+using DralaTix.GameMisc;
+
+using UnityEngine;
+
+namespace DralaTix.Game.Moonlight {
+    public class StartPanel : MonoBehaviour {
+        public ShowHide ShowHide;
+    }
+}
