@@ -337,6 +337,20 @@ namespace DralaTix.Game.Moonlight {
                 //Give it up again
                 AvailableRoutes.RemoveAt(index);
 
+                if (Start != selectedPosDir.Point) {
+                    ClearPlacedUsedTiles();
+                    List<Point> pointLine = GetPointLine(Start, selectedPosDir.Point);
+
+                    foreach (var item in pointLine) {
+
+                        if (RefMirrorAlgorithm.UsedTiles.Contains(item))
+                            continue;
+
+                        AddPlacedUsedTile(item);
+                        RefMirrorAlgorithm.UsedTiles.Add(item);
+                    }
+                }
+
                 if (RefMirrorAlgorithm.PlacedPointMirrors.ContainsKey(selectedPosDir.Point)) {
                     CurTargetMirror = new PointMirror(
                         selectedPosDir.Point,
@@ -345,20 +359,6 @@ namespace DralaTix.Game.Moonlight {
                     CreatedTheMirrorSelf = false;
 
                 } else {
-
-                    if (Start != selectedPosDir.Point) {
-                        ClearPlacedUsedTiles();
-                        List<Point> pointLine = GetPointLine(Start, selectedPosDir.Point);
-
-                        foreach (var item in pointLine) {
-
-                            if (RefMirrorAlgorithm.UsedTiles.Contains(item))
-                                continue;
-
-                            AddPlacedUsedTile(item);
-                            RefMirrorAlgorithm.UsedTiles.Add(item);
-                        }
-                    }
 
                     switch (Direction) {
                         case Direction.Up: {
