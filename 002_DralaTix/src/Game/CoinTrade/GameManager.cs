@@ -189,7 +189,7 @@ namespace DralaTix.Game.CoinTrade {
 					RandomInsertOrRemoveCoin (hand);
 				}
 				else if (difficulty == 2) {
-					if (TotalCoins > 3 &&  Random.Range(0,2) == 0 && System.Array.Exists(Map.Hands, h => h.CoinCount > 0)) {
+					if (TotalCoins > 3 &&  Random.Range(0,2) == 0) {
 						Hand sourceHand = null;
 						Hand targetHand = null;
 						do {
@@ -211,7 +211,7 @@ namespace DralaTix.Game.CoinTrade {
 					}
 				}
 				else {
-					if (TotalCoins > 3 &&  Random.Range(0,2) == 0 && System.Array.Exists(Map.Hands, h => h.CoinCount > 0)) {
+					if (TotalCoins > 3 &&  Random.Range(0,2) == 0) {
 						Hand sourceHand = null;
 						Hand targetHand = null;
 						do {
@@ -301,7 +301,8 @@ namespace DralaTix.Game.CoinTrade {
             coin.Construct(this);
             coin.RectT.SetPosXAnchor(hand.RectT.localPosition.x);
             coin.RectT.SetOuterScreenPosition(hand.CoinSpawnDirection, MiscObjects.CanvasRectT.GetSize());
-            coin.MoveTo(hand.RectT,CoinMoveTime,()=>hand.CoinCount++);
+            hand.CoinCount++;
+            coin.MoveTo(hand.RectT,CoinMoveTime,()=>{});
 			SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Other.Coin);
             StartCoroutine(Coro_OpenCloseHand (hand, CoinMoveTime - OpenCloseHandTime));
 		}
@@ -313,7 +314,8 @@ namespace DralaTix.Game.CoinTrade {
 			var coin = Prefabs.Coin.InstantiateUI<Coin>(NonAction.Folder_Coins);
 			coin.Construct(this);
 			coin.RectT.localPosition = sourceHand.RectT.localPosition;
-			coin.MoveTo(targetHand.RectT, CoinMoveTime,()=>targetHand.CoinCount++);
+			targetHand.CoinCount++;
+			coin.MoveTo(targetHand.RectT, CoinMoveTime,()=>{});
 			sourceHand.OpenClose ();
 			SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Other.Blob);
             StartCoroutine(Coro_OpenCloseHand (targetHand, CoinMoveTime - OpenCloseHandTime));
