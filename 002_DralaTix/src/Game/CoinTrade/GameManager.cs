@@ -6,7 +6,6 @@ using DralaTix.GameMisc;
 using DralaTix.GameStats;
 using BrainPacket.Mid;
 using DralaTix.Prefab;
-using UnityEngine.SocialPlatforms.Impl;
 using DralaTix.Core;
 
 namespace DralaTix.Game.CoinTrade {
@@ -302,7 +301,8 @@ namespace DralaTix.Game.CoinTrade {
             coin.Construct(this);
             coin.RectT.SetPosXAnchor(hand.RectT.localPosition.x);
             coin.RectT.SetOuterScreenPosition(hand.CoinSpawnDirection, MiscObjects.CanvasRectT.GetSize());
-            coin.MoveTo(hand.RectT,CoinMoveTime,()=>hand.CoinCount++);
+            hand.CoinCount++;
+            coin.MoveTo(hand.RectT,CoinMoveTime,()=>{});
 			SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Other.Coin);
             StartCoroutine(Coro_OpenCloseHand (hand, CoinMoveTime - OpenCloseHandTime));
 		}
@@ -314,7 +314,8 @@ namespace DralaTix.Game.CoinTrade {
 			var coin = Prefabs.Coin.InstantiateUI<Coin>(NonAction.Folder_Coins);
 			coin.Construct(this);
 			coin.RectT.localPosition = sourceHand.RectT.localPosition;
-			coin.MoveTo(targetHand.RectT, CoinMoveTime,()=>targetHand.CoinCount++);
+			targetHand.CoinCount++;
+			coin.MoveTo(targetHand.RectT, CoinMoveTime,()=>{});
 			sourceHand.OpenClose ();
 			SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Other.Blob);
             StartCoroutine(Coro_OpenCloseHand (targetHand, CoinMoveTime - OpenCloseHandTime));
