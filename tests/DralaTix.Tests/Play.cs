@@ -20,12 +20,13 @@ namespace DralaTix.Tests
             get { return CoreManager.Inst; }
         }
 
-        // A fresh start: the stand-in's state (objects, time, PlayerPrefs, recordings), the game's one static (CoreManager.Inst),
+        // A fresh start: the stand-in's state (objects, time, PlayerPrefs, recordings, the random sequence), the game's one static (CoreManager.Inst),
         // the last game scene's head, and the web calls (to game-server.example) sent to a closed local port, so they fail at once.
         // A test with a server stand-in sets http_proxy after this.
         public static void Reset()
         {
             StandIn.Reset();
+            UnityEngine.Random.InitState(1);
             CoreManager.Inst = null;
             GameSceneBase.Head = null;
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
