@@ -134,7 +134,7 @@ namespace DralaTix.Game.RouteTracker {
 			StartCoroutine(Coro_Click_Grid(point, true));
 		}
 		private IEnumerator Coro_Click_Grid(Point point, bool didClick) {
-			if(didClick && MiscObjects.TimeBar.enabled == false) { yield break; }
+			if(MiscObjects.TimeBar.enabled == false) { yield break; }
 			MiscObjects.TimeBar.StopTimer();
 
 			popUps = new List<ResultPopup>();

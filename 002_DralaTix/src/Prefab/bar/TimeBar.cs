@@ -5,7 +5,7 @@ namespace DralaTix.Prefab.bar
 {
     /// <summary>
     /// Counts the time down while enabled (StartTimer / StopTimer).
-    /// At zero it disables itself and invokes OnTimeUp.
+    /// At zero it invokes OnTimeUp, then disables itself unless a handler filled it again.
     /// </summary>
     public class TimeBar : MonoBehaviour
     {
@@ -53,8 +53,9 @@ namespace DralaTix.Prefab.bar
 
             if (CurTime <= 0f)
             {
-                enabled = false;
                 OnTimeUp.Invoke();
+                // still running while its handlers run; stopped unless one of them filled it again
+                if (CurTime <= 0f) enabled = false;
             }
         }
     }
