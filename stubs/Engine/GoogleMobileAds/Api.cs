@@ -6,7 +6,6 @@ namespace GoogleMobileAds.Api
 {
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 
@@ -85,7 +84,6 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId)
         {
             AdUnitId = adUnitId;
-            AdMobStandIn.interstitials.Add(this);
         }
 
 #pragma warning disable CS0067
@@ -120,22 +118,15 @@ namespace GoogleMobileAds.Api
     public static class AdMobStandIn
     {
         internal static readonly List<BannerView> banners = new List<BannerView>();
-        internal static readonly List<InterstitialAd> interstitials = new List<InterstitialAd>();
 
         public static IReadOnlyList<BannerView> Banners
         {
             get { return banners; }
         }
 
-        public static IReadOnlyList<InterstitialAd> Interstitials
-        {
-            get { return interstitials; }
-        }
-
         internal static void ResetState()
         {
             banners.Clear();
-            interstitials.Clear();
         }
     }
 }

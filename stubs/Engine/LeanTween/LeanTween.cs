@@ -5,7 +5,6 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-    notUsed,
     linear,
     easeOutQuad,
     easeInQuad,

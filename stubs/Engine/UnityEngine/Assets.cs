@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4,
         DXT1 = 10
     }
 
@@ -108,24 +106,17 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         private Texture2D tex;
-        private Rect area;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite sprite = new Sprite();
             sprite.tex = texture;
-            sprite.area = rect;
             return sprite;
         }
 
         public Texture2D texture
         {
             get { return tex; }
-        }
-
-        public Rect rect
-        {
-            get { return area; }
         }
     }
 

@@ -50,11 +50,6 @@ namespace UnityEngine
             ownerObject.GetComponentsInChildren(results);
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            ownerObject.GetComponentsInChildren(includeInactive, results);
-        }
-
         public T GetComponentInParent<T>()
         {
             return ownerObject.GetComponentInParent<T>();

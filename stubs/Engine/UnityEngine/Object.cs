@@ -73,11 +73,6 @@ namespace UnityEngine
             PlayerLoop.DestroyNow(obj);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original);

@@ -41,24 +41,6 @@ namespace UnityEngine
             return values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Load();
-            values[key] = value;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            Load();
-            object v;
-            return values.TryGetValue(key, out v) && v is float f ? f : defaultValue;
-        }
-
         public static void SetString(string key, string value)
         {
             Load();
@@ -87,12 +69,6 @@ namespace UnityEngine
         {
             Load();
             values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Load();
-            values.Clear();
         }
 
         // Writes the values to FilePath as {"key": {"int"|"float"|"string": value}, ...}.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Screen (size and dpi set by the host with StandIn.SetScreen; an explicit orientation turns the screen).
+// Stand-in for Unity's UnityEngine.Screen (1080x1920 at 420 dpi, as StandIn.Reset sets it; an explicit orientation turns the screen).
 namespace UnityEngine
 {
     public enum ScreenOrientation

@@ -234,12 +234,6 @@ namespace UnityEngine
 
         // ----- device, screen, input -----
 
-        // Screen.width/height/dpi; the root Canvas RectTransforms take the new size (OnRectTransformDimensionsChange is sent).
-        public static void SetScreen(int width, int height, float dpi = Screen.DefaultDpi)
-        {
-            Screen.Set(width, height, dpi);
-        }
-
         // Input.GetKeyDown(key) is true during the next frame only.
         public static void PressKey(KeyCode key)
         {
@@ -264,12 +258,6 @@ namespace UnityEngine
             set { SystemInfo.deviceId = value; }
         }
 
-        public static NetworkReachability InternetReachability
-        {
-            get { return Application.reachability; }
-            set { Application.reachability = value; }
-        }
-
         // ----- what the game did -----
 
         public static IReadOnlyList<string> OpenedUrls
@@ -290,12 +278,6 @@ namespace UnityEngine
         public static IReadOnlyList<string> AnimatorTriggers(Animator animator)
         {
             return animator.triggers;
-        }
-
-        // What a controller's transition would do: GetCurrentAnimatorStateInfo(layer).IsName(state) becomes true.
-        public static void SetAnimatorState(Animator animator, int layer, string state)
-        {
-            animator.states[layer] = state;
         }
 
         // ----- pointer events (to the first handler from target up its parents, as ExecuteEvents does) -----
@@ -324,12 +306,6 @@ namespace UnityEngine
         {
             PointerEventData data = Pointer(target, position, Vector2.zero);
             return PointerDispatch.Execute<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
-        }
-
-        public static GameObject BeginDrag(GameObject target, Vector2? position = null)
-        {
-            PointerEventData data = Pointer(target, position, Vector2.zero);
-            return PointerDispatch.Execute<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
         }
 
         public static GameObject Drag(GameObject target, Vector2 position, Vector2 delta)

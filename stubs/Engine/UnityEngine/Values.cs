@@ -128,17 +128,6 @@ namespace UnityEngine
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
 
-        public static bool operator ==(Vector3 lhs, Vector3 rhs)
-        {
-            Vector3 d = lhs - rhs;
-            return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f;
-        }
-
-        public static bool operator !=(Vector3 lhs, Vector3 rhs)
-        {
-            return !(lhs == rhs);
-        }
-
         public override bool Equals(object other)
         {
             return other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
@@ -179,11 +168,6 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z)
         {
             return Multiply(Multiply(AxisAngle(0, y), AxisAngle(1, x)), AxisAngle(2, z));
-        }
-
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
         }
 
         public Vector3 eulerAngles
@@ -295,18 +279,6 @@ namespace UnityEngine
             return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
         }
 
-        public float x
-        {
-            get { return xPos; }
-            set { xPos = value; }
-        }
-
-        public float y
-        {
-            get { return yPos; }
-            set { yPos = value; }
-        }
-
         public float width
         {
             get { return w; }
@@ -362,34 +334,16 @@ namespace UnityEngine
     public struct Bounds
     {
         private Vector3 centerV;
-        private Vector3 extentsV;
 
         public Bounds(Vector3 center, Vector3 size)
         {
             centerV = center;
-            extentsV = size * 0.5f;
         }
 
         public Vector3 center
         {
             get { return centerV; }
             set { centerV = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return extentsV * 2f; }
-            set { extentsV = value * 0.5f; }
-        }
-
-        public Vector3 min
-        {
-            get { return centerV - extentsV; }
-        }
-
-        public Vector3 max
-        {
-            get { return centerV + extentsV; }
         }
     }
 
@@ -473,11 +427,6 @@ namespace UnityEngine
         public static implicit operator Color32(Color c)
         {
             return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
-
-        public static implicit operator Color(Color32 c)
-        {
-            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
         }
 
         private static byte ToByte(float f)

@@ -42,11 +42,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
 
-        public bool isDone
-        {
-            get { return done; }
-        }
-
         public override bool keepWaiting
         {
             get { return !done; }
@@ -58,24 +53,9 @@ namespace UnityEngine
             get { return done ? failure : null; }
         }
 
-        public byte[] bytes
-        {
-            get { return done ? body : new byte[0]; }
-        }
-
         public string text
         {
             get { return done ? Encoding.UTF8.GetString(body) : ""; }
-        }
-
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(2, 2);
-                LoadImageIntoTexture(t);
-                return t;
-            }
         }
 
         public void LoadImageIntoTexture(Texture2D tex)

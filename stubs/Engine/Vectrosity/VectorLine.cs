@@ -14,7 +14,6 @@ namespace Vectrosity
     public enum Joins
     {
         Fill,
-        Weld,
         None
     }
 

@@ -24,15 +24,6 @@ namespace UnityEngine.Events
             }
         }
 
-        protected void Remove(Delegate call)
-        {
-            int i = listeners.LastIndexOf(call);
-            if (i >= 0)
-            {
-                listeners.RemoveAt(i);
-            }
-        }
-
         public void RemoveAllListeners()
         {
             listeners.Clear();
@@ -42,11 +33,6 @@ namespace UnityEngine.Events
         protected Delegate[] Calls
         {
             get { return listeners.ToArray(); }
-        }
-
-        internal int ListenerCount
-        {
-            get { return listeners.Count; }
         }
 
         // The copy Instantiate makes: same listeners, a listener's target object mapped to its clone.
@@ -78,11 +64,6 @@ namespace UnityEngine.Events
             Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate d in Calls)
@@ -100,11 +81,6 @@ namespace UnityEngine.Events
             Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            Remove(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (Delegate d in Calls)
@@ -120,11 +96,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0, T1> call)
         {
             Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            Remove(call);
         }
 
         public void Invoke(T0 arg0, T1 arg1)
