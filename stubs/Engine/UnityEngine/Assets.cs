@@ -1,5 +1,4 @@
-// Stand-in for Unity's assets and plain components: Sprite, Texture2D (reads a PNG/JPEG's size), Material, AudioClip, AudioSource, AudioListener, Camera, Canvas, ParticleSystem, Animator.
-using System.Collections.Generic;
+// Stand-in for Unity's assets and plain components: Sprite, Texture2D (reads a PNG/JPEG's size), Material, AudioClip, AudioSource, AudioListener, Camera, Canvas, ParticleSystem.
 
 namespace UnityEngine
 {
@@ -154,46 +153,5 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public float emissionRate { get; set; }
-    }
-
-    public struct AnimatorStateInfo
-    {
-        internal string stateName;
-
-        public bool IsName(string name)
-        {
-            return stateName != null && stateName == name;
-        }
-    }
-
-    // Records triggers and the state set by Play/CrossFade per layer; nothing is animated.
-    public sealed class Animator : Behaviour
-    {
-        internal readonly List<string> triggers = new List<string>();
-        internal readonly Dictionary<int, string> states = new Dictionary<int, string>();
-
-        public float speed { get; set; } = 1f;
-
-        public void SetTrigger(string name)
-        {
-            triggers.Add(name);
-        }
-
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            states[layer < 0 ? 0 : layer] = stateName;
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset)
-        {
-            states[layer < 0 ? 0 : layer] = stateName;
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            string state;
-            states.TryGetValue(layerIndex, out state);
-            return new AnimatorStateInfo { stateName = state };
-        }
     }
 }

@@ -305,7 +305,7 @@ namespace UnityEngine
             return list;
         }
 
-        // One frame: Start for the new, Update, coroutines, tweens, layout, end-of-frame destroys.
+        // One frame: Start for the new, Update, coroutines, animators, tweens, layout, end-of-frame destroys.
         internal static void RunFrame()
         {
             for (int pass = 0; pass < 10; pass++)
@@ -333,6 +333,16 @@ namespace UnityEngine
                 }
             }
             CoroutineRunner.Resume();
+            foreach (GameObject go in objects.ToArray())
+            {
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c is Animator animator && animator.clips.Count > 0 && !animator.isDestroyed)
+                    {
+                        animator.Tick();
+                    }
+                }
+            }
             if (LateFrame != null)
             {
                 LateFrame();

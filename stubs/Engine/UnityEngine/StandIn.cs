@@ -275,6 +275,25 @@ namespace UnityEngine
             get { return Handheld.vibrations; }
         }
 
+        // ----- animator clips -----
+
+        // Gives the Animator's controller a clip (Instantiate copies it): SetTrigger(trigger), or Play(state), makes `state` the
+        // current state and, `seconds` into the clip, calls `function` (if given) on the GameObject's behaviours, with `argument`
+        // (an int or a string) if the function takes one. Another call with the same trigger adds another event to that clip.
+        // trigger null: the default state, played whenever the Animator starts running.
+        public static void AddClip(Animator animator, string trigger, string state, float seconds, string function = null, object argument = null)
+        {
+            animator.clips.Add(new ClipEvent
+            {
+                trigger = trigger,
+                state = state,
+                time = seconds,
+                function = function,
+                intParameter = argument is int i ? i : 0,
+                stringParameter = argument as string
+            });
+        }
+
         public static IReadOnlyList<string> AnimatorTriggers(Animator animator)
         {
             return animator.triggers;
