@@ -107,6 +107,24 @@ namespace Host
             });
         }
 
+        // The ResultPopup prefab: ResultPopup and PopupAndDestroy on one object with its Animator, whose default clip pops it in
+        // (then it stays Time_Stay) and whose "hide" clip pops it out and destroys it. `wire` sets the prefab's own values.
+        public static GameObject ResultPopup(Action<ResultPopup> wire = null)
+        {
+            return Kit.Go<ResultPopup>("ResultPopup", r =>
+            {
+                r.PopupAndDestroy = r.gameObject.AddComponent<PopupAndDestroy>();
+                r.PopupAndDestroy.Animator = r.gameObject.AddComponent<Animator>();
+                r.PopupAndDestroy.AnimationSpeed = 1f;
+                StandIn.AddClip(r.PopupAndDestroy.Animator, null, "PopIn", 0.25f, "Anim_PopInDone");
+                StandIn.AddClip(r.PopupAndDestroy.Animator, "hide", "PopOut", 0.25f, "Anim_PopOutDone");
+                if (wire != null)
+                {
+                    wire(r);
+                }
+            });
+        }
+
         public static BonusUI BonusUI(Transform parent)
         {
             return Kit.Child<BonusUI>(parent, "BonusUI", b => b.Bar_Combo = Screens.Bar(b.transform, "Bar_Combo"));

@@ -47,6 +47,9 @@ namespace Host
                     });
                     m.ActionButtons = Kit.Child<ActionButtons>(m.transform, "ActionButtons", a =>
                     {
+                        a.Animator = a.gameObject.AddComponent<Animator>();
+                        StandIn.AddClip(a.Animator, "show", "Show", 0.25f, "OnShowDone");
+                        StandIn.AddClip(a.Animator, "hide", "Hide", 0.25f, "OnHideDone");
                         a.Color_Normal = Color.white;
                         a.Color_Correct = Color.green;
                         a.Color_InCorrect = Color.red;

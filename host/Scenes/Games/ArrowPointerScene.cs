@@ -22,6 +22,8 @@ namespace Host
                     m.Prefab_ArrowObjects = new[] { Kit.Go<AP.ArrowObject>("ArrowObject", a =>
                     {
                         a.StackYSize = 1.5f;
+                        a.Animator = a.gameObject.AddComponent<Animator>();
+                        StandIn.AddClip(a.Animator, "hide", "Hide", 0.2f, "OnHideDone");
                         a.WidthRatio = 3f;
                         a.Arrows = new RectTransform[5];
                         for (int i = 0; i < 5; i++)
@@ -38,7 +40,7 @@ namespace Host
                     m.MiscObjects.CountdownTimer = GameSceneBase.ReadyGo(m.transform);
                     m.MiscObjects.BonusUI = GameSceneBase.BonusUI(m.transform);
                     // a popup of its own size (not stretched): it is moved from the arrow to the whole ArrowArea
-                    m.MiscObjects.Prefab_ResultPopup = Kit.Go<ResultPopup>("ResultPopup", r =>
+                    m.MiscObjects.Prefab_ResultPopup = GameSceneBase.ResultPopup(r =>
                     {
                         RectTransform rt = (RectTransform)r.transform;
                         rt.anchorMin = rt.anchorMax = new Vector2(0.5f, 0.5f);

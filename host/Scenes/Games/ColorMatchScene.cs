@@ -2,7 +2,6 @@
 // boxes (one per round) with their Start buttons, the 45 s TimeBar, the Yes/No buttons and the card prefab.
 using BrainPacket.Mid;
 using DralaTix.GameMisc;
-using DralaTix.Prefab;
 using UnityEngine;
 using UnityEngine.UI;
 using CM = DralaTix.Game.ColorMadness;
@@ -22,8 +21,12 @@ namespace Host
                 {
                     h.ColorData.Add(new CM.ColorData { ColorEnum = (CM.ColorEnum)i, Color = colors[i] });
                 }
-                h.Prefab_ColorObj = Kit.Go<CM.ColorObject>("ColorObject");
-                h.MiscObjects.Prefab_ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                h.Prefab_ColorObj = Kit.Go<CM.ColorObject>("ColorObject", c =>
+                {
+                    c.Animator = c.gameObject.AddComponent<Animator>();
+                    StandIn.AddClip(c.Animator, "fadeout", "FadeOut", 0.2f, "FadeOutDone");
+                });
+                h.MiscObjects.Prefab_ResultPopup = GameSceneBase.ResultPopup();
                 h.MiscObjects.TimeBar = GameSceneBase.TimeBar(h.transform, 45f, h.OnGameDone);
                 h.MiscObjects.CountdownTimer = GameSceneBase.ReadyGo(h.transform);
                 h.MiscObjects.BonusUI = GameSceneBase.BonusUI(h.transform);

@@ -3,7 +3,6 @@
 using BrainPacket.Mid;
 using DralaTix.GameMisc;
 using DralaTix.Game.CubeMapper;
-using DralaTix.Prefab;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,7 +21,7 @@ namespace Host
                     ActionObjectRefs refs = m.ActionObjectRefs;
                     misc.TimeBar = GameSceneBase.TimeBar(m.transform, 30f, m.OnTimeOut);
                     misc.ReadyGo = GameSceneBase.ReadyGo(m.transform);
-                    misc.Prefab_ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    misc.Prefab_ResultPopup = GameSceneBase.ResultPopup();
                     misc.ShowHide_StartPanel = Kit.Child<ShowHide>(m.transform, "StartPanel", p =>
                     {
                         Kit.Child<Button>(p.transform, "Button_Normal", b => b.onClick.AddListener(() => m.Click_Start(false)));

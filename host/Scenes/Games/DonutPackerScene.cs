@@ -19,7 +19,7 @@ namespace Host
                 {
                     m.MiscObjects.TimeBar = GameSceneBase.TimeBar(m.transform, 60f, m.OnGameDone);
                     m.MiscObjects.ReadyGo = GameSceneBase.ReadyGo(m.transform);
-                    m.MiscObjects.Prefab_ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    m.MiscObjects.Prefab_ResultPopup = GameSceneBase.ResultPopup();
                     GameObject suitcase = Suitcase();
                     m.MiscObjects.Prefab_EasySuitcases = new[] { suitcase };
                     m.MiscObjects.Prefab_MediumSuitcases = new[] { suitcase };
@@ -40,6 +40,11 @@ namespace Host
             return Kit.Go<Suitcase>("Suitcase", s =>
             {
                 s.Animator = s.GetComponent<Animator>();
+                // closing folds each bag but the main one onto its child bag, then the suitcase is packed
+                StandIn.AddClip(s.Animator, "close", "Close", 0.2f, "Anim_OnBagClose", 0);
+                StandIn.AddClip(s.Animator, "close", "Close", 0.4f, "Anim_OnPackedDone");
+                // flipped and turned by 0 or 180 degrees at the start, not by 90: the suitcase is stretched over its area
+                s.gameObject.AddComponent<SuitcaseStartRotator>();
                 RectTFly fly = s.gameObject.AddComponent<RectTFly>();
                 fly.RectT = (RectTransform)s.transform;
                 fly.FlyTime = 0.3f;

@@ -2,7 +2,6 @@
 // the top (even?) and bottom (vowel?) item folders with their help texts, and the Item and ResultPopup prefabs.
 using BrainPacket.Mid;
 using DralaTix.GameMisc;
-using DralaTix.Prefab;
 using UnityEngine.UI;
 using EV = DralaTix.Game.EvenAndVowel;
 
@@ -17,7 +16,7 @@ namespace Host
                 h => h.GameMGR = Kit.Child<EV.GameManager>(h.transform, "GameManager", m =>
                 {
                     m.Prefabs.Item = Kit.Go<EV.Item>("Item");
-                    m.Prefabs.ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    m.Prefabs.ResultPopup = GameSceneBase.ResultPopup();
                     m.MiscObjects.TimeBar = GameSceneBase.TimeBar(m.transform, 60f, m.OnTimeDone);
                     m.MiscObjects.ReadyGo = GameSceneBase.ReadyGo(m.transform);
                     m.MiscObjects.BonusUI = GameSceneBase.BonusUI(m.transform);

@@ -28,6 +28,8 @@ namespace Host
                         {
                             t.Button = t.gameObject.AddComponent<Button>();
                             t.Button.onClick.AddListener(t.Click);
+                            t.Animator = t.gameObject.AddComponent<Animator>();
+                            StandIn.AddClip(t.Animator, "size_hide", "Size_Hide", 0.2f, "OnHideDone");
                         });
                     });
                     m.Prefab_Player = Kit.Go<Player>("Player", p =>
@@ -35,7 +37,13 @@ namespace Host
                         p.GameMGR = m;
                         p.Speed = 5f;
                     });
-                    m.Pref_Flag = Kit.Go<Flag>("Flag");
+                    // its Animator, off until Highlight, plays the highlight once and turns itself off
+                    m.Pref_Flag = Kit.Go<Flag>("Flag", f =>
+                    {
+                        f.Animator = f.gameObject.AddComponent<Animator>();
+                        f.Animator.enabled = false;
+                        StandIn.AddClip(f.Animator, null, "Highlight", 0.5f, "HighlightDone");
+                    });
                     m.Fader_TextTileCountBeforeAction = Kit.Child<ShowHide>(m.transform, "Fader_TextTileCountBeforeAction",
                         f => f.gameObject.AddComponent<TMPro.TextMeshProUGUI>());
                     Kit.Child<Button>(m.transform, "Button_Start", b => b.onClick.AddListener(m.Click_Start));

@@ -24,7 +24,12 @@ namespace Host
                         {
                             g.RectT = (RectTransform)g.transform;
                             g.GridLayoutGroup = g.GetComponent<GridLayoutGroup>();
-                            g.Prefab_CellObj = Kit.Go<Cell>("Cell", c => c.GameMGR = m);
+                            g.Prefab_CellObj = Kit.Go<Cell>("Cell", c =>
+                            {
+                                c.GameMGR = m;
+                                c.Animator = c.gameObject.AddComponent<Animator>();
+                                StandIn.AddClip(c.Animator, "size_hide", "Size_Hide", 0.2f, "OnHideDone");
+                            });
                         });
                         t.GridBestFitBG = Kit.Child<GridBestFitBG>(t.transform, "GridBestFitBG", b => b.OGrid = t.GridBestFit);
                     });

@@ -28,7 +28,7 @@ namespace Host
                         new ItemPrefabs { Prefab_Items = new[] { Item("Item_Cross", 2), Item("Item_Star", 3) } },
                         new ItemPrefabs { Prefab_Items = new[] { Item("Item_House", 4), Item("Item_Tree", 5) } },
                     };
-                    m.Prefabs.ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    m.Prefabs.ResultPopup = GameSceneBase.ResultPopup();
                     m.NonAction.StartPanel = Kit.Child<ShowHide>(m.transform, "StartPanel", p =>
                     {
                         m.NonAction.SliderLevel = Kit.Child<SliderText>(p.transform, "SliderLevel",

@@ -24,7 +24,7 @@ namespace Host
                     m.Color_Point = new Color(1f, 0.6f, 0.2f);
                     m.Prefab_Arrow = Kit.Go<Arrow>("Arrow");
                     m.NonActionsObject.ArrowObjectParent = Kit.Stretch(Kit.Child<RectTransform>(m.transform, "ArrowObjectParent").transform);
-                    m.MiscObjects.Prefab_ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    m.MiscObjects.Prefab_ResultPopup = GameSceneBase.ResultPopup();
                     m.MiscObjects.TimeBar = GameSceneBase.TimeBar(m.transform, 60f, m.OnGameDone);
                     m.MiscObjects.CountdownTimer = GameSceneBase.ReadyGo(m.transform);
                     m.MiscObjects.BonusUI = GameSceneBase.BonusUI(m.transform);

@@ -24,7 +24,7 @@ namespace Host
                         g.CellCountY = 5;
                     });
                     m.Prefabs.TurnPoint = Kit.Go<TurnPoint>("TurnPoint");
-                    m.Prefabs.ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    m.Prefabs.ResultPopup = GameSceneBase.ResultPopup();
                     m.MiscObjects.ReadyGo = GameSceneBase.ReadyGo(m.transform);
                     m.MiscObjects.TimeBar = GameSceneBase.TimeBar(m.transform, 10f, m.TimeOut);
                     m.MiscObjects.StartBox = Kit.Child<ShowHide>(m.transform, "StartBox", s =>

@@ -26,7 +26,7 @@ namespace Host
                         i.GameMGR = m;
                         i.gameObject.AddComponent<Button>().onClick.AddListener(i.Click);
                     });
-                    m.Prefabs.ResultPopup = Kit.Go<ResultPopup>("ResultPopup");
+                    m.Prefabs.ResultPopup = GameSceneBase.ResultPopup();
                     m.MiscObjects.ItemsGrid = Kit.Child<RectTransform>(m.transform, "ItemsGrid", g =>
                     {
                         for (int k = 0; k < 25; k++)

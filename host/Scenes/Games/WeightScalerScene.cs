@@ -1,4 +1,4 @@
-// WeightScaler's scene: the HeadManager with its GameManager, the start panel (Level slider, Start button), the countdown,
+// WeightScaler's scene: the HeadManager with its GameManager, the start panel (Level slider, Start button, tips), the countdown,
 // the TimeBar (time up: ApplyResult), the seesaw area (a GridLayoutGroup2 beside it), the answer DragList, the SlideUnlock
 // whose unlock applies the order, the Continue button, the level note, seven item sprites, and the WeightScale,
 // AnswerButton and item Image prefabs.
@@ -76,8 +76,21 @@ namespace Host
                             s.OnValueChange.AddListener(p.OnLevelChange);
                         });
                         Kit.Child<Button>(p.transform, "Button_Start", b => b.onClick.AddListener(m.Click_StartGame));
+                        // the tips above Easy are locked until the level reached allows them (Construct unlocks them)
+                        p.Button_TipNormal = Kit.Child<Button>(p.transform, "Button_TipNormal", b => b.interactable = false);
+                        p.Button_TipHard = Kit.Child<Button>(p.transform, "Button_TipHard", b => b.interactable = false);
+                        p.Button_TipVeryHard = Kit.Child<Button>(p.transform, "Button_TipVeryHard", b => b.interactable = false);
                     });
-                    m.Prefabs.WeightScale = Kit.Go<WS.WeightScale>("WeightScale");
+                    // shown by its default clip, tipped by "left" or "right" (a balanced one stays level), hidden and destroyed by "hide"
+                    m.Prefabs.WeightScale = Kit.Go<WS.WeightScale>("WeightScale", w =>
+                    {
+                        w.WinSide = WS.WinSide.Equal;
+                        w.Animator = w.gameObject.AddComponent<Animator>();
+                        StandIn.AddClip(w.Animator, null, "Show", 0.25f, "Anim_OnShowDone");
+                        StandIn.AddClip(w.Animator, "left", "Left", 0.25f);
+                        StandIn.AddClip(w.Animator, "right", "Right", 0.25f);
+                        StandIn.AddClip(w.Animator, "hide", "Hide", 0.25f, "Anim_OnHideDone");
+                    });
                     m.Prefabs.Image = Kit.Go<Image>("Image");
                     m.Prefabs.AnswerButton = Kit.Go<WS.AnswerButton>("AnswerButton", a =>
                     {

@@ -12,19 +12,6 @@ namespace DralaTix.Tests
 {
     public class AlphabetSortTests
     {
-        // What the Animator does for ActionButtons: the hide or show animation it was told to play ends (animation event).
-        private static void Animate(ActionButtons a)
-        {
-            if (StandIn.AnimatorTriggers(a.Animator).LastOrDefault() == "hide")
-            {
-                a.OnHideDone();
-            }
-            if (StandIn.AnimatorTriggers(a.Animator).LastOrDefault() == "show")
-            {
-                a.OnShowDone();
-            }
-        }
-
         private static GameManager StartLevel1()
         {
             GameManager m = Play.LoadGame<HeadManager>(GameEnum.AlphabetSort).GameMGR;
@@ -35,8 +22,7 @@ namespace DralaTix.Tests
         // Ready, the 3-2-1 countdown, the first letter and its four letters.
         private static void Ready(GameManager m)
         {
-            Play.Click(m.MiscRef.Button_Ready.GetComponent<Button>(), 3.5f);
-            Animate(m.ActionButtons);
+            Play.Click(m.MiscRef.Button_Ready.GetComponent<Button>(), 3.8f);
         }
 
         // The right gap is the count of the four letters shown before the shown letter.
@@ -44,8 +30,7 @@ namespace DralaTix.Tests
         {
             char letter = m.CurChar.Text.text[0];
             int gap = m.ActionButtons.Texts.Count(t => t.text[0] < letter);
-            Play.Click(m.ActionButtons.Buttons[right ? gap : (gap + 1) % 5], 0.1f);
-            Animate(m.ActionButtons);
+            Play.Click(m.ActionButtons.Buttons[right ? gap : (gap + 1) % 5], 0.6f);
         }
 
         private static void WinMixes(GameManager m, int from)

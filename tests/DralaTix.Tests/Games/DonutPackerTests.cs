@@ -12,7 +12,7 @@ namespace DralaTix.Tests.Games
     public class DonutPackerTests
     {
         // Moves the donut to the spot (the game's own target, or another free spot), taps it again to close the suitcase,
-        // and plays the close animation's events.
+        // and waits for the suitcase's close animation to fold it and tell it packed.
         private static void Pack(GameManager m, bool right)
         {
             Suitcase s = m.CurSuitcase;
@@ -26,9 +26,7 @@ namespace DralaTix.Tests.Games
             }
             StandIn.PointerDown(button);
             Assert.False(m.MiscObjects.TimeBar.enabled);
-            s.Anim_OnBagClose(0);
-            s.Anim_OnPackedDone();
-            Play.Seconds(1f);
+            Play.Seconds(1.5f);
             Assert.NotSame(s, m.CurSuitcase);
         }
 

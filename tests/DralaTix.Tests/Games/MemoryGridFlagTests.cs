@@ -1,5 +1,6 @@
-// MemoryGridFlag played through the main scene: a path drawn to the flag round the flashed tiles, the tiles found, a path
-// across a bad tile, eight rounds to GameOver; and the round generator (start, flag, bad tiles that leave a path).
+// MemoryGridFlag played through the main scene: a step onto a tile and back, a path drawn to the flag round the flashed tiles,
+// the tiles found, a path across a bad tile, eight rounds to GameOver; and the round generator (start, flag, bad tiles that
+// leave a path).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,7 +91,13 @@ namespace DralaTix.Tests.Games
             Assert.Equal(3, m.Level);
             HashSet<Point> bad = Get<HashSet<Point>>(m, "targetPoints");
 
-            Drag(m, SafePath(m.Tiles.GetLength(0), m.Tiles.GetLength(1), Get<Point>(m, "startPlayerPoint"), Get<Point>(m, "flagPoint"), bad));
+            Point start = Get<Point>(m, "startPlayerPoint");
+            List<Point> safe = SafePath(m.Tiles.GetLength(0), m.Tiles.GetLength(1), start, Get<Point>(m, "flagPoint"), bad);
+            // onto the first tile and back: the tile hides, then shows normal, and can be walked onto again
+            Drag(m, new List<Point> { safe[0], start });
+            Play.Seconds(0.5f);
+            Assert.Equal(ShowType.Normal, m.Tiles[safe[0].X, safe[0].Y].CurShowType);
+            Drag(m, safe);
             Until(() => m.curActionType == ActionType.Finding);
             Assert.Equal(50 * 3, m.Score);
             foreach (Point p in bad.ToList())

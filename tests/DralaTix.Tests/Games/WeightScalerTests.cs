@@ -38,14 +38,40 @@ namespace DralaTix.Tests
             Play.Seconds(1f);
         }
 
+        // The order, lightest first (or last), that the seesaws on screen show: each plate's items named by the answer button of
+        // the same picture, each seesaw's tilt read off its Animator; the one order whose rising weights fit every seesaw.
         private static List<char> Lightest(WS.GameManager game, bool first)
         {
-            List<char> order = game.ItemIDs.Select(id => id.CharID).ToList();
+            Dictionary<Sprite, char> names = game.MiscObjects.DragList.DragItems.Select(d => d.GetComponent<WS.AnswerButton>())
+                .ToDictionary(a => a.Image.sprite, a => a.ItemID.CharID);
+            Func<WS.Plate, List<char>> items = plate => plate.GetComponentsInChildren<UnityEngine.UI.Image>().Select(i => names[i.sprite]).ToList();
+            List<WS.SeesawInfo> shown = game.MiscObjects.WeightScaleArea.GetComponentsInChildren<WS.WeightScale>().Select(w => new WS.SeesawInfo(
+                items(w.PlateLeft), items(w.PlateRight), w.Animator.GetCurrentAnimatorStateInfo(0).IsName("Left") ? WS.WinSide.Left
+                : w.Animator.GetCurrentAnimatorStateInfo(0).IsName("Right") ? WS.WinSide.Right : WS.WinSide.Equal)).ToList();
+            Func<List<char>, List<char>, List<char>> ranks = (order, side) => side.Select(c => (char)('a' + order.IndexOf(c))).ToList();
+            List<char> fit = Assert.Single(Orders(names.Values.ToList()), order => Weigh(shown.Select(s =>
+                new WS.SeesawInfo(ranks(order, s.LeftItems), ranks(order, s.RightItems), s.WinSide)).ToList(), new int[order.Count], 0, 60));
             if (!first)
             {
-                order.Reverse();
+                fit.Reverse();
             }
-            return order;
+            return fit;
+        }
+
+        private static IEnumerable<List<char>> Orders(List<char> items)
+        {
+            if (items.Count == 0)
+            {
+                yield return new List<char>();
+            }
+            foreach (char c in items)
+            {
+                foreach (List<char> rest in Orders(items.Where(i => i != c).ToList()))
+                {
+                    rest.Insert(0, c);
+                    yield return rest;
+                }
+            }
         }
 
         private static void Continue(WS.GameManager game)
@@ -58,6 +84,7 @@ namespace DralaTix.Tests
         {
             Play.Start();
             WS.GameManager game = Play.LoadGame<WS.HeadManager>(GameEnum.WeightScaler).GameMGR;
+            Assert.False(game.NonAction.StartPanel.Button_TipNormal.interactable);
             Play.Click(game.NonAction.StartPanel.GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "Button_Start"), 4f);
             Assert.Equal(2, game.ItemIDs.Count);
             Assert.True(game.MiscObjects.TimeBar.enabled);
