@@ -82,7 +82,7 @@ namespace Host
             return head;
         }
 
-        // Shared widgets: ReadyGo (inactive until StartCountdown), TimeBar with its ValueBar (OnTimeUp calls onTimeUp), BonusUI.
+        // Shared widgets: ReadyGo (inactive until StartCountdown), TimeBar with its ValueBar (OnTimeUp calls onTimeUp), Keypad, BonusUI.
         public static ReadyGo ReadyGo(Transform parent)
         {
             ReadyGo r = Kit.Child<ReadyGo>(parent, "ReadyGo");
@@ -104,6 +104,23 @@ namespace Host
                 {
                     t.OnTimeUp.AddListener(onTimeUp);
                 }
+            });
+        }
+
+        // The Keypad with its keys: Button_0 to Button_9 (AddNumber), Button_PositiveNegative, Button_Clear, Button_Apply.
+        public static Keypad Keypad(Transform parent, Action<Keypad> wire)
+        {
+            return Kit.Child<Keypad>(parent, "Keypad", k =>
+            {
+                for (int i = 0; i < 10; i++)
+                {
+                    int n = i;
+                    Kit.Child<Button>(k.transform, "Button_" + n, b => b.onClick.AddListener(() => k.AddNumber(n)));
+                }
+                Kit.Child<Button>(k.transform, "Button_PositiveNegative", b => b.onClick.AddListener(k.Click_PositiveNegative));
+                Kit.Child<Button>(k.transform, "Button_Clear", b => b.onClick.AddListener(k.Clear));
+                Kit.Child<Button>(k.transform, "Button_Apply", b => b.onClick.AddListener(k.Click_Apply));
+                wire(k);
             });
         }
 

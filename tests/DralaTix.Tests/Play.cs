@@ -90,6 +90,16 @@ namespace DralaTix.Tests
             Seconds(wait);
         }
 
+        // A number typed on a Keypad as a player taps its keys (found by name under it): ± first if negative, the digits, then Apply.
+        public static void Type(DralaTix.Prefab.Keypad keypad, int value)
+        {
+            string[] digits = Mathf.Abs(value).ToString().Select(c => c.ToString()).ToArray();
+            foreach (string key in (value < 0 ? new[] { "PositiveNegative" } : new string[0]).Concat(digits).Concat(new[] { "Apply" }))
+            {
+                Click(keypad.transform.Find("Button_" + key), 0f);
+            }
+        }
+
         // From Login (or Login2): Play offline, to Home.
         public static void Offline()
         {

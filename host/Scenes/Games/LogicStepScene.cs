@@ -34,7 +34,7 @@ namespace Host
                     m.MiscObjects.LadderArea = Kit.Stretch(Kit.Child<RectTransform>(m.transform, "LadderArea"));
                     m.MiscObjects.TimeBar = GameSceneBase.TimeBar(m.transform, 50f, () => m.OnLadderDone(false));
                     m.MiscObjects.ReadyGo = GameSceneBase.ReadyGo(m.transform);
-                    m.MiscObjects.Keypad = Kit.Child<Keypad>(m.transform, "Keypad", k =>
+                    m.MiscObjects.Keypad = GameSceneBase.Keypad(m.transform, k =>
                     {
                         k.Activated = false;
                         k.OnApply.AddListener(m.OnKeypadEnter);

@@ -27,7 +27,7 @@ namespace Host
                     });
                     m.Misc.Folder_Boxes = Kit.Stretch(Kit.Child<RectTransform>(m.transform, "Folder_Boxes"));
                     m.Misc.TimeBar = GameSceneBase.TimeBar(m.transform, 60f, m.OnTimeUp);
-                    m.Misc.KeyPad = Kit.Child<Keypad>(m.transform, "Keypad", k => k.OnApply.AddListener(m.OnResultApply));
+                    m.Misc.KeyPad = GameSceneBase.Keypad(m.transform, k => k.OnApply.AddListener(m.OnResultApply));
                     m.NonAction.ReadyGo = GameSceneBase.ReadyGo(m.transform);
                     m.NonAction.SliderText = Kit.Child<SliderText>(m.transform, "SliderText", s => s.Slider = Kit.Child<Slider>(s.transform, "Slider", sl =>
                     {

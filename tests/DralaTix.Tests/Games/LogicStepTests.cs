@@ -22,15 +22,7 @@ namespace DralaTix.Tests
         // The keypad's sign and digit buttons, then Apply.
         private static void Enter(LS.GameManager game, int value)
         {
-            if (value < 0)
-            {
-                game.MiscObjects.Keypad.Click_PositiveNegative();
-            }
-            foreach (char c in Mathf.Abs(value).ToString())
-            {
-                game.MiscObjects.Keypad.AddNumber(c - '0');
-            }
-            game.MiscObjects.Keypad.Click_Apply();
+            Play.Type(game.MiscObjects.Keypad, value);
             Play.Seconds(0.1f);
         }
 

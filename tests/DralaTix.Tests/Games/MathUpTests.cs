@@ -22,11 +22,7 @@ namespace DralaTix.Tests
         // The keypad's digit buttons, then its Apply button.
         private static void Enter(MU.GameManager game, int value)
         {
-            foreach (char c in value.ToString())
-            {
-                game.Misc.KeyPad.AddNumber(c - '0');
-            }
-            game.Misc.KeyPad.Click_Apply();
+            Play.Type(game.Misc.KeyPad, value);
         }
 
         [Fact]
