@@ -167,7 +167,7 @@ namespace UnityEngine
         // Unity's order: a rotation about z, then about x, then about y.
         public static Quaternion Euler(float x, float y, float z)
         {
-            return Multiply(Multiply(AxisAngle(0, y), AxisAngle(1, x)), AxisAngle(2, z));
+            return Multiply(Multiply(AxisAngle(1, y), AxisAngle(0, x)), AxisAngle(2, z));
         }
 
         public Vector3 eulerAngles
