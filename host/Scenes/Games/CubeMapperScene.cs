@@ -1,8 +1,9 @@
-// CubeMapper: the start panel (normal, and hard mode behind its lock), Yes/No, the fold's visualisation (slider, continue),
-// the seven colours, the eight cube templates (layouts 0-7), the four bonus templates (100-103) and the cube.
+// CubeMapper: the start panel (normal, and hard mode behind its lock), Yes/No, the fold's visualisation (slider, continue, the drag
+// area that turns the template), the seven colours, the eight cube templates (layouts 0-7), the four bonus templates (100-103) and the cube.
 using BrainPacket.Mid;
 using DralaTix.GameMisc;
 using DralaTix.Game.CubeMapper;
+using DralaTix.Misc;
 using DralaTix.Prefab;
 using TMPro;
 using UnityEngine;
@@ -35,6 +36,8 @@ namespace Host
                     });
                     misc.Button_Yes = Kit.Child<Button>(m.transform, "Button_Yes", b => { b.enabled = false; b.onClick.AddListener(m.Click_Yes); });
                     misc.Button_No = Kit.Child<Button>(m.transform, "Button_No", b => { b.enabled = false; b.onClick.AddListener(m.Click_No); });
+                    refs.DragEventObject = Kit.Stretch(Kit.Child<DragEvent>(m.transform, "DragEventObject", d => d.OnDragUnityEvent.AddListener(m.OnScreenDrag)).transform).gameObject;
+                    refs.DragEventObject.SetActive(false);
                     refs.Slider_Visualize = Kit.Child<Slider>(m.transform, "Slider_Visualize", s => s.onValueChanged.AddListener(m.SetVisualizeNormalizedTime));
                     refs.Button_ContinueFromVisualize = Kit.Child<Button>(m.transform, "Button_ContinueFromVisualize",
                         b => b.onClick.AddListener(m.Click_ContinueFromVisualize));

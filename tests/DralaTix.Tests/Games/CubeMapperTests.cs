@@ -36,6 +36,14 @@ namespace DralaTix.Tests.Games
             Answer(m, true);
             Assert.Equal(150, m.Score);
             Assert.Equal(5, m.LivesBack);
+            // a drag up the screen while the fold is shown turns the template about x, 90 degrees a screen inch
+            Transform template = m.CubeTemplate.VisualizeTransform;
+            Assert.Equal(new Vector3(0f, 0f, 0f), template.eulerAngles);
+            GameObject drag = m.ActionObjectRefs.DragEventObject;
+            Assert.Same(drag, StandIn.Drag(drag, new Vector2(540f, 960f), new Vector2(0f, Screen.dpi / 3f)));
+            Assert.Equal(30f, template.eulerAngles.x, 3);
+            Assert.Equal(0f, template.eulerAngles.y, 3);
+            Assert.Equal(0f, template.eulerAngles.z, 3);
             Continue(m);
             Answer(m, false);
             Assert.Equal(150, m.Score);
