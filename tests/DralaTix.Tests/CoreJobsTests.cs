@@ -226,12 +226,13 @@ namespace DralaTix.Tests
         [Fact]
         public void Pause_StopsTime_ResumeRestoresIt_AndExitReturnsToGameList()
         {
-            CoreManager core = Play.Start();
+            CoreManager core = Play.Start(setup: c => PlayerPrefs.SetInt("core_vibrate", 0));
             TestHead head = StartTestGame();
             Assert.False(core.UIMGR.RectT_Canvas.gameObject.activeSelf);
 
             Play.Click(head.Button_Pause);
             Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(new[] { true, false }, new[] { Play.View<V.Pause>().Toggle_Sound.isOn, Play.View<V.Pause>().Toggle_Vibrate.isOn });
             Assert.NotNull(Play.Screen<C.Pause>());
             Assert.False(head.Button_Pause.interactable);
             Play.Click(Play.View<V.Pause>().transform.Find("Button_Resume").GetComponent<UnityEngine.UI.Button>());

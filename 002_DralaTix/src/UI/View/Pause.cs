@@ -25,11 +25,15 @@ namespace DralaTix.UI.View
         public Color Color_BG;
 
         private bool IsDead;
+        private bool isConstructed;
 
         public void Construct(Direction fromDir, float tweenTime, bool isSoundOn, bool isVibrateOn, Action click_Resume, Action click_Restart, Action click_Exit, Action<bool> click_ToggleSound, Action<bool> click_ToggleVibrate)
         {
             RectT.SetOuterParentPosition(fromDir);
             RectT.Tween_MoveToMiddle(tweenTime).setUseEstimatedTime(true);
+
+            Toggle_Sound.isOn = isSoundOn;
+            Toggle_Vibrate.isOn = isVibrateOn;
 
             this.click_Resume = click_Resume;
             this.click_Restart = click_Restart;
@@ -37,6 +41,8 @@ namespace DralaTix.UI.View
 
             this.click_ToggleSound = click_ToggleSound;
             this.click_ToggleVibrate = click_ToggleVibrate;
+
+            isConstructed = true;
         }
 
         public void Destruct(Direction toDir, float tweenTime)
@@ -70,7 +76,7 @@ namespace DralaTix.UI.View
 
         public void Click_ToggleSound(bool isOn)
         {
-            if (IsDead)
+            if (IsDead || !isConstructed)
                 return;
 
             this.click_ToggleSound(isOn);
@@ -78,7 +84,7 @@ namespace DralaTix.UI.View
 
         public void Click_ToggleVibrate(bool isOn)
         {
-            if (IsDead)
+            if (IsDead || !isConstructed)
                 return;
 
             this.click_ToggleVibrate(isOn);
