@@ -49,6 +49,7 @@ namespace DralaTix.Tests.Games
                 Play.Seconds(m.MiscObjects.TimeBar.MaxTime + 1f);
                 Assert.True(m.MiscObjects.Button_Continue.activeSelf);
                 Continue(m);
+                Assert.Equal("1", m.MiscObjects.Text_Level.text);
             }
             Play.Seconds(2f);
 

@@ -43,7 +43,7 @@ namespace DralaTix.Game.RouteTracker {
 			set {
 				level = Mathf.Max(value, 1);
 				MaxLevelReached = value > MaxLevelReached ? value : MaxLevelReached;
-				MiscObjects.Text_Level.text = value.ToString();
+				MiscObjects.Text_Level.text = level.ToString();
 			}
 		}
 		public float GamesBack {
