@@ -295,6 +295,8 @@ namespace Host
                 v.FolderButton_Online.SetActive(false);
                 v.FolderButton_Offline = Kit.Child<TMPro.TextMeshProUGUI>(v.transform, "FolderButton_Offline");
                 v.FolderButton_Offline.gameObject.SetActive(false);
+                v.ShowHide_Error = Kit.Child<DralaTix.GameMisc.ShowHide>(v.transform, "ShowHide_Error");
+                v.ShowHide_Error.gameObject.SetActive(false);
             });
         }
 

@@ -338,6 +338,7 @@ namespace DralaTix.Tests
                 Play.Until(() => percent(GameCategory.Math) == "50%");
                 Play.Seconds(1f);
                 Assert.Equal(new[] { "Ann", "0%", "25%" }, new[] { view.Text_Name.text, percent(GameCategory.Memory), view.CategoryItem_Overall.Text_PercentileRank.text });
+                Assert.False(view.ShowHide_Error.gameObject.activeSelf);
 
                 Play.Click(view.Button_ChangePlayer);
                 Play.Click(view.FacebookFriendList.CurWatchingFriendItems[1], 0f);
