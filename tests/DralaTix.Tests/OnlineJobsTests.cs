@@ -361,6 +361,34 @@ namespace DralaTix.Tests
         }
 
         [Fact]
+        public void Statistics_WithoutTheFriendsPermission_ShowThePlayersOwnPercentilesAndGraph()
+        {
+            Play.Start(setup: c => PlayerPrefs.SetString("account_1001_friendwatchfacebookid", "1002"));
+            using (new Server())
+            {
+                FacebookLogin(Profile("1002", "Bob"));
+                Submit(Game, 1000);
+                Logout();
+                FacebookProfile noFriends = Profile("1001", "Ann");
+                noFriends.DeclinedPermissions.Add("user_friends");
+                FacebookLogin(noFriends);
+                Submit(Game, 2000);
+                Play.Click(Play.View<V.Home>().Button_Statistics, 0f);
+                V.CategoryStatistics category = Play.View<V.CategoryStatistics>();
+                Play.Until(() => category.CategoryItems.First(item => item.GameCategory == GameCategory.Math).Text_PercentileRank.text == "50%");
+                Play.Seconds(1f);
+                Assert.Equal(new[] { "Ann", "50%" }, new[] { category.Text_Name.text, category.CategoryItem_Overall.Text_PercentileRank.text });
+
+                Play.Click(Play.View<V.TopPanel>().Button_Back);
+                Play.Click(Play.GamePage(Game).Button_Statistics, 0f);
+                V.GameStatistics view = Play.View<V.GameStatistics>();
+                Play.Until(() => view.CurGraph != null && view.CurGraph.GetComponent<Graph_PluginA>() != null);
+                Assert.Equal(new[] { "Ann" }, view.CurGraph.GetComponent<Graph_PluginA>().PlayerMarkLines.Select(m => m.Name));
+            }
+            Assert.Empty(StandIn.Exceptions);
+        }
+
+        [Fact]
         public void WithTheServerDown_TheScreensShowTheirConnectionErrors()
         {
             Play.Start();

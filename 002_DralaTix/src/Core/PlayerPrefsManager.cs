@@ -70,6 +70,8 @@ namespace DralaTix.Core
 			/// </summary>
 			public UInt64[] GetFriendWatchFacebookIDs()
 			{
+				if (!CoreManager.Inst.FacebookMGR.Account.HasPermisson_user_friends)
+				{ return new UInt64[0]; }
 				UInt64[] friendIDs = PlayerPrefsExt.GetULongArray(ppKey_friendWatchFacebookIDs);
 
 				List<UInt64> listOfCorrectOnes = new List<ulong>();

@@ -47,10 +47,11 @@ namespace DralaTix.UI.Controller {
 				playerInfos.Add(new PlayerInfo(acc.FacebookID, acc.Name, acc.Portrait));
 
 				// Then make the friends
-				foreach (var friendPair in CoreManager.Inst.FacebookMGR.Account.Friends) {
-					var friend = friendPair.Value;
-					playerInfos.Add(new PlayerInfo(friend.ID, friend.Name, CoreManager.Inst.UIMGR.Sprite_DefaultPortrait));
-				}
+				if (acc.HasPermisson_user_friends)
+					foreach (var friendPair in CoreManager.Inst.FacebookMGR.Account.Friends) {
+						var friend = friendPair.Value;
+						playerInfos.Add(new PlayerInfo(friend.ID, friend.Name, CoreManager.Inst.UIMGR.Sprite_DefaultPortrait));
+					}
 
 				this.view_CatStats.ConstructOnline(
 					Direction.Right, 0.5f, playerInfos,

@@ -66,7 +66,7 @@ namespace DralaTix.UI.Controller
             friends = new List<PlayerInfo>();
             HashSet<PlayerInfo> selectedFriends = new HashSet<PlayerInfo>();
            
-            if (CoreManager.Inst.IsOnline)
+            if (CoreManager.Inst.IsOnline && CoreManager.Inst.FacebookMGR.Account.HasPermisson_user_friends)
             {
                 foreach (var friend in CoreManager.Inst.FacebookMGR.Account.Friends)
                 {
