@@ -54,6 +54,17 @@ namespace DralaTix.Tests
         }
 
         [Fact]
+        public void LoginPackets_ToStringLeavesThePasswordOut()
+        {
+            string login = new BrainPacket.ToServer.Login2.Login("anna", "secret7", "dev1", new[] { GameEnum.MathUp }, true).ToString();
+            string create = new BrainPacket.ToServer.Login2.CreateAccount("anna", "secret7", "dev1", true, new Date(17, 5, 1990)).ToString();
+            Assert.Contains("anna", login);
+            Assert.Contains("anna", create);
+            Assert.DoesNotContain("secret7", login);
+            Assert.DoesNotContain("secret7", create);
+        }
+
+        [Fact]
         public void GameCatalogue_AnswersForEveryGameAndThrowsForAnUndefinedOne()
         {
             foreach (GameEnum game in Enum.GetValues(typeof(GameEnum)))

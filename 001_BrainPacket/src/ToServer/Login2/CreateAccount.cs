@@ -27,7 +27,7 @@ namespace BrainPacket.ToServer.Login2
         {
             StringBuilder sText = new StringBuilder();
             sText.Append("AccountName: " + AccountName + "\n");
-            sText.Append("Password: " + Password + "\n");
+            sText.Append("Password: ****\n");
             sText.Append("DeviceID: " + DeviceID + "\n");
             sText.Append("IsMale: " + IsMale.ToString() + "\n");
             sText.Append("Birthday: " + Birthday);

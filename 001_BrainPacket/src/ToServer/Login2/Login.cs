@@ -26,7 +26,7 @@ namespace BrainPacket.ToServer.Login2
         {
             StringBuilder sText = new StringBuilder();
             sText.Append("AccountName: " + AccountName + "\n");
-            sText.Append("Password: " + Password + "\n");
+            sText.Append("Password: ****\n");
             sText.Append("DeviceID: " + DeviceID);
             sText.Append("RetrieveFriends: " + RetrieveFriends.ToString());
             sText.Append("GetTotalGameDatas (count: " + GetTotalGameDatas.Length);
