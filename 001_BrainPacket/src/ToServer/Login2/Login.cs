@@ -27,9 +27,9 @@ namespace BrainPacket.ToServer.Login2
             StringBuilder sText = new StringBuilder();
             sText.Append("AccountName: " + AccountName + "\n");
             sText.Append("Password: ****\n");
-            sText.Append("DeviceID: " + DeviceID);
-            sText.Append("RetrieveFriends: " + RetrieveFriends.ToString());
-            sText.Append("GetTotalGameDatas (count: " + GetTotalGameDatas.Length);
+            sText.Append("DeviceID: " + DeviceID + "\n");
+            sText.Append("RetrieveFriends: " + RetrieveFriends.ToString() + "\n");
+            sText.Append("GetTotalGameDatas (count: " + GetTotalGameDatas.Length + ")\n");
             foreach (GameEnum item in GetTotalGameDatas)
                 sText.Append(item + "\n");
             sText.Remove(sText.Length - 1, 1);
