@@ -43,7 +43,7 @@ namespace BrainPacket.ToClient.Login2
             sText.Append("AccessToken: " + AccessToken + "\n");
             sText.Append("TotalGameDatas (Count: " + TotalGameDatas.Count + "\n");
             foreach (var item in TotalGameDatas)
-                sText.Append(item.Key + "\n" == null ? "null" : item.Value + "\n");
+                sText.Append(item.Key + "\n" + (item.Value == null ? "null" : item.Value.ToString()) + "\n");
             sText.Remove(sText.Length - 1, 1);
             return sText.ToString();
         }
