@@ -17,10 +17,10 @@ namespace Host
             {
                 switch (args[i])
                 {
-                    case "--prefs": prefs = args[++i]; break;
+                    case "--prefs" when i + 1 < args.Length: prefs = args[++i]; break;
                     case "--ads": ads = true; break;
                     case "--chinese": chinese = true; break;
-                    case "--seconds": seconds = double.Parse(args[++i], CultureInfo.InvariantCulture); break;
+                    case "--seconds" when i + 1 < args.Length: seconds = double.Parse(args[++i], CultureInfo.InvariantCulture); break;
                     default:
                         Console.Error.WriteLine("usage: Host [--prefs FILE] [--ads] [--chinese] [--seconds N]");
                         return 2;
