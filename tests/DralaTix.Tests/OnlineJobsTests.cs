@@ -170,6 +170,21 @@ namespace DralaTix.Tests
                 Assert.Equal(500, (int)core.GameStatMGR.GameStats[Game].Rankscore);
                 Assert.Equal(500, core.GameStatMGR.GameStats[Game].Highscore.Score);
                 Assert.Equal(0, (int)core.GameStatMGR.GameStats[GameEnum.ColorBox].Rankscore);
+                Logout();
+
+                // Graph leaves out what the user has not shared: without gender and locale the login goes on; without a birthday it fails.
+                FacebookProfile unshared = Profile("1003", "Cid");
+                unshared.Gender = null;
+                unshared.Locale = null;
+                FacebookLogin(unshared);
+                Assert.False(core.FacebookMGR.Account.IsMale);
+                Logout();
+                unshared.Birthday = null;
+                FacebookStandIn.Profile = unshared;
+                V.Login login = Play.View<V.Login>();
+                Play.Click(login.Button_Login, 0f);
+                Play.Until(() => login.Text_Callback.text != "");
+                Assert.Equal("Couldn't login. Unknown Error", login.Text_Callback.text);
             }
             Assert.Empty(StandIn.Exceptions);
         }

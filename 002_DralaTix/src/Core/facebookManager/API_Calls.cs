@@ -18,9 +18,9 @@ namespace DralaTix.Core.facebookManager {
 
       id = (string) dict["id"];
       name = (string) dict["name"];
-      gender = (string) dict["gender"];
-      locale = (string) dict["locale"];
-      birthday = (string) dict["birthday"];
+      gender = dict.ContainsKey("gender") ? (string) dict["gender"] : null;
+      locale = dict.ContainsKey("locale") ? (string) dict["locale"] : null;
+      birthday = dict.ContainsKey("birthday") ? (string) dict["birthday"] : null;
     }
 
     public override string ToString() {
