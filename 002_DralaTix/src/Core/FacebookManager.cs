@@ -188,6 +188,9 @@ namespace DralaTix.Core {
           try {
             Account.SetMeInfo(ulong.Parse(Json_API_Me.id), Json_API_Me.name, Date.CreateDateFromFacebookBirthday(Json_API_Me.birthday), (Json_API_Me.gender == "male") ? true : false, Json_API_Me.locale);
           } catch {
+            if(FB.IsLoggedIn) {
+              API_delete_me_permissions_Logout();
+            }
             callback_onLogin.Invoke(false, "Couldn't login. Unknown Error");
             yield break;
           }
@@ -229,6 +232,9 @@ namespace DralaTix.Core {
               try {
                 Account.SetMeInfo(ulong.Parse(Json_API_Me.id), Json_API_Me.name, Date.CreateDateFromFacebookBirthday(Json_API_Me.birthday), (Json_API_Me.gender == "male") ? true : false, Json_API_Me.locale);
               } catch {
+                if(FB.IsLoggedIn) {
+                  API_delete_me_permissions_Logout();
+                }
                 callback_onLogin.Invoke(false, "Couldn't lokgin. Unknkown Error");
                 return;
               }
@@ -257,6 +263,7 @@ namespace DralaTix.Core {
         Texture2D textFb2 = new Texture2D(50, 50, TextureFormat.DXT1, false);
         yield return url;
         url.LoadImageIntoTexture(textFb2);
+        url.Dispose();
 
         callback(fbID, Sprite.Create(textFb2, new Rect(0.0f, 0.0f, textFb2.width, textFb2.height), new Vector2(0.5f, 0.5f)));
       }
