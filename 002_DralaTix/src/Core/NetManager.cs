@@ -48,6 +48,7 @@ namespace DralaTix.Core
 				MyDebug.Log("Receive Success:\n" + www.text);
 				callback(true, www.text);
 			}
+			www.Dispose();
 		}
 
 		public static class Game
