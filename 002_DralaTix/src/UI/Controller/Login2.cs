@@ -130,7 +130,7 @@ namespace DralaTix.UI.Controller
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                view_Login.Text_TopLeftCornerMessage.text = "錯誤：沒有互聯網連接";
+                callback(false, "錯誤：沒有互聯網連接");
                 return;
             }
             //Assumed already filtered these inputs within already to fit standards!
