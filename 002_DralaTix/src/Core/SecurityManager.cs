@@ -100,7 +100,7 @@ namespace DralaTix.Core
                 {
                     byte[] bytes = Encoding.ASCII.GetBytes(this.stringBuffer);
                     byte[] bytes2 = rSACryptoServiceProvider.Encrypt(bytes, true);
-                    string text = Encoding.ASCII.GetString(bytes2);
+                    string text = BrainPacket.Mid.Misc.GetString(bytes2);
                     this.stringBuffer += text;
                 }
                 finally
