@@ -51,7 +51,7 @@ namespace DralaTix.Prefab {
 
 		private Vector2 deltaPos {
 			get {
-				return Input.touches[fingerID].position - prevPos;
+				return Array.Find(Input.touches, t => t.fingerId == fingerID).position - prevPos;
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace DralaTix.Prefab {
 						fingerID = -1;
 					}
 				}else{
-					prevPos = Input.touches[fingerID].position;
+					prevPos = Array.Find(Input.touches, t => t.fingerId == fingerID).position;
 				}
 			}
 
@@ -111,7 +111,7 @@ namespace DralaTix.Prefab {
 					break;
 				}
 			}
-			prevPos = Input.touches[fingerID].position;
+			prevPos = Array.Find(Input.touches, t => t.fingerId == fingerID).position;
 			lastDelta = default(Vector2);
 			Reset();
 		}

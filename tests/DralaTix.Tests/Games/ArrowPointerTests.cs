@@ -78,5 +78,28 @@ namespace DralaTix.Tests
             Assert.Equal(4, seen.Count);
             Assert.Empty(StandIn.Exceptions);
         }
+
+        // The second finger, put down after the first one lifted, is the only touch (fingerId 1 at index 0); a pointer down
+        // with no touch beginning starts no swipe.
+        [Fact]
+        public void Swipe_WithTheSecondFinger_Scores_AndAPointerDownWithoutANewTouch_StartsNone()
+        {
+            AP.GameManager game = Start();
+            Vector2 from = new Vector2(540f, 960f);
+            StandIn.SetTouches(new Touch { fingerId = 1, position = from, phase = TouchPhase.Began });
+            StandIn.PointerDown(game.MiscObjects.Swiper.gameObject, from);
+            StandIn.SetTouches(new Touch { fingerId = 1, position = from + Way(game.CurArrowObject.Direction) * 200f, phase = TouchPhase.Moved });
+            Play.Seconds(0.05f);
+            StandIn.SetTouches();
+            Play.Seconds(0.2f);
+            Assert.Equal(50, game.Score);
+
+            StandIn.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Moved });
+            StandIn.PointerDown(game.MiscObjects.Swiper.gameObject, from);
+            Play.Seconds(0.2f);
+            StandIn.SetTouches();
+            Assert.Equal(50, game.Score);
+            Assert.Empty(StandIn.Exceptions);
+        }
     }
 }
