@@ -87,10 +87,10 @@ namespace DralaTix.Prefab
             int maxY = int.MinValue;
             foreach (var p in values)
             {
-                minX = (int)(p.x < minX ? p.x : minX);
-                minY = (int)(p.y < minY ? p.y : minY);
-                maxX = (int)(p.x > maxX ? p.x : maxX);
-                maxY = (int)(p.y > maxY ? p.y : maxY);
+                minX = Mathf.FloorToInt(p.x < minX ? p.x : minX);
+                minY = Mathf.FloorToInt(p.y < minY ? p.y : minY);
+                maxX = Mathf.CeilToInt(p.x > maxX ? p.x : maxX);
+                maxY = Mathf.CeilToInt(p.y > maxY ? p.y : maxY);
             }
             Construct(minX, minY, maxX, maxY, new ValueItem[] { new ValueItem(values, InnerGraph.LineMaterial, InnerGraph.DotMaterial) });
         }
@@ -132,8 +132,8 @@ namespace DralaTix.Prefab
 
         void UpdateMarks()
         {
-            int countMarkX = (int)(AxisXContent.rect.width / MarkXPerPixel) + 1;
-            int countMarkY = (int)(AxisYContent.rect.height / MarkYPerPixel) + 1;
+            int countMarkX = Mathf.Max((int)(AxisXContent.rect.width / MarkXPerPixel), 1) + 1;
+            int countMarkY = Mathf.Max((int)(AxisYContent.rect.height / MarkYPerPixel), 1) + 1;
 
             float widthPerMarkX = AxisXContent.rect.width / (countMarkX - 1);
             float widthPerMarkY = AxisYContent.rect.height / (countMarkY - 1);
