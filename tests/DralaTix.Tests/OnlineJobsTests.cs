@@ -462,5 +462,29 @@ namespace DralaTix.Tests
             }
             Assert.Empty(StandIn.Exceptions);
         }
+
+        // The rankscore graph of a small screen marks each axis at least at its two ends, with its minimum and maximum;
+        // the filter's age slider holds the saved ages (13-79) within its limits.
+        [Fact]
+        public void GameStatistics_TheGraphsAxesAreMarkedAtTheirEnds_AndTheAgeSliderHoldsTheSavedAges()
+        {
+            Play.Start();
+            using (new Server())
+            {
+                FacebookLogin(Profile("1001", "Ann"));
+                Submit(Game, 2000);
+                Play.Click(Play.GamePage(Game).Button_Statistics, 0f);
+                V.GameStatistics view = Play.View<V.GameStatistics>();
+                Play.Until(() => view.CurGraph != null && view.CurGraph.GetComponent<Graph_PluginA>() != null);
+                DralaTix.Prefab.Graph graph = view.CurGraph.GetComponent<Graph_PluginA>().Graph;
+                Assert.Equal(new[] { graph.MinValueX, graph.MaxValueX, graph.MinValueY, graph.MaxValueY }.Select(v => v.ToString()),
+                             new[] { graph.MarkXList.First(), graph.MarkXList.Last(), graph.MarkYList.First(), graph.MarkYList.Last() }.Select(m => m.Text.text));
+                Assert.DoesNotContain(graph.MarkXList.Concat(graph.MarkYList), m => float.IsNaN(m.RectT.anchoredPosition.x + m.RectT.anchoredPosition.y));
+
+                DralaTix.Prefab.MinMaxSlider ages = view.FilterScreen.MinMaxSlider_AgeGroup;
+                Assert.Equal(new[] { 13, 79, 13, 79 }, new[] { ages.MinLimit, ages.MaxLimit, ages.CurMinValue, ages.CurMaxValue });
+            }
+            Assert.Empty(StandIn.Exceptions);
+        }
     }
 }

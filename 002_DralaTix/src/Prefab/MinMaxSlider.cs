@@ -120,8 +120,11 @@ namespace DralaTix.Prefab
         #region Construct
         public void Construct(int minLimit, int maxLimit, int curMinValue, int curMaxValue, System.Action<int, int> onValueChange)
         {
+            // the setters clamp against the opposite bound: open it first, so the new values are not clamped to the old ones
+            this.maxLimit = int.MaxValue;
             MinLimit = minLimit;
             MaxLimit = maxLimit;
+            this.curMaxValue = MaxLimit;
             CurMinValue = curMinValue;
             CurMaxValue = curMaxValue;
             OnValueChange.AddListener(onValueChange.Invoke);
