@@ -59,9 +59,9 @@ namespace DralaTix.Prefab {
 
 		public void OnAllowedValueChanged() {
 			var maxWidth = Image_Constraint.rectTransform.parent.GetComponent<RectTransform>().rect.width;
-			var minRatio = (MinConstraintValue-1) / (Slider.maxValue-1);
+			var minRatio = (MinConstraintValue-1) / Mathf.Max(Slider.maxValue-1, 1);
 			Image_Constraint.rectTransform.SetOffsetLeft(maxWidth * minRatio);
-			var maxRatio = (MaxConstraintValue-1) / (Slider.maxValue-1);
+			var maxRatio = (MaxConstraintValue-1) / Mathf.Max(Slider.maxValue-1, 1);
 			Image_Constraint.rectTransform.SetOffsetRight(-(maxWidth * (1-maxRatio)));
 		}
 

@@ -89,5 +89,18 @@ namespace DralaTix.Tests
                 }
             }
         }
+
+        // A first game: the level slider has one level (so it is not interactable); its constraint image spans no level, not NaN.
+        [Fact]
+        public void TheLevelSliderOfAFirstGame_HasOneLevel_AndItsConstraintImageRealOffsets()
+        {
+            Play.Start();
+            DralaTix.Prefab.SliderText slider = Play.LoadGame<MU.HeadManager>(GameEnum.MathUp).GameMGR.NonAction.SliderText;
+            Assert.False(slider.Slider.interactable);
+            RectTransform constraint = slider.Image_Constraint.rectTransform;
+            float width = ((RectTransform)constraint.parent).rect.width;
+            Assert.Equal(new[] { 0f, -width }, new[] { constraint.offsetMin.x, constraint.offsetMax.x });
+            Assert.Empty(StandIn.Exceptions);
+        }
     }
 }
