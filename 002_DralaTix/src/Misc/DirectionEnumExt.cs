@@ -62,7 +62,7 @@ namespace DralaTix.Misc
         {
             int rotationInt = GetRotationInt(direction);
             rotationInt += amount;
-            return GetDirectionFromInt(rotationInt % 4);
+            return GetDirectionFromInt((rotationInt % 4 + 4) % 4);
         }
     }
 }

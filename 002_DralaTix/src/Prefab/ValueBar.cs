@@ -31,7 +31,7 @@ namespace DralaTix.Prefab {
 		}
 
 		public void TweenToFull(float maxVal, float time) {
-			TweenToFull(CurValue, maxVal, time);
+			TweenToFull(CurValue * maxVal, maxVal, time);
 		}
 
 		protected override void OnRectTransformDimensionsChange() {
