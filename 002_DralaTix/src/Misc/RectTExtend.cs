@@ -189,11 +189,11 @@ namespace DralaTix.Misc {
 		}
 		
 		public static void SetPosXLocal(this RectTransform rectT, float value) {
-			rectT.localPosition = new Vector2(value, rectT.localPosition.y);
+			rectT.localPosition = new Vector3(value, rectT.localPosition.y, rectT.localPosition.z);
 		}
 		
 		public static void SetPosYLocal(this RectTransform rectT, float value) {
-			rectT.localPosition = new Vector2(rectT.localPosition.x, value);
+			rectT.localPosition = new Vector3(rectT.localPosition.x, value, rectT.localPosition.z);
 		}
 
 		public static float GetPosLeftAnchored(this RectTransform rectT) {
@@ -326,7 +326,7 @@ namespace DralaTix.Misc {
 
 		public static void SetAnchorsWithoutResize(this RectTransform rectT, Vector2 anchorMin, Vector2 anchorMax) {
 			var oldSize				= new Vector2(rectT.rect.width, rectT.rect.height);
-			var oldLocalPos			= (Vector2)rectT.localPosition;
+			var oldLocalPos			= rectT.localPosition;
 
 			rectT.anchorMin 		= anchorMin;
 			rectT.anchorMax 		= anchorMax;

@@ -21,6 +21,7 @@ namespace DralaTix.Prefab
         Dictionary<LogType, string> colorCodeDic;
 
         bool hasRelease;
+        Application.LogCallback logHandler;
 
         void Start()
         {
@@ -37,7 +38,7 @@ namespace DralaTix.Prefab
 
             if (CoreManager.Inst.ShallLog)
             {
-                Application.logMessageReceived += (condition, stackTrace, type) =>
+                Application.logMessageReceived += logHandler = (condition, stackTrace, type) =>
                 {
                     condition = type + ": " + condition;
                     if (type == LogType.Log || type == LogType.Assert)
@@ -50,6 +51,11 @@ namespace DralaTix.Prefab
                     }
                 };
             }
+        }
+
+        void OnDestroy()
+        {
+            Application.logMessageReceived -= logHandler;
         }
 
         void WriteLine(string text)
