@@ -462,5 +462,25 @@ namespace DralaTix.Tests
             }
             Assert.Empty(StandIn.Exceptions);
         }
+
+        [Fact]
+        public void GameStatistics_FriendsPickedBeforeTheFirstGraphArrives_DrawTheGraphWithThem()
+        {
+            Play.Start();
+            using (new Server())
+            {
+                FacebookLogin(Profile("1001", "Ann", new FacebookFriend("1002", "Bob")));
+                // No frames between the clicks: the rankscore graph has not arrived when the friend list is done.
+                Play.Click(Play.GamePage(Game).Button_Statistics, 0f);
+                V.GameStatistics view = Play.View<V.GameStatistics>();
+                Play.Click(Play.View<V.TopPanel>().Buttons_TopRight[1], 0f);
+                Play.Click(view.MultiPlayerSelector.CurWatchingFriendItems[0], 0f);
+                Assert.Null(view.CurGraph);
+                Play.Click(view.MultiPlayerSelector.transform.Find("Button_Done"), 0f);
+                Play.Until(() => view.CurGraph != null && view.CurGraph.GetComponent<Graph_PluginA>().PlayerMarkLines.Length == 2);
+                Assert.Equal(new[] { "Ann", "Bob" }, view.CurGraph.GetComponent<Graph_PluginA>().PlayerMarkLines.Select(m => m.Name));
+            }
+            Assert.Empty(StandIn.Exceptions);
+        }
     }
 }

@@ -32,6 +32,8 @@ namespace DralaTix.UI.View
         public RectTransform Folder_Graph;
         public _GraphPrefabs GraphPrefabs;
         private Action<PlayerInfo[], Action<string, PlayerMarkLine[]>> del_onSelectPlayersDone;
+        private Action<GraphType, BrainPacket.ValueTypes.GenderAgeGroup> del_onSelectNewFilter;
+        private BrainPacket.ValueTypes.GenderAgeGroup genderAgeGroup;
 
         //+++Do not save in prefab
         [NonSerialized]
@@ -50,6 +52,8 @@ namespace DralaTix.UI.View
             this.RectT.Tween_MoveToMiddle(tweenTime);
 
             this.del_onSelectPlayersDone = del_onSelectDone;
+            this.del_onSelectNewFilter = del_OnSelectNewFilter;
+            this.genderAgeGroup = genderAgeGroup;
             this.MultiPlayerSelector.Construct2(playerInfos, startedSelectedPlayers, this.Del_OnSelectFriendDone, del_loadPlayerPortrait, del_tryGetPlayerPortrait);
             this.FilterScreen.Construct(genderAgeGroup, del_OnSelectNewFilter);
         }
@@ -65,6 +69,7 @@ namespace DralaTix.UI.View
         public void CreateRankscoreGraph(string error, int minValueX, int maxValueX, int minValueY, int maxValueY, Vector2[] values, PlayerMarkLine[] playerMarkLines, BrainPacket.ValueTypes.GenderAgeGroup genderAgeGroup)
         {
             ShowHide_Loading.Hide();
+            this.genderAgeGroup = genderAgeGroup;
 
             if (error == string.Empty)
             {
@@ -117,11 +122,13 @@ namespace DralaTix.UI.View
             this.Text_ErrorMessage.gameObject.SetActive(false);
             this.ShowHide_Loading.Show();
 
-            var graph = CurGraph.GetComponent<Graph_PluginA>();
+            var graph = CurGraph != null ? CurGraph.GetComponent<Graph_PluginA>() : null;
             Destroy(CurGraph);
             this.del_onSelectPlayersDone(playerInfos, (error, playerMarkLines) =>
             {
                 this.ShowHide_Loading.Hide();
+                // No rankscore graph to redraw (none yet, an error shown, or a median graph): ask for it anew.
+                if (graph == null) { this.del_onSelectNewFilter(GraphType.Rankscore, this.genderAgeGroup); return; }
                 this.CreateRankscoreGraph(error, graph.Graph.MinValueX, graph.Graph.MaxValueX, graph.Graph.MinValueY, graph.Graph.MaxValueY, graph.Values, playerMarkLines, graph.GenderAgeGroup);
             });
         }
