@@ -144,7 +144,10 @@ namespace DralaTix.UI {
 			}, Handle.RectT.anchoredPosition, pos, HandleSlideBackTime)
 			.setEase(EaseBack)
 			.setOnComplete(() => {
-				HandleBG.SetWidth(1);
+				if (Direction == _Direction.LeftToRight || Direction == _Direction.RightToLeft)
+					HandleBG.SetWidth(1);
+				else
+					HandleBG.SetHeight(1);
 			});
 		}
 
@@ -157,10 +160,10 @@ namespace DralaTix.UI {
 					HandleBG.SetWidth(-Handle.RectT.anchoredPosition.x + HandleBG.anchoredPosition.x);
 					break;
 				case _Direction.DownToUp:
-					HandleBG.SetWidth(Handle.RectT.anchoredPosition.y - HandleBG.anchoredPosition.y);
+					HandleBG.SetHeight(Handle.RectT.anchoredPosition.y - HandleBG.anchoredPosition.y);
 					break;
 				case _Direction.UpToDown:
-					HandleBG.SetWidth(-Handle.RectT.anchoredPosition.y + HandleBG.anchoredPosition.y);
+					HandleBG.SetHeight(-Handle.RectT.anchoredPosition.y + HandleBG.anchoredPosition.y);
 					break;
 				default:
 					throw new ArgumentException("No other direction");
