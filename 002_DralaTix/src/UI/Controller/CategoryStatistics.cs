@@ -54,11 +54,11 @@ namespace DralaTix.UI.Controller {
 					}
 
 				this.view_CatStats.ConstructOnline(
-					Direction.Right, 0.5f, playerInfos,
+					fromDir, tweenTime, playerInfos,
 					this.Online_SearchPlayerStats, this.LoadPlayerPortrait, this.GetPlayerPortrait
 				);
 			}else {
-				this.view_CatStats.ConstructOffline(Direction.Right, 0.5f);
+				this.view_CatStats.ConstructOffline(fromDir, tweenTime);
 
 				Offline_GetCategoryPercentileRanks(
 					(overall, categoryStats) => {
