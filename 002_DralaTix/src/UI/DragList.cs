@@ -156,6 +156,7 @@ namespace DralaTix.UI
 
                 }
             }
+            EOnItemDrag.Invoke(dragItem.gameObject);
         }
 
         public void OnItemRelease(DragItem dragItem)
@@ -166,6 +167,7 @@ namespace DralaTix.UI
             CurFocusedItem = null;
             var i = DragItems.IndexOf(dragItem);
             DragItems[i].TweenToAnchorPos(GetPosition(i), TweenTime);
+            EOnItemRelease.Invoke(dragItem.gameObject);
         }
 
         public void UpdateTotal()
