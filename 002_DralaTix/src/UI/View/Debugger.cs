@@ -38,7 +38,7 @@ namespace DralaTix.UI.View
                 }
 
             }
-            if (Input.GetKeyDown(KeyCode.Alpha1))
+            if (Input.GetKeyDown(KeyCode.Alpha1) && Statistics != null)
             {
                 Statistics.Destruct(Direction.Left, 0.5f);
             }

@@ -42,6 +42,8 @@ namespace DralaTix.UI.gameStatistics
 
                 gameStats.Construct(Direction.Right, 0.5f, playerInfos, set, Del_OnSelectPlayersDone, Del_LoadPlayerPortrait, Del_TryGetPlayerPortrait, new GenderAgeGroup(Gender.Both, AgeGroupEnum.All, 13, 79), Del_OnSelectNewFilter);
             }
+            if (gameStats == null)
+                return;
             if (Input.GetKeyDown(KeyCode.Alpha1))
             {
                 gameStats.CreateRankscoreGraph(string.Empty, minAxisX, maxAxisX, minAxisY, maxAxisY, Values, PlayerMarkLines, GenderAgeGroup.CreateAll(Gender.Both));

@@ -1,3 +1,4 @@
+using DralaTix.Core;
 using DralaTix.GameMisc;
 using DralaTix.Misc;
 using DralaTix.UI.View.gameList;
@@ -17,6 +18,8 @@ namespace DralaTix.UI.View.gameList
         {
             if (Input.GetKeyDown(KeyCode.Space))
             {
+                gameCatSprites = CoreManager.Inst.UIMGR.GameCatSprites.ConvertAll(item => new GameCategorySprite(item.GameCategory, item.Sprite));
+                gameItemInfos = CoreManager.Inst.UIMGR.GameItemInfos.ConvertAll(item => new GameItemInfo(item.Name, item.GameEnum, item.Sprite));
                 this.GameList.Construct(Direction.Right, 0.5f, GameCategory.Memory, gameCatSprites, gameItemInfos,
                     (BrainPacket.Mid.GameEnum gameEnum) => { }, (GameCategory gameCat) => { }
                     );

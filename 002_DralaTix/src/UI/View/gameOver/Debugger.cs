@@ -29,7 +29,7 @@ namespace DralaTix.UI.View.gameOver
                     () =>
                     { });
             }
-            if (Input.GetKeyDown(KeyCode.Alpha1))
+            if (Input.GetKeyDown(KeyCode.Alpha1) && gameOver != null)
             {
                 gameOver.SetPercentileRank(true, 89, 3);
             }

@@ -24,11 +24,11 @@ namespace DralaTix.UI.View.gamePage
             {
                 GamePage = Prefab_GamePage.InstantiateUI<GamePage>(GamePageParent);
             }
-            if (Input.GetKeyDown(KeyCode.Alpha1))
+            if (Input.GetKeyDown(KeyCode.Alpha1) && GamePage != null)
             {
                 GamePage.SetPercentileRank(true, 89);
             }
-            if (Input.GetKeyDown(KeyCode.Alpha2))
+            if (Input.GetKeyDown(KeyCode.Alpha2) && GamePage != null)
             {
                 GamePage.SetPercentileRank(false, 0);
             }

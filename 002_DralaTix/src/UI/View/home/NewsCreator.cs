@@ -11,7 +11,7 @@ namespace DralaTix.UI.View.home
         public Image Image;
         public TextMeshProUGUI Text;
         public TextMeshProUGUI Answer;
-        private string x;
+        private string x = string.Empty;
         void Update()
         {
             string path = Application.dataPath + "/DralaTix/UI/Controllers and Views/Home/View/NewsCreator/NewsJsonObject.txt";
