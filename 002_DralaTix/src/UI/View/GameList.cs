@@ -93,7 +93,8 @@ namespace DralaTix.UI.View
                     else if (itemA.Name[i] > itemB.Name[i]) { return 1; }
                 }
                 if (itemA.Name.Length < itemB.Name.Length) { return -1; }
-                else { return 1; }
+                else if (itemA.Name.Length > itemB.Name.Length) { return 1; }
+                else { return 0; }
             });
 
             foreach (var item in LoadedGameItems)
