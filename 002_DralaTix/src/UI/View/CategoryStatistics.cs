@@ -114,7 +114,7 @@ namespace DralaTix.UI.View
 
             CurFacebookID = playerInfo.FacebookID;
 
-            if (playerInfo.Portrait != null) { Image_Portrait.sprite = playerInfo.Portrait; }
+            Image_Portrait.sprite = playerInfo.Portrait != null ? playerInfo.Portrait : CoreManager.Inst.UIMGR.Sprite_DefaultPortrait;
             Text_Name.text = playerInfo.Name;
 
             CategoryItem_Overall.SetToDefault();
