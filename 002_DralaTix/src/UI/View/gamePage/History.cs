@@ -60,7 +60,7 @@ namespace DralaTix.UI.View.gamePage
                 history.Bar bar = Prefab_Bar.InstantiateUI<history.Bar>(Folder_Bars);
                 int score = Scores[i];
 
-                bar.Construct(-(bar.RectT.rect.width + BarSpace) * (Scores.Count - i - 1), (float)score / (float)MaxScore);
+                bar.Construct(-(bar.RectT.rect.width + BarSpace) * (Scores.Count - i - 1), MaxScore == 0 ? 0f : (float)score / (float)MaxScore);
 
                 yield return new WaitForSeconds(0.025f);
             }
