@@ -100,7 +100,7 @@ namespace DralaTix.UI.Controller
             view_TopPanel.SetTitle("Credits");
             view_TopPanel.SetButtonBackClickEvent(() =>
             {
-                view_TopPanel.SetTitle("More");
+                view_TopPanel.SetTitle(IsChinese ? "更多" : "More");
                 view_TopPanel.SetButtonBackClickEvent(Click_Back);
 
                 view_Menu.ShowNormal();
