@@ -61,7 +61,7 @@ namespace DralaTix.UI.Controller
             PlayerColors[2] = Color.blue;
             PlayerColors[3] = Color.yellow;
             PlayerColors[4] = Color.cyan;
-            PlayerColors[5] = new Color(255, 0, 255);
+            PlayerColors[5] = new Color(1, 0, 1);
 
             friends = new List<PlayerInfo>();
             HashSet<PlayerInfo> selectedFriends = new HashSet<PlayerInfo>();
