@@ -47,8 +47,8 @@ namespace DralaTix.GameMisc
             if (this.CurTime >= this.EventTime)
             {
                 this.OnEvent();
+                this.CurTime -= this.EventTime;
                 this.EventTime = UnityEngine.Random.Range(this.MinDeltaTime, this.MaxDeltaTime);
-                this.CurTime -= this.MaxDeltaTime;
             }
         }
     }
