@@ -352,7 +352,6 @@ namespace DralaTix.Game.CoinTrade {
 		}
 
 		int GetRoundCount (int level) {
-			level--;
 			float spawnInterval = GetSpawnInterval (level);
 			return (int)(GetPlayTime (level) / spawnInterval);
 		}
