@@ -351,10 +351,12 @@ namespace DralaTix.Game.MemoryGridFlag
 
         private void Update()
         {
+#if UNITY_EDITOR // a developer's shortcut, not for players
             if (Input.GetKeyDown(KeyCode.Space))
             {
                 player.Move(new Point(0, 0), () => { MyDebug.Log("Move Done"); });
             }
+#endif
         }
 
         private void PlayerMovedSuccessToFlag()
