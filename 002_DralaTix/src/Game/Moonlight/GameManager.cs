@@ -78,7 +78,7 @@ namespace DralaTix.Game.Moonlight
 			{
 				LeanTween.value(MiscObject.Text_Score.gameObject, (float score) =>
 				{
-					MiscObject.Text_Score.text = value.ToString();
+					MiscObject.Text_Score.text = ((int)score).ToString();
 				}, score, value, 1f);
 
 
