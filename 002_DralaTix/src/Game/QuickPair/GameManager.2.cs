@@ -94,6 +94,9 @@ namespace DralaTix.Game.QuickPair
                 }
             }
 
+            if (MiscObjects.TimeBar.CurTime <= 0f) // the time ran out meanwhile: no new items after it
+                yield break;
+
 
             // Spawn
             {
