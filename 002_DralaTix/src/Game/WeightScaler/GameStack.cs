@@ -450,6 +450,7 @@ namespace DralaTix.Game.WeightScaler {
 			if (occ == count && LeftItems.Count == count) {
 				return true;
 			}
+			occ = 0;
 			foreach (char rightItem in RightItems) {
 				if (rightItem == item) {
 					occ++;
