@@ -21,13 +21,13 @@ namespace DralaTix.GameMisc
 			{
 				foreach (string stateName in moreAnimStateFalse)
 				{
-					if (animator.GetCurrentAnimatorStateInfo(0).IsName(stateName))
+					if (animator.GetCurrentAnimatorStateInfo(layer).IsName(stateName))
 					{
 						return;
 					}
 				}
 			}
-			if (!animator.GetCurrentAnimatorStateInfo(0).IsName(animStateNameFalse))
+			if (!animator.GetCurrentAnimatorStateInfo(layer).IsName(animStateNameFalse))
 			{
 				animator.SetTrigger(triggerName);
 			}

@@ -82,6 +82,7 @@ namespace DralaTix.GameMisc
                 {
                     space = Mathf.Clamp((int) value, 0, (int) RectT.rect.width);
                 }
+                UpdateData();
             }
         }
 
@@ -115,6 +116,7 @@ namespace DralaTix.GameMisc
 
         public void UpdateData()
         {
+            if (CellCountX == 0 || CellCountY == 0) return; // no cells to fit
             GridLayoutGroup.constraintCount = CellCountX;
 
             if (IsSpaceInPercent)

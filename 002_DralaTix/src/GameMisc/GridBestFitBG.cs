@@ -17,7 +17,8 @@ namespace DralaTix.GameMisc
 
             var size = OGrid.TotalSize;
 
-            if (RectT.rect.width == size.x && RectT.rect.height == size.y) return; //no change in size
+            var outline = OGrid.GridLayoutGroup.spacing.x * OutlineOGridSpacePercent * 2f;
+            if (RectT.rect.width == size.x + outline && RectT.rect.height == size.y + outline) return; //no change in size
 
             if (Application.isPlaying)
             {
