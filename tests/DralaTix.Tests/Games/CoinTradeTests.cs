@@ -76,11 +76,11 @@ namespace DralaTix.Tests
         }
 
         [Fact]
-        public void Round_AtTheFastestLevels_CoinsStillInFlightNeverStallIt_AndEveryCoinEndsInAHand()
+        public void Round_AtTheFastestLevels_CoinsStillInFlightNeverStallIt_AndEveryCoinEndsInAHand_NineAtMost()
         {
             foreach (int level in new[] { 85, 100 })
             {
-                for (int seed = 0; seed < 4; seed++)
+                foreach (int seed in new[] { 0, 1, 2, 3, 9 }) // 9: a coin moved to a full hand at level 100
                 {
                     Play.Start();
                     Play.Offline();

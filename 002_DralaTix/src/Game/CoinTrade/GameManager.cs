@@ -310,6 +310,10 @@ namespace DralaTix.Game.CoinTrade {
 		void MoveCoin (Hand sourceHand, Hand targetHand) {
 			if (sourceHand.CoinCount <= 0)
 				throw new System.ArgumentException ("Cant be negative");
+			if (targetHand.CoinCount >= 9) { // a tenth coin could not be answered: the full hand gives one away instead
+				RemoveCoin (targetHand);
+				return;
+			}
 			sourceHand.CoinCount--;
 			var coin = Prefabs.Coin.InstantiateUI<Coin>(NonAction.Folder_Coins);
 			coin.Construct(this);
