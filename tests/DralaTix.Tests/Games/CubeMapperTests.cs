@@ -109,5 +109,32 @@ namespace DralaTix.Tests.Games
             }
             Assert.Empty(StandIn.Exceptions);
         }
+
+        // The templates come in fours (layouts 0-3, 4-7 and the bonus ones 100-103); the four of each fold into four different cubes.
+        [Fact]
+        public void Templates_TheFourOfEachSetFoldIntoFourDifferentCubes()
+        {
+            Play.Start();
+            GameManager m = Play.LoadGame<HeadManager>(GameEnum.CubeMapper).GameMGR;
+            FaceColor[] faces = Enumerable.Range(0, 6).Select(i => new FaceColor((ColorEnum)i, (ColorEnum)i, (ColorEnum)i, ColorEnum.Purple)).ToArray();
+            CubeTemplate[] templates = m.ActionObjectRefs.Prefab_CubeTemplates.Concat(m.ActionObjectRefs.Prefab_BonusTemplates).Select(prefab =>
+            {
+                CubeTemplate t = UnityEngine.Object.Instantiate(prefab).GetComponent<CubeTemplate>();
+                t.Construct(m, faces[0], faces[1], faces[2], faces[3], faces[4], faces[5]);
+                return t;
+            }).ToArray();
+            for (int a = 0; a < templates.Length; a++)
+            {
+                for (int b = 0; b < templates.Length; b++)
+                {
+                    if (a != b && a / 4 == b / 4)
+                    {
+                        Assert.False(templates[b].IsTargetCubeSame(templates[a].GetCubeData(FacePosition.Top, 0)),
+                            templates[a].TemplateLayoutIndex + " folds as " + templates[b].TemplateLayoutIndex);
+                    }
+                }
+            }
+            Assert.Empty(StandIn.Exceptions);
+        }
     }
 }

@@ -308,21 +308,21 @@ namespace DralaTix.Game.CubeMapper
                     {
                         case FacePosition.Top:
                             faceBack--; faceLeft--;
-                            return new CubeData(faceTop, faceFront, faceRight, faceBack, faceLeft, faceBot, rotationCount);
+                            return new CubeData(faceTop, faceBack, faceLeft, faceFront, faceRight, faceBot, rotationCount);
                         case FacePosition.Bot:
                             faceLeft++; faceBack++; faceRight++; faceRight++; faceFront++; faceFront++;
                             return new CubeData(faceBot, faceLeft, faceBack, faceRight, faceFront, faceTop, rotationCount);
                         case FacePosition.Front:
-                            faceBot++; faceRight++; faceTop++; faceTop++; faceLeft++; faceLeft++;
+                            faceBot++; faceRight++; faceLeft++; faceLeft++;
                             return new CubeData(faceFront, faceBot, faceRight, faceTop, faceLeft, faceBack, rotationCount);
                         case FacePosition.Back:
-                            faceRight--; faceBot--;
+                            faceTop++; faceTop++; faceRight--; faceBot--;
                             return new CubeData(faceBack, faceLeft, faceTop, faceRight, faceBot, faceFront, rotationCount);
                         case FacePosition.Left:
-                            faceFront++; faceTop++; faceBack++; faceBack++; faceBot++; faceBot++;
+                            faceFront++; faceTop--; faceBack++; faceBack++; faceBot++; faceBot++;
                             return new CubeData(faceLeft, faceFront, faceTop, faceBack, faceBot, faceRight, rotationCount);
                         case FacePosition.Right:
-                            faceTop--; faceFront--;
+                            faceTop++; faceFront--;
                             return new CubeData(faceRight, faceBot, faceBack, faceTop, faceFront, faceLeft, rotationCount);
                         default:
                             throw new ArgumentException("No other FacePosition");
