@@ -61,9 +61,9 @@ namespace DralaTix.Tests
         }
 
         // After each swipe the focus flips about 4 times in 10, and then the arrows point where they move; otherwise
-        // they move one way and point another. Every arrow on screen takes the new directions.
+        // they move one way and point another. Every arrow on screen takes the new directions; the focus panel shows the focus.
         [Fact]
-        public void Swipe_DealsTheNextRound_FlipsFocusAboutFourInTen_AndAllArrowsFollow()
+        public void Swipe_DealsTheNextRound_FlipsFocusAboutFourInTen_AndAllArrowsFollow_ThePanelShowsTheFocus()
         {
             GameManager m = StartGame();
             UnityEngine.Random.InitState(4);
@@ -78,6 +78,8 @@ namespace DralaTix.Tests
                 flips += flipped ? 1 : 0;
                 Assert.Equal(flipped, move == point);
                 Assert.All(m.NonActionsObject.ArrowObjectParent.GetComponentsInChildren<Arrow>(), a => Assert.True(a.MoveDirection == move && a.PointDirection == point));
+                Assert.Equal(Field<Focus>(m, "curFocus") == Focus.Moving, m.MiscObjects.FocusPanel.Image_Moving.gameObject.activeSelf);
+                Assert.Equal(Field<Focus>(m, "curFocus") == Focus.Pointing, m.MiscObjects.FocusPanel.Image_Pointing.gameObject.activeSelf);
                 Play.Seconds(0.1f);
             }
             Assert.InRange(flips, 18, 46);

@@ -12,13 +12,13 @@ namespace DralaTix.Game.PointOrMove
         {
             if (focus == Focus.Pointing)
             {
-                Image_Pointing.gameObject.SetActive(false);
-                Image_Moving.gameObject.SetActive(true);
+                Image_Pointing.gameObject.SetActive(true);
+                Image_Moving.gameObject.SetActive(false);
             }
             else if (focus == Focus.Moving)
             {
-                Image_Pointing.gameObject.SetActive(true);
-                Image_Moving.gameObject.SetActive(false);
+                Image_Pointing.gameObject.SetActive(false);
+                Image_Moving.gameObject.SetActive(true);
             }
             else
             {
