@@ -39,23 +39,24 @@ namespace DralaTix.Tests
             return board.GroupBy(Look).Single(g => g.Count() == 1).Single();
         }
 
-        // Taps the item after `think` seconds, then Continue.
-        private static void Answer(U.HeadManager head, U.Item item, float think = 0.1f)
+        // Taps the item after `think` seconds, then Continue `pause` seconds later.
+        private static void Answer(U.HeadManager head, U.Item item, float think = 0.1f, float pause = 0.1f)
         {
             Play.Seconds(think);
             StandIn.Click(item.gameObject);
-            Play.Seconds(0.1f);
+            Play.Seconds(pause);
             Play.Click(head.GameMGR.MiscObjects.Button_Continue, 0.5f);
         }
 
         [Fact]
-        public void Play_TheOddItemScoresAndLevelsUp_AWrongOneLevelsDown_TimeUpSubmitsAndOpensGameOver()
+        public void Play_TheOddItemScoresAndLevelsUp_ContinuedLateToo_AWrongOneLevelsDown_TimeUpSubmitsAndOpensGameOver()
         {
             U.HeadManager head = StartGame(5);
             U.Item[] board = Board(head);
             Assert.Equal(4, board.Length);
 
-            Answer(head, Odd(board));
+            // a quick answer levels up however long the player waits before Continue
+            Answer(head, Odd(board), pause: 8f);
             Assert.Equal(50, head.GameMGR.Score);
             Assert.Equal(2, head.GameMGR.Level);
             Assert.Equal(5, Board(head).Length);

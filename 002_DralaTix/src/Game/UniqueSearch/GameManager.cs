@@ -83,6 +83,7 @@ namespace DralaTix.Game.UniqueSearch
 
         Item targetItem;
         float creationTime;
+        float answerTime;
         float maxAnswerTimeToIncreaseLevel = 5f;
         bool canClickItem;
         bool lastClickCorrect;
@@ -152,6 +153,7 @@ namespace DralaTix.Game.UniqueSearch
             if (item == targetItem)
             {
                 lastClickCorrect = true;
+                answerTime = Time.time - creationTime;
                 Score += ScoreIncrement;
                 SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Core.Bonus);
             }
@@ -246,7 +248,7 @@ namespace DralaTix.Game.UniqueSearch
         {
             if (lastClickCorrect)
             {
-                float elapseTime = Time.time - creationTime;
+                float elapseTime = answerTime;
                 if (elapseTime < maxAnswerTimeToIncreaseLevel)
                     Level++;
                 else if (elapseTime > maxAnswerTimeToIncreaseLevel * 1.5f)
