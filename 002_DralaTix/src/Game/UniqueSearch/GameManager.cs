@@ -339,9 +339,9 @@ namespace DralaTix.Game.UniqueSearch
                         if (itemProp1.Texture != itemProp2.Texture)
                             return Random.Range(0, 2) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp2.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp2.Color, itemProp1.RotationType, itemProp1.StartRotation);
                         else if (itemProp1.RotationType != itemProp2.RotationType)
-                            return Random.Range(0, 2) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp2.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp2.Color, itemProp1.RotationType, itemProp1.StartRotation);
+                            return Random.Range(0, 2) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp1.Color, itemProp2.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp2.Color, itemProp1.RotationType, itemProp1.StartRotation);
                         else if (itemProp1.StartRotation != itemProp2.StartRotation)
-                            return Random.Range(0, 2) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp2.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp2.Color, itemProp1.RotationType, itemProp1.StartRotation);
+                            return Random.Range(0, 2) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp1.Color, itemProp1.RotationType, itemProp2.StartRotation) : new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp2.Color, itemProp1.RotationType, itemProp1.StartRotation);
                     }
                     else if (itemProp1.Texture != itemProp2.Texture)
                     {
@@ -360,12 +360,12 @@ namespace DralaTix.Game.UniqueSearch
                     if (itemProp1.Color == itemProp2.Color)
                     {
                         if (itemProp1.Texture != itemProp2.Texture)
-                            return Random.Range(0, 1) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp2.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp2._Shape, itemProp1.Shape, itemProp1.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation);
+                            return Random.Range(0, 2) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp2.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp2._Shape, itemProp2.Shape, itemProp1.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation);
                     }
                     else if (itemProp1.Texture == itemProp2.Texture)
                     {
                         if (itemProp1.Color != itemProp2.Color)
-                            return Random.Range(0, 1) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp2.Color, itemProp1.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp2._Shape, itemProp1.Shape, itemProp1.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation);
+                            return Random.Range(0, 2) == 0 ? new ItemProp(itemProp1._Shape, itemProp1.Shape, itemProp1.Texture, itemProp2.Color, itemProp1.RotationType, itemProp1.StartRotation) : new ItemProp(itemProp2._Shape, itemProp2.Shape, itemProp1.Texture, itemProp1.Color, itemProp1.RotationType, itemProp1.StartRotation);
                     }
                 }
             }
