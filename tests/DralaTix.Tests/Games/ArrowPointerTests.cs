@@ -41,7 +41,7 @@ namespace DralaTix.Tests
         }
 
         [Fact]
-        public void Play_TheRightSwipeScores_AWrongOneBreaksTheCombo_TimeUpSubmits()
+        public void Play_TheRightSwipeScores_AWrongOneBreaksTheCombo_TimeUpLeadsToGame2_ItsTimeUpSubmits()
         {
             AP.GameManager game = Start();
             Assert.True(game.MiscObjects.Timebar.enabled);
@@ -52,11 +52,19 @@ namespace DralaTix.Tests
             Assert.Equal(50, game.Score);
             Assert.Equal(0, (int)game.ComboBonus.CurComboCount);
 
+            // time up in the first game: the second one's start panel, not the end
+            Play.Seconds(62f);
+            Assert.Null(Play.Screen<C.GameOver>());
+            Assert.Equal(1, game.CurGameIndex);
+            Play.Click(game.NonActionObjects.StartPanel_Game2.GetComponentsInChildren<Button>().Single(), 3.5f);
+            SwipeTo(game, Way(game.CurArrowObject.Direction));
+            Assert.Equal(100, game.Score);
+
             Play.Seconds(62f);
             Assert.NotNull(Play.Screen<C.GameOver>());
             DralaTix.GameStats.BaseGame stats = Play.Core.GameStatMGR.GameStats[GameEnum.ArrowPointer];
-            Assert.Equal(50, stats.Highscore.Score);
-            Assert.Equal(50, PlayerPrefs.GetInt("game_local_arrowpointer_highscore0"));
+            Assert.Equal(100, stats.Highscore.Score);
+            Assert.Equal(100, PlayerPrefs.GetInt("game_local_arrowpointer_highscore0"));
             Assert.Empty(StandIn.Exceptions);
         }
 

@@ -99,7 +99,7 @@ namespace DralaTix.Game.ArrowPointer
 			canSwipe = false;
 			MiscObjects.Timebar.StopTimer();
 			CurArrowObject.Kill();
-			if(CurGameIndex == 0)
+			if(CurGameIndex == 1)
 			{
 				StartCoroutine(OnTotalGameDone());
 			}
