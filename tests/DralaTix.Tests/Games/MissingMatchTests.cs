@@ -70,5 +70,40 @@ namespace DralaTix.Tests.Games
             Assert.Equal(2, PlayerPrefs.GetInt("game_local_missingmatch_LastLevelPlayed"));
             Assert.Empty(StandIn.Exceptions);
         }
+
+        // A second tap before the next round comes is not taken (one score, no fault);
+        // a tap whose round is being cleared when the time is up still ends the game.
+        [Fact]
+        public void Tap_ASecondTapBeforeTheNextRoundIsNotTaken_ATapJustBeforeTimeUpStillEndsTheGame()
+        {
+            Play.Start();
+            GameManager m = Play.LoadGame<HeadManager>(GameEnum.MissingMatch).GameMGR;
+            Play.Click(m.NonAction.StartPanel.transform.Find("Button_Start").GetComponent<Button>(), 3.5f);
+
+            // a double tap on the incomplete copy, and a third tap as the round hides
+            Item missing = Missing(m);
+            StandIn.Click(missing.gameObject);
+            StandIn.Click(missing.gameObject);
+            Play.Seconds(0.2f);
+            StandIn.Click(missing.gameObject);
+            Play.Seconds(1f);
+            Assert.Equal(50, m.Score);
+            Assert.Equal(m.ItemCount, m.MiscObjects.Folder_Items.childCount);
+            Assert.Empty(StandIn.Exceptions);
+
+            while (m.MiscObjects.TimeBar.CurTime > 0.2f)
+            {
+                if (m.MiscObjects.TimeBar.CurTime > 3.2f)
+                {
+                    StandIn.Click(Missing(m).gameObject);
+                    Play.Seconds(3f);
+                }
+                StandIn.Step();
+            }
+            StandIn.Click(Missing(m).gameObject);
+            Play.Seconds(3f);
+            Assert.NotNull(Play.View<V.GameOver>());
+            Assert.Empty(StandIn.Exceptions);
+        }
     }
 }

@@ -60,6 +60,7 @@ namespace DralaTix.Game.MissingMatch
         public float HealthIncreasePerCorrectAnswer;
 
         private bool isDead;
+        private bool isItemClicked;
         private IntSecure score;
         public int Score
         {
@@ -199,10 +200,11 @@ namespace DralaTix.Game.MissingMatch
 
         private IEnumerator Coro_OnClick_Item(Item item)
         {
-            if (!enabled)
+            if (!enabled || this.isItemClicked)
             {
                 yield break;
             }
+            this.isItemClicked = true;
 
             RectTransform wrapper = new GameObject("Wrapper", typeof(RectTransform)).GetComponent<RectTransform>();
             wrapper.SetParent(item.RectT);
@@ -238,6 +240,7 @@ namespace DralaTix.Game.MissingMatch
                 yield return null;
             }
             this.SpawnItems((int)this.level);
+            this.isItemClicked = false;
         }
 
         private void SpawnItems(int level)
@@ -300,7 +303,10 @@ namespace DralaTix.Game.MissingMatch
 
         private IEnumerator Coro_OnGameDone()
         {
-            this.CurMissingItem.Highlight();
+            if (this.items.Count > 0)
+            {
+                this.CurMissingItem.Highlight();
+            }
 
             MyMath.Round(this.Score, 50);
 
