@@ -36,7 +36,7 @@ namespace DralaTix.Tests.Games
         }
 
         [Fact]
-        public void Play_BoxesInTheShownOrder_ScoreAndLevelUp_OtherColourLevelDown_ElevenRoundsToGameOver()
+        public void Play_BoxesInTheShownOrder_ScoreAndLevelUp_OtherColourLevelDown_SpaceStartsNoSecondGame_ElevenRoundsToGameOver()
         {
             Play.Start();
             GameManager m = Play.LoadGame<HeadManager>(GameEnum.ColorBox).GameMGR;
@@ -55,6 +55,15 @@ namespace DralaTix.Tests.Games
             {
                 Until(() => CanClick(m));
                 Assert.Equal(round == 2 ? 2 : 1, m.Level);
+                if (round == 2)
+                {
+                    // Space (the start's key) in a running game starts nothing
+                    StandIn.PressKey(KeyCode.Space);
+                    Play.Seconds(3f);
+                    Assert.Equal(9, m.GamesBack);
+                    Assert.Equal(4, Boxes(m).Count);
+                    Assert.True(CanClick(m));
+                }
                 StandIn.Click(Boxes(m).First(b => b.ColorE != m.ColorsAnswer[0]).gameObject);
                 Assert.False(CanClick(m));
                 Assert.True(Boxes(m).All(b => b.IsShowingColor));

@@ -138,7 +138,7 @@ namespace DralaTix.Game.ColorBox
 
         void Update()
         {
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space) && GamesBack == 0 && buttonBoxes == null)
             {
                 Click_StartGame();
             }
