@@ -26,7 +26,7 @@ namespace DralaTix.Game.ColorBox
                 Destroy(gameObject);
             }
             else
-                Destroy(gameObject);
+                ShowHide.Hide(() => Destroy(gameObject));
         }
         public void Hide()
         {
