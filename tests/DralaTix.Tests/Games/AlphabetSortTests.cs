@@ -89,6 +89,55 @@ namespace DralaTix.Tests
             Assert.Empty(StandIn.Exceptions);
         }
 
+        // Time up in level 1's last mix, or in any mix of level 2, unlocks no next level, whatever mixes were won.
+        [Fact]
+        public void Play_TimeUpInLevel1sLastMix_OrInALevel2Mix_UnlocksNothing()
+        {
+            Play.Start();
+            GameManager m = StartLevel1();
+            Ready(m);
+            for (int mix = 0; mix < 4; mix++)
+            {
+                if (mix > 0)
+                {
+                    Play.Seconds(2f);
+                    Ready(m);
+                }
+                for (int i = 0; mix < 3 && i < GameManager.OrgStrikesBack; i++)
+                {
+                    Answer(m, true);
+                }
+            }
+            Play.Seconds(32f + 4f);
+            Assert.False(m.DidWinAll);
+            DralaTix.GameStats.BaseGame stats = Play.Core.GameStatMGR.GameStats[GameEnum.AlphabetSort];
+            Assert.Equal(1, stats.CustomGameData["MaxLevelReached"]);
+            Assert.NotNull(Play.Screen<C.GameOver>());
+
+            Play.Start();
+            Play.SeedStats(GameEnum.AlphabetSort, 0, 0, "");
+            PlayerPrefs.SetInt("game_local_alphabetsort_MaxLevelReached", 2);
+            m = Play.LoadGame<HeadManager>(GameEnum.AlphabetSort).GameMGR;
+            stats = Play.Core.GameStatMGR.GameStats[GameEnum.AlphabetSort];
+            Play.Click(m.GetComponentsInChildren<SelectLevel>()[0].Button_Level2);
+            Ready(m);
+            Play.Seconds(32f);
+            for (int mix = 1; mix < 3; mix++)
+            {
+                Ready(m);
+                for (int i = 0; i < GameManager.OrgStrikesBack; i++)
+                {
+                    Answer(m, true);
+                }
+                Play.Seconds(1f);
+            }
+            Play.Seconds(4f);
+            Assert.False(m.DidWinAll);
+            Assert.Equal(2, stats.CustomGameData["MaxLevelReached"]);
+            Assert.NotNull(Play.Screen<C.GameOver>());
+            Assert.Empty(StandIn.Exceptions);
+        }
+
         // Each level's letter table (level 1: four mixes AG HN OU VZ, level 2: AN HU OZ, master: AZ without its ends for the
         // shown letter): four distinct sorted letters and the shown letter all in the mix's range, the shown one not among
         // them, and the game's right gap is where it sorts in.

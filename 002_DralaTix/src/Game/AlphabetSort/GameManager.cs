@@ -246,6 +246,10 @@ namespace DralaTix.Game.AlphabetSort
                 this.mixLevel++;
                 if (this.mixLevel > 3)
                 {
+                    if (this.MiscRef.TimeBar.CurTime <= 0f)
+                    {
+                        this.DidWinAll = false;
+                    }
                     this.OnTotalGameDone();
                 }
                 else
@@ -272,6 +276,10 @@ namespace DralaTix.Game.AlphabetSort
             }
             else if (this.Level == 2)
             {
+                if (this.MiscRef.TimeBar.CurTime <= 0f)
+                {
+                    this.DidWinAll = false;
+                }
                 this.mixLevel++;
                 if (this.mixLevel > 2)
                 {
