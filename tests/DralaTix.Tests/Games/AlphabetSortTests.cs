@@ -138,6 +138,22 @@ namespace DralaTix.Tests
             Assert.Empty(StandIn.Exceptions);
         }
 
+        // The help line for a range of one letter, the focused one (as the last letter, Z): that letter in the focus colour, no highlight, 26 letters.
+        [Fact]
+        public void HelpLetters_OneLetterRangeThatIsTheFocus_ShowsItFocused_NothingHighlighted()
+        {
+            Play.Start();
+            HelpLetters help = Play.LoadGame<HeadManager>(GameEnum.AlphabetSort).GameMGR.HelpLetters;
+            foreach (string range in new[] { "AAA", "MMM", "ZZZ" })
+            {
+                help.UpdateTextColorsFormatting(range);
+                string text = help.Text.text;
+                Assert.Contains("<" + help.ColorTag_Focused + ">" + range[0] + "</color>", text);
+                Assert.DoesNotContain(help.ColorTag_Highlight, text);
+                Assert.Equal(26, System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>|\\n", "").Length);
+            }
+        }
+
         // Each level's letter table (level 1: four mixes AG HN OU VZ, level 2: AN HU OZ, master: AZ without its ends for the
         // shown letter): four distinct sorted letters and the shown letter all in the mix's range, the shown one not among
         // them, and the game's right gap is where it sorts in.

@@ -129,8 +129,11 @@ namespace DralaTix.Game.AlphabetSort
                 bool flag3 = charIndex3 <= charIndex;
                 if (flag3)
                 {
-                    array[charIndex + 1] = array[charIndex + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
-                    array[charIndex2] += "</color>";
+                    if (charIndex < charIndex2)
+                    {
+                        array[charIndex + 1] = array[charIndex + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                        array[charIndex2] += "</color>";
+                    }
                 }
                 else
                 {
