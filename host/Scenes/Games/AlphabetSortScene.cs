@@ -1,5 +1,6 @@
 // AlphabetSort: pick a level (2 and 3 locked until unlocked), Ready, then tap the gap among four sorted letters where the shown
 // letter belongs. The level buttons also hide the level panel; the scene holds no CurChar until the first letter comes.
+// A MultiLayoutSetter over the whole screen lays the action buttons out anew when the screen turns.
 using BrainPacket.Mid;
 using DralaTix.Game.AlphabetSort;
 using DralaTix.GameMisc;
@@ -66,6 +67,25 @@ namespace Host
                         }
                     });
                     m.ActionButtons.gameObject.SetActive(false);
+                    // lays the action buttons out for the screen's orientation (portrait or landscape, normal or expert)
+                    Kit.Child<MultiLayoutSetter>(m.transform.parent, "MultiLayoutSetter", s =>
+                    {
+                        Kit.Stretch(s.transform);
+                        s.GameMGR = m;
+                        s.CurScreenOrientation = MultiLayoutSetter.ScreenOrientation.Portrait;
+                        s.MultiLayout = s.gameObject.AddComponent<MultiLayout>();
+                        s.MultiLayout.Targets = new[] { (RectTransform)m.ActionButtons.transform };
+                        s.MultiLayout.Layouts = new System.Collections.Generic.List<MultiLayout.Layout>();
+                        string[] names = { "portrait_normal", "portrait_expert", "landscape_normal", "landscape_expert" };
+                        for (int i = 0; i < names.Length; i++)
+                        {
+                            RectTransform preset = Kit.Child<RectTransform>(s.transform, "Preset_" + names[i]);
+                            preset.anchorMin = new Vector2(0f, 0.1f * i);
+                            preset.anchorMax = new Vector2(1f, 0.1f * i + 0.3f);
+                            preset.gameObject.SetActive(false);
+                            s.MultiLayout.Layouts.Add(new MultiLayout.Layout { Name = names[i], Presets = new[] { preset } });
+                        }
+                    });
                 }));
             Object.DestroyImmediate(head.GameMGR.CurChar.gameObject);
             head.GameMGR.CurChar = null;

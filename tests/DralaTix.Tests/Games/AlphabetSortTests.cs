@@ -154,6 +154,23 @@ namespace DralaTix.Tests
             }
         }
 
+        // Turning the screen to landscape and back lays the action buttons out for each: landscape, then portrait again.
+        [Fact]
+        public void Screen_TurnedToLandscapeAndBack_TheLayoutFollows()
+        {
+            Play.Start();
+            GameManager m = StartLevel1();
+            RectTransform buttons = (RectTransform)m.ActionButtons.transform;
+            MultiLayout layout = m.HeadMGR.GetComponentsInChildren<MultiLayoutSetter>().Single().MultiLayout;
+            foreach (string turn in new[] { "landscape_normal", "portrait_normal", "landscape_normal" })
+            {
+                Screen.orientation = turn.StartsWith("landscape") ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
+                Play.Seconds(0.1f);
+                Assert.Equal(layout.Layouts.Single(l => l.Name == turn).Presets[0].anchorMin, buttons.anchorMin);
+            }
+            Assert.Empty(StandIn.Exceptions);
+        }
+
         // Each level's letter table (level 1: four mixes AG HN OU VZ, level 2: AN HU OZ, master: AZ without its ends for the
         // shown letter): four distinct sorted letters and the shown letter all in the mix's range, the shown one not among
         // them, and the game's right gap is where it sorts in.

@@ -25,6 +25,7 @@ namespace DralaTix.Game.AlphabetSort
                     {
                         this.MultiLayout.SetLayout("landscape_normal");
                     }
+                    this.CurScreenOrientation = ScreenOrientation.Landscape;
                 }
             }
             else if (this.CurScreenOrientation == ScreenOrientation.Landscape)
@@ -37,6 +38,7 @@ namespace DralaTix.Game.AlphabetSort
                 {
                     this.MultiLayout.SetLayout("portrait_normal");
                 }
+                this.CurScreenOrientation = ScreenOrientation.Portrait;
             }
         }
 
