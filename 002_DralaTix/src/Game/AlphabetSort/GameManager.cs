@@ -241,15 +241,15 @@ namespace DralaTix.Game.AlphabetSort
             this.ActionButtons.Hide();
             this.CurChar.Fadeout();
             this.CurChar = null;
+            if (this.MiscRef.TimeBar.CurTime <= 0f)
+            {
+                this.DidWinAll = false;
+            }
             if (this.Level == 1)
             {
                 this.mixLevel++;
                 if (this.mixLevel > 3)
                 {
-                    if (this.MiscRef.TimeBar.CurTime <= 0f)
-                    {
-                        this.DidWinAll = false;
-                    }
                     this.OnTotalGameDone();
                 }
                 else
@@ -276,10 +276,6 @@ namespace DralaTix.Game.AlphabetSort
             }
             else if (this.Level == 2)
             {
-                if (this.MiscRef.TimeBar.CurTime <= 0f)
-                {
-                    this.DidWinAll = false;
-                }
                 this.mixLevel++;
                 if (this.mixLevel > 2)
                 {
