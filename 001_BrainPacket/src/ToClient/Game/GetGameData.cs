@@ -12,7 +12,7 @@ namespace BrainPacket.ToClient.Game
 
         public bool HavePlayedBefore()
         {
-            return Highscore == 0 ? false : true;
+            return Highscore != 0;
         }
 
         public GetGameData(int rankscore, int highscore, byte pecentileRank)

@@ -20,7 +20,7 @@ namespace BrainPacket.ToClient.Game
 
         public bool AreThereEnoughPlayers() //dont call if it hasError
         {
-            return Scores == null ? false : true;
+            return Scores != null;
         }
 
         public GetRankscoreGraph(int[] scores, int[] playerCount, Pair<int>[] playerScores)

@@ -15,7 +15,7 @@ namespace BrainPacket.ToClient.Game
 
         public bool HavePlayedBefore()
         {
-            return Highscore == 0 ? false : true;
+            return Highscore != 0;
         }
 
         public GetTotalGameData()
