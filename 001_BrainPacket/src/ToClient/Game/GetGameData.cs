@@ -15,12 +15,12 @@ namespace BrainPacket.ToClient.Game
             return Highscore != 0;
         }
 
-        public GetGameData(int rankscore, int highscore, byte pecentileRank)
+        public GetGameData(int rankscore, int highscore, byte percentileRank)
             : base()
         {
             Rankscore = rankscore;
             Highscore = highscore;
-            PercentileRank = pecentileRank;
+            PercentileRank = percentileRank;
         }
 
         public override string ToString()
