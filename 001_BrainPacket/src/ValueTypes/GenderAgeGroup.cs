@@ -79,8 +79,6 @@ namespace BrainPacket.ValueTypes
         /// </summary>
         public static void AppendQueryForAgeGroup(StringBuilder sText, GenderAgeGroup genderAgeGroup, int oldestAge)
         {
-            DateTime dateNow = DateTime.Today;
-
                     switch (genderAgeGroup.AgeGroupEnum)
                     {
                         case AgeGroupEnum.All:
@@ -94,11 +92,8 @@ namespace BrainPacket.ValueTypes
                                 sText.Append("AND t2.ismale=" + (genderAgeGroup.Gender == Gender.Male ? '1' : '0'));
                             break;
                         case AgeGroupEnum.Range:
-                            int from = genderAgeGroup.FromAge;
-                            int to = genderAgeGroup.ToAge;
-
-                            Date dateTo = Date.GetDateTimeAgeEnd(to);
-                            Date dateFrom = Date.GetDateTimeAgeStart(from);
+                            Date dateTo = Date.GetDateTimeAgeEnd(genderAgeGroup.ToAge);
+                            Date dateFrom = Date.GetDateTimeAgeStart(genderAgeGroup.FromAge);
                             sText.Append(" AS t1 INNER JOIN login.account AS t2 on t1.facebookid=t2.facebookid WHERE t2.birthday >= '" + dateTo.ToMySQLDateString() + "' AND t2.birthday <= '" + dateFrom.ToMySQLDateString() + "'");
                             if (genderAgeGroup.Gender != Gender.Both)
                                 sText.Append("AND t2.ismale=" + (genderAgeGroup.Gender == Gender.Male ? '1' : '0'));
