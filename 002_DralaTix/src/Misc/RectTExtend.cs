@@ -292,7 +292,7 @@ namespace DralaTix.Misc {
 			rectT.offsetMax 	= new Vector2(0.0f, 0.0f);;
 		}
 
-		public static void StrecthOffsetFully(this RectTransform rectT) {
+		public static void StretchOffsetFully(this RectTransform rectT) {
 			rectT.offsetMin 	= new Vector2(0.0f, 0.0f);
 			rectT.offsetMax 	= new Vector2(0.0f, 0.0f);
 		}
