@@ -8,7 +8,7 @@ public class GridLayoutGroupFitter : UIBehaviour
     [HideInInspector] public GridLayoutGroup GridLayoutGroup;
     [HideInInspector] public RectTransform RectT;
 
-    private int curConstaintCount;
+    private int curConstraintCount;
     private GridLayoutGroup.Constraint curConstraint;
 
     protected override void Awake()
@@ -27,7 +27,7 @@ public class GridLayoutGroupFitter : UIBehaviour
     {
         if (!Application.isPlaying)
         {
-            if (curConstaintCount != GridLayoutGroup.constraintCount || curConstraint != GridLayoutGroup.constraint)
+            if (curConstraintCount != GridLayoutGroup.constraintCount || curConstraint != GridLayoutGroup.constraint)
             {
                 curConstraint = GridLayoutGroup.constraint;
                 UpdateCellSize();
@@ -45,7 +45,7 @@ public class GridLayoutGroupFitter : UIBehaviour
     {
         var height = RectT.rect.height;
 
-        curConstaintCount = GridLayoutGroup.constraintCount;
+        curConstraintCount = GridLayoutGroup.constraintCount;
 
         var childCount = transform.childCount;
 
