@@ -69,9 +69,9 @@ public class GridLayoutGroupFitter : UIBehaviour
         }
 
         var cellHeight = RectT.rect.width / columnCount;
-        var cellWidth = cellHeight * rowCount;
+        var gridHeight = cellHeight * rowCount;
 
-        if (cellWidth >
+        if (gridHeight >
             height) //need grow cell size since height is insufficient still
         {
             cellHeight = RectT.rect.height / rowCount;
