@@ -58,12 +58,12 @@ namespace DralaTix.Prefab
         public List<PlayerItem> CurWatchingFriendItems;
         public List<PlayerInfo> PlayerInfos;
 
-        public void Construct(List<PlayerInfo> playerInfos, Action del_onClickCancel, Action<int> del_loadPlayerPortrait, Action<int> del_click_PlayerSelect,
+        public void Construct(List<PlayerInfo> playerInfos, Action del_onClickCancel, Action<int> del_loadPlayerPortrait, Action<int> del_clickPlayerSelect,
             Func<int, Sprite> del_tryGetPlayerPortrait)
         {
             this.PlayerInfos = playerInfos;
             this.del_loadPlayerPortrait = del_loadPlayerPortrait;
-            this.del_clickPlayerSelect = del_click_PlayerSelect;
+            this.del_clickPlayerSelect = del_clickPlayerSelect;
             this.del_tryGetPlayerPortrait = del_tryGetPlayerPortrait;
             this.del_onClickCancel = del_onClickCancel;
 
@@ -126,18 +126,18 @@ namespace DralaTix.Prefab
             {
                 int index = startIndex + i;
                 PlayerInfo playerInfo = PlayerInfos[index];
-                RectTransform invokeRectTrans;
+                RectTransform parentRectT;
 
                 if (ScreenOrientation == _ScreenOrientation.Portrait)
                 {
-                    invokeRectTrans = Ref.ListLeft;
+                    parentRectT = Ref.ListLeft;
                 }
                 else
                 {
-                    invokeRectTrans = (i % 2 == 0) ? Ref.ListLeft : Ref.ListRight;
+                    parentRectT = (i % 2 == 0) ? Ref.ListLeft : Ref.ListRight;
                 }
 
-                PlayerItem friendItem = Ref.Prefab_FriendItem.InstantiateUI<PlayerItem>(invokeRectTrans);
+                PlayerItem friendItem = Ref.Prefab_FriendItem.InstantiateUI<PlayerItem>(parentRectT);
                 friendItem.Construct(playerInfo.Name, playerInfo.Portrait, index, Click_FriendItem);
                 CurWatchingFriendItems.Add(friendItem);
             }
