@@ -27,26 +27,26 @@ namespace DralaTix.Prefab
         protected override void Click_FriendItem(int playerInfoIndex)
         {
             SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Click.Click);
-            PlayerItemSelect ItemGo = null;
-            int ItemGoIndex = -1;
+            PlayerItemSelect friendItem = null;
+            int friendItemIndex = -1;
 
             for (int i = 0; i < CurWatchingFriendItems.Count; i++)
             {
                 if (CurWatchingFriendItems[i].Index == playerInfoIndex)
                 {
-                    ItemGoIndex = i;
+                    friendItemIndex = i;
                     break;
                 }
             }
 
-            if (ItemGoIndex == -1)
+            if (friendItemIndex == -1)
             {
                 throw new ArgumentException("Cant find the GameObject with that index...");
             }
 
-            ItemGo = (PlayerItemSelect)CurWatchingFriendItems[ItemGoIndex];
+            friendItem = (PlayerItemSelect)CurWatchingFriendItems[friendItemIndex];
 
-            if (ItemGo.IsSelected)
+            if (friendItem.IsSelected)
             {
                 if (SelectedPlayers.Count < MaxSelectionCount)
                 {
@@ -54,7 +54,7 @@ namespace DralaTix.Prefab
                 }
                 else
                 {
-                    ItemGo.SetIsSelected(false);
+                    friendItem.SetIsSelected(false);
                 }
             }
             else
