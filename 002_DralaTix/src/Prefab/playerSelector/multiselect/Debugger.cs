@@ -21,11 +21,11 @@ namespace DralaTix.Prefab.playerSelector.multiselect
             playerInfos.Add(new PlayerInfo(6, "Foxtrot", FacebookMultiFriendSelector.Ref.Sprite_DefaultPortrait));
             playerInfos.Add(new PlayerInfo(7, "Golf", FacebookMultiFriendSelector.Ref.Sprite_DefaultPortrait));
 
-            HashSet<PlayerInfo> playerInfo = new HashSet<PlayerInfo>();
-            playerInfo.Add(playerInfos[1]);
-            playerInfo.Add(playerInfos[6]);
+            HashSet<PlayerInfo> selectedPlayers = new HashSet<PlayerInfo>();
+            selectedPlayers.Add(playerInfos[1]);
+            selectedPlayers.Add(playerInfos[6]);
 
-            FacebookMultiFriendSelector.Construct2(playerInfos, playerInfo,
+            FacebookMultiFriendSelector.Construct2(playerInfos, selectedPlayers,
                 OnClickDone, LoadPlayerPortrait, GetPlayerPortrait);
         }
 
@@ -42,12 +42,12 @@ namespace DralaTix.Prefab.playerSelector.multiselect
             MyDebug.Log(builder.ToString());
         }
 
-        void LoadPlayerPortrait(int facebookID)
+        void LoadPlayerPortrait(int index)
         {
 
         }
 
-        Sprite GetPlayerPortrait(int facebookID)
+        Sprite GetPlayerPortrait(int index)
         {
             return FacebookMultiFriendSelector.Ref.Sprite_DefaultPortrait;
         }
