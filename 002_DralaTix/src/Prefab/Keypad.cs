@@ -59,10 +59,10 @@ namespace DralaTix.Prefab
             else
             {
                 if (Text_Display.text == "0") return;
-                int num = -GetNumber;
+                int negatedNumber = -GetNumber;
                 isPositive = !isPositive;
-                if (num == 0 && !isPositive) Text_Display.text = "-"; // '-' is for negative '-0'
-                else Text_Display.text = num.ToString();
+                if (negatedNumber == 0 && !isPositive) Text_Display.text = "-"; // '-' is for negative '-0'
+                else Text_Display.text = negatedNumber.ToString();
             }
         }
 
