@@ -51,9 +51,9 @@ public static class PlayerPrefsExt
         else
         {
             var strBuild = new System.Text.StringBuilder();
-            foreach (var theInt in ulongs)
+            foreach (var theULong in ulongs)
             {
-                strBuild.Append(theInt + ",");
+                strBuild.Append(theULong + ",");
             }
             strBuild.Remove(strBuild.Length - 1, 1);
 
