@@ -6,17 +6,17 @@ namespace DralaTix.Misc
     {
         public static int Weeks(this TimeSpan timeSpan)
         {
-            return (int)((float)timeSpan.Days / 7f);
+            return (int)(timeSpan.Days / 7f);
         }
 
         public static int Months(this TimeSpan timeSpan)
         {
-            return (int)((float)timeSpan.Days / 30f);
+            return (int)(timeSpan.Days / 30f);
         }
 
         public static int Years(this TimeSpan timeSpan)
         {
-            return (int)((float)timeSpan.Days / 365f);
+            return (int)(timeSpan.Days / 365f);
         }
     }
 }
