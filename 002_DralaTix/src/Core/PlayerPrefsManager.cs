@@ -25,9 +25,9 @@ namespace DralaTix.Core
 			/// </summary>
 			public bool DoesAccountExist100PercentInServer(string facebookID)
 			{
-				string[] array = PlayerPrefsExt.GetStringArray(ppKey_knownExistingAccountsInServer, ',');
+				string[] knownIDs = PlayerPrefsExt.GetStringArray(ppKey_knownExistingAccountsInServer, ',');
 
-				foreach (var s in array)
+				foreach (var s in knownIDs)
 				{
 					if (facebookID == s)
 					{ return true; }
@@ -41,18 +41,18 @@ namespace DralaTix.Core
 			/// </summary>
 			public void SetAccountExist100Percent(string facebookID)
 			{
-				HashSet<string> hashSet = new HashSet<string>();
+				HashSet<string> knownIDSet = new HashSet<string>();
 
-				string[] array = PlayerPrefsExt.GetStringArray(ppKey_knownExistingAccountsInServer, ',');
+				string[] knownIDs = PlayerPrefsExt.GetStringArray(ppKey_knownExistingAccountsInServer, ',');
 
-				foreach (var s in array)
+				foreach (var s in knownIDs)
 				{
-					hashSet.Add(s);
+					knownIDSet.Add(s);
 				}
 
-				hashSet.Add(facebookID.ToString());
+				knownIDSet.Add(facebookID.ToString());
 
-				PlayerPrefsExt.SetStringArray(ppKey_knownExistingAccountsInServer, ',', hashSet.ToArray());
+				PlayerPrefsExt.SetStringArray(ppKey_knownExistingAccountsInServer, ',', knownIDSet.ToArray());
 				PlayerPrefs.Save();
 			}
 		}
@@ -82,10 +82,10 @@ namespace DralaTix.Core
 						listOfCorrectOnes.Add(fbIDWatched);
 					}
 				}
-				UInt64[] array = listOfCorrectOnes.ToArray();
+				UInt64[] correctFriendIDs = listOfCorrectOnes.ToArray();
 
-				SetFriendWatchFacebookIDs(array);
-				return array;
+				SetFriendWatchFacebookIDs(correctFriendIDs);
+				return correctFriendIDs;
 			}
 
 			public void SetFriendWatchFacebookIDs(UInt64[] friendIDs)
