@@ -148,7 +148,7 @@ namespace DralaTix.Core
 				var dataText = PlayerPrefs.GetString(ppKey_GenderAgeGroup, String.Empty);
 				if (dataText == String.Empty)
 				{
-					GenderAgeGroup = new BrainPacket.ValueTypes.GenderAgeGroup(BrainPacket.Mid.Gender.Both, BrainPacket.Mid.AgeGroupEnum.All, 13, 79);
+					GenderAgeGroup = new BrainPacket.ValueTypes.GenderAgeGroup(BrainPacket.Mid.Gender.Both, BrainPacket.Mid.AgeGroupEnum.All, BrainPacket.ValueTypes.GenderAgeGroup.MinPossibleAge, BrainPacket.ValueTypes.GenderAgeGroup.MaxPossibleAge);
 				}
 				else
 				{
