@@ -7,17 +7,17 @@ namespace DralaTix.GameMisc
 	{
 		public static RectTransform InstantiateUI(this GameObject prefab, RectTransform parent)
 		{
-			RectTransform component = UnityEngine.Object.Instantiate<GameObject>(prefab).GetComponent<RectTransform>();
-			RectTransform component2 = prefab.GetComponent<RectTransform>();
-			component.SetParent(parent);
-			component.localPosition = component2.localPosition;
-			component.localEulerAngles = component2.localEulerAngles;
-			component.localScale = component2.localScale;
-			component.anchorMin = component2.anchorMin;
-			component.anchorMax = component2.anchorMax;
-			component.offsetMin = component2.offsetMin;
-			component.offsetMax = component2.offsetMax;
-			return component;
+			RectTransform rectT = UnityEngine.Object.Instantiate<GameObject>(prefab).GetComponent<RectTransform>();
+			RectTransform prefabRectT = prefab.GetComponent<RectTransform>();
+			rectT.SetParent(parent);
+			rectT.localPosition = prefabRectT.localPosition;
+			rectT.localEulerAngles = prefabRectT.localEulerAngles;
+			rectT.localScale = prefabRectT.localScale;
+			rectT.anchorMin = prefabRectT.anchorMin;
+			rectT.anchorMax = prefabRectT.anchorMax;
+			rectT.offsetMin = prefabRectT.offsetMin;
+			rectT.offsetMax = prefabRectT.offsetMax;
+			return rectT;
 		}
 
 		public static T InstantiateUI<T>(this GameObject prefab, RectTransform parent) where T : Component
