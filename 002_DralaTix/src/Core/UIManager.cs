@@ -91,7 +91,7 @@ namespace DralaTix.Core
 				this.CurController.GetComponent<BaseController>().IsDead = true;
 				UnityEngine.Object.Destroy(this.CurController.gameObject);
 			}
-			this.CurController = (UnityEngine.Object.Instantiate(prefab_NewController) as GameObject);
+			this.CurController = UnityEngine.Object.Instantiate(prefab_NewController);
 			this.CurController.transform.SetParent(CoreManager.Inst.gameObject.transform);
 			return this.CurController.GetComponent<T>();
 		}
