@@ -73,9 +73,9 @@ namespace DralaTix.Core
 				this.GameItemInfosDic.Add(this.GameItemInfos[j].GameEnum, this.GameItemInfos[j]);
 			}
 
-			GameObject gameObject = Folder_AdPanel.transform.parent.gameObject;
+			GameObject oldAdPanelParent = Folder_AdPanel.transform.parent.gameObject;
 			Folder_AdPanel.SetParent(RectT_Canvas);
-			Destroy(gameObject);
+			Destroy(oldAdPanelParent);
 			Folder_AdPanel.SetHeight(Folder_AdPanel.rect.height * Folder_AdPanel.localScale.y);
 			Folder_AdPanel.localScale = new Vector3(1, 1, 1);
 			Folder_AdPanel.anchoredPosition3D = new Vector3(0, 0, 0);
