@@ -308,19 +308,19 @@ namespace DralaTix.GameStats
         
         public void PP_SetVariables()
         {
-        	PlayerPrefs.SetInt(PPPreName + "rankscore", Rankscore);
+        	PlayerPrefs.SetInt(PPPreName + PPKey_Rankscore, Rankscore);
 			PlayerPrefs.SetString(PPPreName + "hashedrankscore", Convert.ToBase64String(BrainPacket.Mid.Misc.GetBytes(HashedRankscore)));
-			PlayerPrefs.SetInt(PPPreName + "percentilerank", PercentileRank);
-			PlayerPrefs.SetInt(PPPreName + "highscore0", Highscores[0].Score);
-			PlayerPrefs.SetInt(PPPreName + "highscore1", Highscores[1].Score);
-			PlayerPrefs.SetInt(PPPreName + "highscore2", Highscores[2].Score);
-			PlayerPrefs.SetInt(PPPreName + "highscore3", Highscores[3].Score);
-			PlayerPrefs.SetInt(PPPreName + "highscore4", Highscores[4].Score);
-			PlayerPrefs.SetString(PPPreName + "dateofhighscore0", Highscores[0].Date.ToMySQLDateString());
-			PlayerPrefs.SetString(PPPreName + "dateofhighscore1", Highscores[1].Date.ToMySQLDateString());
-			PlayerPrefs.SetString(PPPreName + "dateofhighscore2", Highscores[2].Date.ToMySQLDateString());
-			PlayerPrefs.SetString(PPPreName + "dateofhighscore3", Highscores[3].Date.ToMySQLDateString());
-			PlayerPrefs.SetString(PPPreName + "dateofhighscore4", Highscores[4].Date.ToMySQLDateString());
+			PlayerPrefs.SetInt(PPPreName + PPKey_PercentileRank, PercentileRank);
+			PlayerPrefs.SetInt(PPPreName + PPKey_GetHighscore(0), Highscores[0].Score);
+			PlayerPrefs.SetInt(PPPreName + PPKey_GetHighscore(1), Highscores[1].Score);
+			PlayerPrefs.SetInt(PPPreName + PPKey_GetHighscore(2), Highscores[2].Score);
+			PlayerPrefs.SetInt(PPPreName + PPKey_GetHighscore(3), Highscores[3].Score);
+			PlayerPrefs.SetInt(PPPreName + PPKey_GetHighscore(4), Highscores[4].Score);
+			PlayerPrefs.SetString(PPPreName + PPKey_GetDateOfHighscore(0), Highscores[0].Date.ToMySQLDateString());
+			PlayerPrefs.SetString(PPPreName + PPKey_GetDateOfHighscore(1), Highscores[1].Date.ToMySQLDateString());
+			PlayerPrefs.SetString(PPPreName + PPKey_GetDateOfHighscore(2), Highscores[2].Date.ToMySQLDateString());
+			PlayerPrefs.SetString(PPPreName + PPKey_GetDateOfHighscore(3), Highscores[3].Date.ToMySQLDateString());
+			PlayerPrefs.SetString(PPPreName + PPKey_GetDateOfHighscore(4), Highscores[4].Date.ToMySQLDateString());
 			foreach(var pair in CustomGameData)
 				PlayerPrefs.SetInt(PPPreName + pair.Key, pair.Value);
 			
@@ -334,9 +334,9 @@ namespace DralaTix.GameStats
                 throw new ArgumentException("PlayerPrefs doesn't exist");
 			
 
-            Rankscore = PlayerPrefs.GetInt(PPPreName + "rankscore");
+            Rankscore = PlayerPrefs.GetInt(PPPreName + PPKey_Rankscore);
 
-			PercentileRank = (sbyte)PlayerPrefs.GetInt(PPPreName + "percentilerank");
+			PercentileRank = (sbyte)PlayerPrefs.GetInt(PPPreName + PPKey_PercentileRank);
 			Highscores = new ScoreDate[5];
 			for(int i = 0; i < 5; i++)
 			{
@@ -360,20 +360,20 @@ namespace DralaTix.GameStats
         
         public void PP_DeleteAndUnInitialize()
         {
-			PlayerPrefs.DeleteKey(PPPreName + "rankscore");
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_Rankscore);
 			PlayerPrefs.DeleteKey(PPPreName + "hashedrankscore");
-			PlayerPrefs.DeleteKey(PPPreName + "percentilerank");
-			PlayerPrefs.DeleteKey(PPPreName + "dateofpercentilerank");
-			PlayerPrefs.DeleteKey(PPPreName + "highscore0");
-			PlayerPrefs.DeleteKey(PPPreName + "highscore1");
-			PlayerPrefs.DeleteKey(PPPreName + "highscore2");
-			PlayerPrefs.DeleteKey(PPPreName + "highscore3");
-			PlayerPrefs.DeleteKey(PPPreName + "highscore4");
-			PlayerPrefs.DeleteKey(PPPreName + "dateofhighscore0");
-			PlayerPrefs.DeleteKey(PPPreName + "dateofhighscore1");
-			PlayerPrefs.DeleteKey(PPPreName + "dateofhighscore2");
-			PlayerPrefs.DeleteKey(PPPreName + "dateofhighscore3");
-			PlayerPrefs.DeleteKey(PPPreName + "dateofhighscore4");
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_PercentileRank);
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_DateOfPercentileRank);
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetHighscore(0));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetHighscore(1));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetHighscore(2));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetHighscore(3));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetHighscore(4));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetDateOfHighscore(0));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetDateOfHighscore(1));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetDateOfHighscore(2));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetDateOfHighscore(3));
+			PlayerPrefs.DeleteKey(PPPreName + PPKey_GetDateOfHighscore(4));
 			foreach(var pair in CustomGameData)
 				PlayerPrefs.DeleteKey(PPPreName + pair.Key);
 				
