@@ -267,15 +267,15 @@ namespace DralaTix.GameStats
         
         public override string ToString()
 		{
-			var bulider = new StringBuilder();
-			bulider.Append(string.Format(
+			var builder = new StringBuilder();
+			builder.Append(string.Format(
 				"GameEnum:\t\t\t   {0}\nRankscore:            {1}\nPercentileRank:       {2}\nHighscore0:           {3}\nHighscore1:           {4}\nHighscore2:           {5}\nHighscore3:           {6}\nHighscore4:           {7}\n\n",
 				GameEnum.ToString(), Rankscore, PercentileRank, Highscores[0], Highscores[1], Highscores[2], Highscores[3], Highscores[4]));
 			foreach(var pair in CustomGameData)
-				bulider.Append(pair.Key + ": " + pair.Value + "\n");
+				builder.Append(pair.Key + ": " + pair.Value + "\n");
 			
-			bulider.Remove(bulider.Length - 1, 1);
-			return bulider.ToString();
+			builder.Remove(builder.Length - 1, 1);
+			return builder.ToString();
 		}
 		
 		public int RoundValue(int value, int roundValue)
