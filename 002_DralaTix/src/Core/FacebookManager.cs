@@ -259,13 +259,13 @@ namespace DralaTix.Core {
       if(CoreManager.Inst.IsChineseVersion) {
         callback(fbID, Sprite_DefaultPortrait);
       } else {
-        WWW url = new WWW("https://graph.facebook.com/"+fbID.ToString()+"/picture?type=large");
-        Texture2D textFb2 = new Texture2D(50, 50, TextureFormat.DXT1, false);
-        yield return url;
-        url.LoadImageIntoTexture(textFb2);
-        url.Dispose();
+        WWW www = new WWW("https://graph.facebook.com/"+fbID.ToString()+"/picture?type=large");
+        Texture2D texture = new Texture2D(50, 50, TextureFormat.DXT1, false);
+        yield return www;
+        www.LoadImageIntoTexture(texture);
+        www.Dispose();
 
-        callback(fbID, Sprite.Create(textFb2, new Rect(0.0f, 0.0f, textFb2.width, textFb2.height), new Vector2(0.5f, 0.5f)));
+        callback(fbID, Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
       }
     }
     #endregion
