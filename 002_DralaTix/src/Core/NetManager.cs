@@ -57,15 +57,15 @@ namespace DralaTix.Core
 			{
 				var toServer = new BrainPacket.ToServer.Game.GetPercentileRank(gameEnum, rankscore);
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("game/getpercentilerank", JsonConvert.SerializeObject(toServer),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(response));
 						}
 					}));
 			}
@@ -74,15 +74,15 @@ namespace DralaTix.Core
 			{
 				var toServer = new BrainPacket.ToServer.Game.GetGameData(gameEnum, facebookID);
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("game/getgamedata", JsonConvert.SerializeObject(toServer),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetGameData>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetGameData>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetGameData>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetGameData>(response));
 						}
 					}));
 			}
@@ -90,15 +90,15 @@ namespace DralaTix.Core
 			public static void SubmitScoreGetPercentileRank(GameEnum gameEnum, BrainPacket.ToServer.Game.SubmitScoreGetPercentileRank submitScoreGetPercentileRank, Action<BrainPacket.ToClient.Game.GetPercentileRank> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("game/submitscoregetpercentilerank", JsonConvert.SerializeObject(submitScoreGetPercentileRank),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPercentileRank>(response));
 						}
 					}));
 			}
@@ -106,15 +106,15 @@ namespace DralaTix.Core
 			{
 				var toServer = new BrainPacket.ToServer.Game.GetRankscoreGraph(gameEnum, genderAgeGroup, searchPlayerScores);
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("game/getrankscoregraph", JsonConvert.SerializeObject(toServer),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetRankscoreGraph>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetRankscoreGraph>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetRankscoreGraph>(callback));
+							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetRankscoreGraph>(response));
 						}
 					}));
 			}
@@ -122,15 +122,15 @@ namespace DralaTix.Core
 			{
 				var toServer = new BrainPacket.ToServer.Game.GetMedianGraph(gameEnum);
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("game/getmediangraph", JsonConvert.SerializeObject(toServer),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetMedianGraph>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetMedianGraph>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetMedianGraph>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetMedianGraph>(response));
 						}
 					}));
 			}
@@ -139,15 +139,15 @@ namespace DralaTix.Core
 			{
 				var toServer = new BrainPacket.ToServer.Game.GetPlayerScores(gameEnum, facebookIDs);
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("game/getplayerscores", JsonConvert.SerializeObject(toServer),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPlayerScores>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPlayerScores>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPlayerScores>(callback));
+							onDone(gameEnum, JsonConvert.DeserializeObject<BrainPacket.ToClient.Game.GetPlayerScores>(response));
 						}
 					}));
 			}
@@ -158,15 +158,15 @@ namespace DralaTix.Core
 			public static void GetPercentileRanks(BrainPacket.ToServer.TotalCategory.GetPercentileRanks getPercentileRanks, Action<BrainPacket.ToClient.TotalCategory.GetPercentileRanks> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("totalcategory/getpercentileranks", JsonConvert.SerializeObject(getPercentileRanks),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(response));
 						}
 					}));
 			}
@@ -175,15 +175,15 @@ namespace DralaTix.Core
 			{
 				var toServer = new BrainPacket.ToServer.TotalCategory.GetPercentileRanksByScores(gameEnum_Rankscores);
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("totalcategory/getpercentileranksbyscores", JsonConvert.SerializeObject(toServer),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.TotalCategory.GetPercentileRanks>(response));
 						}
 					}));
 			}
@@ -194,15 +194,15 @@ namespace DralaTix.Core
 			public static void Login(BrainPacket.ToServer.Login.Login login, Action<BrainPacket.ToClient.Login.Login> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("login/login", JsonConvert.SerializeObject(login),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(response));
 						}
 					}));
 			}
@@ -210,15 +210,15 @@ namespace DralaTix.Core
 			public static void LoginCheckCreate(BrainPacket.ToServer.Login.LoginCheckCreate loginCheckCreate, Action<BrainPacket.ToClient.Login.Login> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("login/logincheckcreate", JsonConvert.SerializeObject(loginCheckCreate),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login.Login>(response));
 						}
 					}));
 			}
@@ -229,15 +229,15 @@ namespace DralaTix.Core
 			public static void Login(BrainPacket.ToServer.Login2.Login login, Action<BrainPacket.ToClient.Login2.Login> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("login2/login", JsonConvert.SerializeObject(login),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.Login>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.Login>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.Login>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.Login>(response));
 						}
 					}));
 			}
@@ -245,15 +245,15 @@ namespace DralaTix.Core
 			public static void CreateAccount(BrainPacket.ToServer.Login2.CreateAccount createAccount, Action<BrainPacket.ToClient.Login2.CreateAccount> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("login2/createaccount", JsonConvert.SerializeObject(createAccount),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.CreateAccount>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.CreateAccount>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.CreateAccount>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.CreateAccount>(response));
 						}
 					}));
 			}
@@ -261,15 +261,15 @@ namespace DralaTix.Core
 			public static void AddFriend(BrainPacket.ToServer.Login2.AddFriend addFriend, Action<BrainPacket.ToClient.Login2.AddFriend> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("login2/addfriend", JsonConvert.SerializeObject(addFriend),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.AddFriend>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.AddFriend>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.AddFriend>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.AddFriend>(response));
 						}
 					}));
 			}
@@ -277,15 +277,15 @@ namespace DralaTix.Core
 			public static void DeleteFriends(BrainPacket.ToServer.Login2.DeleteFriends deleteFriends, Action<BrainPacket.ToClient.Login2.DeleteFriends> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("login2/deletefriends", JsonConvert.SerializeObject(deleteFriends),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.DeleteFriends>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.DeleteFriends>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.DeleteFriends>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Login2.DeleteFriends>(response));
 						}
 					}));
 			}
@@ -296,15 +296,15 @@ namespace DralaTix.Core
 			public static void GetHomeNews(Action<BrainPacket.ToClient.Misc.HomeNews> onDone)
 			{
 				CoreManager.Inst.NetMGR.StartCoroutine(CoreManager.Inst.NetMGR.CallWebservice("misc/gethomenews", JsonConvert.SerializeObject(new BrainPacket.ToServer.Misc.HomeNews()),
-					(bool success, string callback) =>
+					(bool success, string response) =>
 					{
 						if (!success)
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Misc.HomeNews>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, callback))));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Misc.HomeNews>(JsonConvert.SerializeObject(new BrainPacket.ToClient.BasePacket(0, response))));
 						}
 						else
 						{
-							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Misc.HomeNews>(callback));
+							onDone(JsonConvert.DeserializeObject<BrainPacket.ToClient.Misc.HomeNews>(response));
 						}
 					}));
 			}
