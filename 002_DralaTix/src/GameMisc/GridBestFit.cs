@@ -141,8 +141,8 @@ namespace DralaTix.GameMisc
                 (RectT.rect.height - ((CellCountY - 1) * GridLayoutGroup.spacing.x)) /
                 CellCountY;
 
-            var bottomUp = GridLayoutGroup.spacing.x;
-            if (((availableIfSquezedX + bottomUp) * CellCountY) - bottomUp >
+            var spacing = GridLayoutGroup.spacing.x;
+            if (((availableIfSquezedX + spacing) * CellCountY) - spacing >
                 RectT.rect.height) // if x axis results in taller than height
             {
                 GridLayoutGroup.cellSize = new Vector2(availableIfSquezedY, availableIfSquezedY);
