@@ -36,8 +36,8 @@ namespace DralaTix.Game.DonutPacker
         {
             var gameStat = (GameStats.DonutPacker)CoreManager.Inst.GameStatMGR.GameStats[GameEnum.DonutPacker];
             var customData = gameStat.CustomGameData;
-            OrgScore = new GameStatScore((int)gameStat.Rankscore, (int)gameStat.Highscore.Score,
-                (int)customData["LastLevelPlayed"], (int)customData["MaxLevelReached"]);
+            OrgScore = new GameStatScore((int)gameStat.Rankscore, gameStat.Highscore.Score,
+                customData["LastLevelPlayed"], customData["MaxLevelReached"]);
             GameMGR.StartGame();
         }
 
