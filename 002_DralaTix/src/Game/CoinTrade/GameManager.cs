@@ -52,7 +52,7 @@ namespace DralaTix.Game.CoinTrade {
 			set {
 				LeanTween.value (MiscObjects.Text_Score.gameObject, (float score) => {
 					MiscObjects.Text_Score.text = score + "";
-				}, (int)(IntSecure)this.score, value, 0.5f);
+				}, (int)this.score, value, 0.5f);
 
 				this.score = value;
 			}
