@@ -169,11 +169,11 @@ namespace DralaTix.Game.UniqueSearch
                 resultPopup.gameObject.AddComponent<DestroyOnDisable>();
             }
 
-            var _resultPopup = Prefabs.ResultPopup.InstantiateUI<ResultPopup>(targetItem.ShapeRectT);
-            _resultPopup.RectT.SetParent(_resultPopup.RectT.parent.parent);
-            _resultPopup.RectT.localEulerAngles = new Vector3(0, 0, 0);
-            _resultPopup.Construct(true, 99999);
-            _resultPopup.gameObject.AddComponent<DestroyOnDisable>();
+            var targetResultPopup = Prefabs.ResultPopup.InstantiateUI<ResultPopup>(targetItem.ShapeRectT);
+            targetResultPopup.RectT.SetParent(targetResultPopup.RectT.parent.parent);
+            targetResultPopup.RectT.localEulerAngles = new Vector3(0, 0, 0);
+            targetResultPopup.Construct(true, 99999);
+            targetResultPopup.gameObject.AddComponent<DestroyOnDisable>();
 
             canClickItem = false;
             MiscObjects.TimeBar.StopTimer();
@@ -208,36 +208,36 @@ namespace DralaTix.Game.UniqueSearch
             SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Other.Swoosh);
 
             // Create different one
-            int selectedIndex2 = indexes.GetAndRemoveRandomItemFromList();
-            ItemProp itemProp2;
+            int uniqueIndex = indexes.GetAndRemoveRandomItemFromList();
+            ItemProp uniqueItemProp;
 
             if (itemProps.Count <= 1)
             {
                 do
                 {
-                    itemProp2 = GetMutatedItemProp(itemProps[Random.Range(0, itemProps.Count)], 1, false);
+                    uniqueItemProp = GetMutatedItemProp(itemProps[Random.Range(0, itemProps.Count)], 1, false);
                 }
-                while (!IsItemPropUnique(itemProps, itemProp2));
+                while (!IsItemPropUnique(itemProps, uniqueItemProp));
             }
             else
             {
                 do
                 {
-                    itemProp2 = CreateItemPropAlmostSameFromTwoItems(itemProps);
+                    uniqueItemProp = CreateItemPropAlmostSameFromTwoItems(itemProps);
                 }
-                while (!IsItemPropUnique(itemProps, itemProp2));
+                while (!IsItemPropUnique(itemProps, uniqueItemProp));
             }
 
-            var item2 = Prefabs.Item.InstantiateUI<Item>(MiscObjects.ItemsGrid.GetChild(selectedIndex2).GetComponent<RectTransform>());
-            item2.Construct(this, itemProp2.Color, itemProp2._Shape, itemProp2.Texture, itemProp2.RotationType, itemProp2.StartRotation);
-            Items.Add(item2);
-            targetItem = item2;
+            var uniqueItem = Prefabs.Item.InstantiateUI<Item>(MiscObjects.ItemsGrid.GetChild(uniqueIndex).GetComponent<RectTransform>());
+            uniqueItem.Construct(this, uniqueItemProp.Color, uniqueItemProp._Shape, uniqueItemProp.Texture, uniqueItemProp.RotationType, uniqueItemProp.StartRotation);
+            Items.Add(uniqueItem);
+            targetItem = uniqueItem;
         }
 
         void ClearLevel()
         {
-            foreach (var Item in Items)
-                Item.HideAndDestroy();
+            foreach (var item in Items)
+                item.HideAndDestroy();
 
             SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Other.Swoosh);
 
@@ -376,7 +376,7 @@ namespace DralaTix.Game.UniqueSearch
             if (mutationCount != 1 && mutationCount != 2)
                 throw new ArgumentException("There must be 1 or 2 mutation count");
 
-            ItemProp _itemProp = new ItemProp(itemProp._Shape, itemProp.Shape, itemProp.Texture, itemProp.Color, itemProp.RotationType, itemProp.StartRotation);
+            ItemProp mutatedItemProp = new ItemProp(itemProp._Shape, itemProp.Shape, itemProp.Texture, itemProp.Color, itemProp.RotationType, itemProp.StartRotation);
             int curMutationID = -1;
 
             for (int i = 0; i < mutationCount; i++)
@@ -415,37 +415,37 @@ namespace DralaTix.Game.UniqueSearch
                 switch (curMutationID)
                 {
                     case 0:
-                        MutateItemPropShape(_itemProp);
+                        MutateItemPropShape(mutatedItemProp);
                         break;
                     case 1:
-                        MutateItemPropTexture(_itemProp);
+                        MutateItemPropTexture(mutatedItemProp);
                         break;
                     case 2:
-                        MutateItemPropColor(_itemProp);
+                        MutateItemPropColor(mutatedItemProp);
                         break;
                     case 3:
-                        MutateItemPropRotationType(_itemProp);
+                        MutateItemPropRotationType(mutatedItemProp);
                         break;
                     case 4:
-                        MutateItemPropStartRotation(_itemProp);
+                        MutateItemPropStartRotation(mutatedItemProp);
                         break;
                     default:
                         throw new ArgumentException("No other prop index");
                 }
             }
-            return _itemProp;
+            return mutatedItemProp;
         }
         ItemProp CreateRandomItemProp()
         {
             Shape shape = Shapes[Random.Range(0, Shapes.Length)];
-            Sprite _shape = shape.Sprite;
+            Sprite sprite = shape.Sprite;
 
             Sprite texture = Textures[Random.Range(0, Textures.Length)];
             Color color = Colors[Random.Range(0, Colors.Length)];
             RotationType rotationType = RotationType.Static;
             int startRotation = shape.StaticRotations[Random.Range(0, shape.StaticRotations.Length)];
 
-            return new ItemProp(shape, _shape, texture, color, rotationType, startRotation);
+            return new ItemProp(shape, sprite, texture, color, rotationType, startRotation);
         }
 
         bool IsItemPropUnique(List<ItemProp> itemProps, ItemProp itemProp)
