@@ -248,10 +248,9 @@ namespace DralaTix.Game.UniqueSearch
         {
             if (lastClickCorrect)
             {
-                float elapseTime = answerTime;
-                if (elapseTime < maxAnswerTimeToIncreaseLevel)
+                if (answerTime < maxAnswerTimeToIncreaseLevel)
                     Level++;
-                else if (elapseTime > maxAnswerTimeToIncreaseLevel * 1.5f)
+                else if (answerTime > maxAnswerTimeToIncreaseLevel * 1.5f)
                     Level -= 1;
             }
             else
