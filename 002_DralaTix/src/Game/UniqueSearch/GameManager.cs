@@ -298,7 +298,7 @@ namespace DralaTix.Game.UniqueSearch
             for (int i = 1; i < level; i++)
             {
                 itemCount += 1;
-                if (itemCount > 25)
+                if (itemCount > MaxItemCount)
                 {
                     differenceCount += 1;
                     itemCount = differenceCount * 2 + 1;
