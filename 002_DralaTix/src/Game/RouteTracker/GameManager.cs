@@ -182,9 +182,9 @@ namespace DralaTix.Game.RouteTracker {
 		private void GenerateGrid(int level) {
 			TurnPoints = new List<TurnPoint>();
 			StartPoint = new Point(2, 2);
-			int t = GetTurnPointCount(level);
+			int turnPointCount = GetTurnPointCount(level);
 			int straightCount, turnCount, zigZagCount;
-			GetTurnPointTypesCount(t, out straightCount, out turnCount, out zigZagCount);
+			GetTurnPointTypesCount(turnPointCount, out straightCount, out turnCount, out zigZagCount);
 			List<TurnType> turnTypes = new List<TurnType>();
 			for (int i = 0; i < straightCount; i++) {
 				turnTypes.Add(TurnType.Straight);
@@ -197,7 +197,7 @@ namespace DralaTix.Game.RouteTracker {
 			}
 
 			Point endPoint = StartPoint;
-			for (int i = 0; i < t; i++) {
+			for (int i = 0; i < turnPointCount; i++) {
 				int turnTypeIndex = UnityEngine.Random.Range(0, turnTypes.Count);
 				TurnType turnType = turnTypes[turnTypeIndex];
 				turnTypes.RemoveAt(turnTypeIndex);
@@ -381,18 +381,18 @@ namespace DralaTix.Game.RouteTracker {
 		
 		private int GetTurnPointCount(int level) {
 			float actionsPerSecond = GetActionsPerSecond(level);
-			int t = level + 2;
+			int turnPointCount = level + 2;
 
-			if (actionsPerSecond * t > 12) {
-				t = (int)(12 / actionsPerSecond);
+			if (actionsPerSecond * turnPointCount > 12) {
+				turnPointCount = (int)(12 / actionsPerSecond);
 			}
-			return Mathf.Clamp(t, 1, MaxTurnPoints);
+			return Mathf.Clamp(turnPointCount, 1, MaxTurnPoints);
 		}
 
 		private float GetTimeBack(int level) {
 			float actionsPerSecond = GetActionsPerSecond(level);
-			int t = GetTurnPointCount(level);
-			return t * actionsPerSecond;
+			int turnPointCount = GetTurnPointCount(level);
+			return turnPointCount * actionsPerSecond;
 		}
 
 		private float GetActionsPerSecond(int level) {
