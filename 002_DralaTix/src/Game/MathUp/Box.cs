@@ -34,7 +34,7 @@ namespace DralaTix.Game.MathUp
         public _BoxColors BoxColors;
         public _MathOperatorSprites MathOperatorSprites;
 
-        System.Action onBalloonLeak;
+        System.Action onBoxLeak;
 
         [Serializable]
         public class _BoxColors
@@ -60,7 +60,7 @@ namespace DralaTix.Game.MathUp
             Num1 = num1;
             Num2 = num2;
             MathOperator = mathOperator;
-            this.onBalloonLeak = onBoxLeak;
+            this.onBoxLeak = onBoxLeak;
             UpdateUI();
             PumpBoxUp(pumpTime,
                 () => TweenToTop(parentHeight, moveTimeToTop)
@@ -89,7 +89,7 @@ namespace DralaTix.Game.MathUp
                 if (isDying) return;
                 RectT.SetPosYAnchor(posY);
             }, startHeight, endHeight, moveTimeToSpikes).setOnComplete(
-                    ()=> onBalloonLeak()
+                    ()=> onBoxLeak()
                 );
         }
 
