@@ -231,14 +231,14 @@ namespace DralaTix.Game.MathUp
         {
             int low = 2 + level * 3; //2, 5, 8, 11, 14, 17, 20
             int low2 = low - (int)(low * 0.6f);
-            int addition = low + (low - low2);
+            int max = low + (low - low2);
             int lowResult = (int)(low * 1.4f);
             int highResult = (int)(low * 2.3f);
 
             while (true)
             {
-                num1 = UnityEngine.Random.Range(low2, addition);
-                num2 = UnityEngine.Random.Range(low2, addition);
+                num1 = UnityEngine.Random.Range(low2, max);
+                num2 = UnityEngine.Random.Range(low2, max);
                 if (num1 % 10 == 0 || num2 % 10 == 0) continue;
                 if ((num1 + num2) > highResult) continue;
                 if ((num1 + num2) < lowResult) continue;

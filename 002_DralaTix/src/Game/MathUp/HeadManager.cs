@@ -14,9 +14,9 @@ namespace DralaTix.Game.MathUp
 
         protected override void StartGame()
         {
-            var gameScore = (DralaTix.GameStats.MathUp)CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.MathUp];
-            OrgScore = new GameStatScore(gameScore.Rankscore, gameScore.Highscore.Score,
-                        gameScore.CustomGameData["LastLevelPlayed"], gameScore.CustomGameData["MaxLevelReached"]);
+            var gameStat = (DralaTix.GameStats.MathUp)CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.MathUp];
+            OrgScore = new GameStatScore(gameStat.Rankscore, gameStat.Highscore.Score,
+                        gameStat.CustomGameData["LastLevelPlayed"], gameStat.CustomGameData["MaxLevelReached"]);
 
             GameMGR.StartGame();
         }
