@@ -92,9 +92,8 @@ namespace DralaTix.Game.MathUp
             float xPos = UnityEngine.Random.Range(anchorPosXMin, anchorPosXMax);
             box.RectT.anchoredPosition = new Vector2(xPos, 0);
 
-            System.Action onLeak = OnBoxLeak;
             box.Construct(num1, num2, mathOP, pumpTime: 0.4f, moveTimeToTop: moveTimeToTop,
-                parentHeight: Misc.Folder_Boxes.rect.height - box.RectT.rect.height, onBoxLeak: onLeak);
+                parentHeight: Misc.Folder_Boxes.rect.height - box.RectT.rect.height, onBoxLeak: OnBoxLeak);
 
             box.RectT.SetSiblingIndex(0);
 
