@@ -142,8 +142,6 @@ namespace DralaTix.Game.MathUp
         #endregion
 
 
-        #region part of c# program
-
         IEnumerator Coro_StartSpawning()
         {
             int num1 = 0;
@@ -204,8 +202,6 @@ namespace DralaTix.Game.MathUp
                 HeadMGR.GotoGameOver();
             }
         }
-
-        #endregion
 
         #region level algo    
 
