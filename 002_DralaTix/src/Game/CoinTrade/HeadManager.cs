@@ -12,10 +12,10 @@ namespace DralaTix.Game.CoinTrade {
 
 		protected override void StartGame ()
 		{
-			var highscore = CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.CoinTrade] as DralaTix.GameStats.CoinTrade;
-			OrgScore = new GameStatScore ((int)highscore.Rankscore, highscore.Highscore.Score,
-				highscore.CustomGameData["LastLevelPlayed"],
-				highscore.CustomGameData["MaxLevelReached"]);
+			var gameStat = CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.CoinTrade] as DralaTix.GameStats.CoinTrade;
+			OrgScore = new GameStatScore ((int)gameStat.Rankscore, gameStat.Highscore.Score,
+				gameStat.CustomGameData["LastLevelPlayed"],
+				gameStat.CustomGameData["MaxLevelReached"]);
 			GameMGR.StartGame ();
 		}
 
