@@ -187,8 +187,8 @@ namespace DralaTix.Game.MemoryGrid
             SM.Inst.PlaySound(SM.Inst.Prefabs_Other.Impact);
             yield return new WaitForSeconds(2f);
 
-            foreach (var targetIndex in targetPoints)
-                cells[targetIndex.X, targetIndex.Y].Show(ShowType.Normal);
+            foreach (var targetPoint in targetPoints)
+                cells[targetPoint.X, targetPoint.Y].Show(ShowType.Normal);
 
             SM.Inst.PlaySound(SM.Inst.Prefabs_Other.Impact);
 
