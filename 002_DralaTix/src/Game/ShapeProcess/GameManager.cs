@@ -180,7 +180,7 @@ namespace DralaTix.Game.ShapeProcess
 
         private void ProcessNextCard()
         {
-            int cardTypeIndex = this.curCard == null ? -1 : (int)this.curCard.cardIndex;
+            int cardTypeIndex = this.curCard == null ? -1 : this.curCard.cardIndex;
 
             int randomCardType;
             if (cardTypeIndex == -1)
