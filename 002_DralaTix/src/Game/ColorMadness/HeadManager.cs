@@ -32,8 +32,7 @@ namespace DralaTix.Game.ColorMadness
         {
             get
             {
-                bool runningMode = true;
-                return MiscObjects.TimeBar.enabled == runningMode;
+                return MiscObjects.TimeBar.enabled;
             }
         }
         public int Score
