@@ -23,9 +23,9 @@ namespace DralaTix.Game.MissingMatch
             this.onClick = onClick;
             if (isMissing)
             {
-                List<RectTransform> tmp = new List<RectTransform>();
-                this.RectT_Wrapper.GetComponentsInChildren(tmp);
-                RectTransform toDelete = tmp[UnityEngine.Random.Range(1, tmp.Count)];
+                List<RectTransform> childRects = new List<RectTransform>();
+                this.RectT_Wrapper.GetComponentsInChildren(childRects);
+                RectTransform toDelete = childRects[UnityEngine.Random.Range(1, childRects.Count)];
                 Destroy(toDelete.gameObject);
             }
 
