@@ -10,8 +10,8 @@ namespace DralaTix.Game.ArrowPointer {
 		public GameManager GameMGR;
 		protected override void StartGame ()
 		{
-			var highscore = CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.ArrowPointer] as DralaTix.GameStats.ArrowPointer;
-			OrgScore = new GameStatScore((int)highscore.Rankscore, highscore.Highscore.Score);
+			var gameStat = CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.ArrowPointer] as DralaTix.GameStats.ArrowPointer;
+			OrgScore = new GameStatScore((int)gameStat.Rankscore, gameStat.Highscore.Score);
 			GameMGR.StartGame ();
 		}
 
