@@ -15,8 +15,8 @@ namespace DralaTix.Game.EvenAndVowel
 
         protected override void StartGame()
         {
-            var techGameStat = (GameStats.EvenAndVowel)CoreManager.Inst.GameStatMGR.GameStats[GameEnum.EvenAndVowel];
-            OrgScore = new GameStatScore((int)techGameStat.Rankscore, techGameStat.Highscore.Score);
+            var gameStat = (GameStats.EvenAndVowel)CoreManager.Inst.GameStatMGR.GameStats[GameEnum.EvenAndVowel];
+            OrgScore = new GameStatScore((int)gameStat.Rankscore, gameStat.Highscore.Score);
             GameMGR.StartGame();
         }
         public override void SubmitGameScore()
