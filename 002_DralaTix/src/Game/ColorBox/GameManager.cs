@@ -159,7 +159,7 @@ namespace DralaTix.Game.ColorBox
 
             ColorsInThisLevel = new List<ColorEnum>();
             List<ColorEnum> colorsBackToAdd = new List<ColorEnum>();
-            List<ColorEnum> colorsBackToAdd2 = new List<ColorEnum>();
+            List<ColorEnum> buttonColorsBackToAdd = new List<ColorEnum>();
 
             for (int i = 0; i < colorCount; i++)
             {
@@ -175,7 +175,7 @@ namespace DralaTix.Game.ColorBox
                 for (int i = 0; i < minEachCount; i++)
                 {
                     colorsBackToAdd.Add(colorE);
-                    colorsBackToAdd2.Add(colorE);
+                    buttonColorsBackToAdd.Add(colorE);
                 }
             }
 
@@ -185,7 +185,7 @@ namespace DralaTix.Game.ColorBox
             for (int i = 0; i < minEachCountBack; i++)
             {
                 colorsBackToAdd.Add(colorEnumsBack.GetAndRemoveRandomItemFromList());
-                colorsBackToAdd2.Add(colorsBackToAdd[colorsBackToAdd.Count - 1]);
+                buttonColorsBackToAdd.Add(colorsBackToAdd[colorsBackToAdd.Count - 1]);
             }
            
             for (int i = 0; i < boxCount; i++) ColorsAnswer.Add(colorsBackToAdd.GetAndRemoveRandomItemFromList());
@@ -193,7 +193,7 @@ namespace DralaTix.Game.ColorBox
             for(int i = 0; i < boxCount; i++)
             {
                 var buttonBox = Prefabs.ButtonBox.InstantiateUI<ButtonBox>(MiscObjects.ButtonGrid.GetComponent<RectTransform>());
-                ColorEnum colorE = colorsBackToAdd2.GetAndRemoveRandomItemFromList();
+                ColorEnum colorE = buttonColorsBackToAdd.GetAndRemoveRandomItemFromList();
                 buttonBox.Construct(colorE, ColorDic[colorE], Click_BoxButton);
 
                 buttonBoxes.Add(buttonBox);
