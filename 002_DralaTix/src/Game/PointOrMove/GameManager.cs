@@ -40,7 +40,7 @@ namespace DralaTix.Game.PointOrMove {
         private Focus curFocus;
 
         private HashSet<Arrow> arrows;
-        private float spawnCount;
+        private float timeSinceSpawn;
 
 
 
@@ -98,10 +98,10 @@ namespace DralaTix.Game.PointOrMove {
         }
 
         private void Update() {
-            spawnCount += Time.deltaTime;
-            if (spawnCount >= Secure_SpawnDelay) {
+            timeSinceSpawn += Time.deltaTime;
+            if (timeSinceSpawn >= Secure_SpawnDelay) {
                 SetArrowPosition(SpawnArrow());
-                spawnCount = 0;
+                timeSinceSpawn = 0;
             }
 
             if (Input.GetKeyDown(KeyCode.UpArrow)) Swipe(Direction.Up);
