@@ -22,18 +22,18 @@ namespace DralaTix.Game.ColorMadness
         {
             this.headMGR = headMGR;
 
-            TextMeshProUGUI down1FixedColor = null;
+            TextMeshProUGUI coloredText = null;
             if (gameLevel == 1)
             {
                 Text_Down.gameObject.SetActive(true);
-                down1FixedColor = Text_Down;
+                coloredText = Text_Down;
                 this.Text_Up.color = this.headMGR.ColorDataDic[ColorEnum.White];
                 Text_Down.text = ColorEnumExt.GetColorText((ColorEnum)UnityEngine.Random.Range(0, Enum.GetValues(typeof(ColorEnum)).Length));
             }
             else
             {
                 Text_Down.gameObject.SetActive(true);
-                down1FixedColor = Text_Down;
+                coloredText = Text_Down;
                 this.Text_Up.color = this.headMGR.ColorDataDic[(ColorEnum)UnityEngine.Random.Range(0, Enum.GetNames(typeof(ColorEnum)).Length)];
                 Text_Down.text = ColorEnumExt.GetColorText((ColorEnum)UnityEngine.Random.Range(0, Enum.GetValues(typeof(ColorEnum)).Length));
             }
@@ -53,8 +53,8 @@ namespace DralaTix.Game.ColorMadness
             }
 
             //--------- which one should be the one for the color? TEXT OR TEXT OBJ -------//
-            if (down1FixedColor != null)
-                down1FixedColor.color = headMGR.ColorDataDic[ColorEnum_DownObject];
+            if (coloredText != null)
+                coloredText.color = headMGR.ColorDataDic[ColorEnum_DownObject];
         }
         public bool IsCorrect(bool answer)
         {
