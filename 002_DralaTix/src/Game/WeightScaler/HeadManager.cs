@@ -7,8 +7,8 @@ namespace DralaTix.Game.WeightScaler {
 		public GameStat OrgScore;
 
 		protected override void StartGame() {
-			GameStats.WeightScaler temp = (GameStats.WeightScaler)Core.CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.WeightScaler];
-			OrgScore = new GameStat(temp.Rankscore, temp.Highscore.Score, (int)temp.CustomGameData["LastLevelPlayed"], (int)temp.CustomGameData["MaxLevelReached"]);
+			GameStats.WeightScaler gameStat = (GameStats.WeightScaler)Core.CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.WeightScaler];
+			OrgScore = new GameStat(gameStat.Rankscore, gameStat.Highscore.Score, (int)gameStat.CustomGameData["LastLevelPlayed"], (int)gameStat.CustomGameData["MaxLevelReached"]);
 			GameMGR.StartGame();
 		}
 
