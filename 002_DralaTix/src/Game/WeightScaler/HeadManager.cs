@@ -8,7 +8,7 @@ namespace DralaTix.Game.WeightScaler {
 
 		protected override void StartGame() {
 			GameStats.WeightScaler gameStat = (GameStats.WeightScaler)Core.CoreManager.Inst.GameStatMGR.GameStats[BrainPacket.Mid.GameEnum.WeightScaler];
-			OrgScore = new GameStat(gameStat.Rankscore, gameStat.Highscore.Score, (int)gameStat.CustomGameData["LastLevelPlayed"], (int)gameStat.CustomGameData["MaxLevelReached"]);
+			OrgScore = new GameStat(gameStat.Rankscore, gameStat.Highscore.Score, gameStat.CustomGameData["LastLevelPlayed"], gameStat.CustomGameData["MaxLevelReached"]);
 			GameMGR.StartGame();
 		}
 
