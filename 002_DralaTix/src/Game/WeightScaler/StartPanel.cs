@@ -40,11 +40,11 @@ namespace DralaTix.Game.WeightScaler {
 		}
 
 		public void OnLevelChange(int level) {
-			int seesawCount, diffiultyVal;
-			GameMGR.GetDifficultyAndScales(level, out diffiultyVal, out seesawCount);
-			Difficulty = (Difficulty)(diffiultyVal - 1);  // get correct 0 based enum
+			int seesawCount, difficultyVal;
+			GameMGR.GetDifficultyAndScales(level, out difficultyVal, out seesawCount);
+			Difficulty = (Difficulty)(difficultyVal - 1);  // get correct 0 based enum
 			SeesawCount = seesawCount;
-			Text_Difficulty.text = (CoreManager.Inst.IsChineseVersion ? "難度: " : "Difficulty: ") + GameMGR.GetDifficultyString(diffiultyVal);
+			Text_Difficulty.text = (CoreManager.Inst.IsChineseVersion ? "難度: " : "Difficulty: ") + GameMGR.GetDifficultyString(difficultyVal);
 			Text_SeesawCount.text = (CoreManager.Inst.IsChineseVersion ? "秤: " : "Scales: ") + seesawCount;
 		}
 
