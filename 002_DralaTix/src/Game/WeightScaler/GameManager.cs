@@ -243,9 +243,9 @@ namespace DralaTix.Game.WeightScaler {
 			//Rearrange.
 			MiscObjects.DragList.DragItems.Sort(
 				(UI.DragItem itemA, UI.DragItem itemB) => {
-					AnswerButton aba = itemA.GetComponent<AnswerButton>();
-					AnswerButton ab = itemB.GetComponent<AnswerButton>();
-					if (aba.ItemID.CharID < ab.ItemID.CharID) {
+					AnswerButton answerButtonA = itemA.GetComponent<AnswerButton>();
+					AnswerButton answerButtonB = itemB.GetComponent<AnswerButton>();
+					if (answerButtonA.ItemID.CharID < answerButtonB.ItemID.CharID) {
 						return -1;
 					}
 					return 1;
@@ -334,23 +334,23 @@ namespace DralaTix.Game.WeightScaler {
 		#region Setting stats.
 		public int GetMaxPossibleLevel() {
 			int levels = 999;
-			int seesaws = 6;
+			int maxsaw = 6;
 			int difficulty = 1;
-			int crop = 1;
+			int seesawCount = 1;
 			for (int i = 0; i < levels - 1; i++) {
-				crop++;
-				if (crop > seesaws) {
-					crop = 1;
+				seesawCount++;
+				if (seesawCount > maxsaw) {
+					seesawCount = 1;
 					difficulty++;
 					if (difficulty == 3 || difficulty == 2) {
-						crop = 2;
+						seesawCount = 2;
 					}
 					if (difficulty == 4) {
-						crop = 3;
+						seesawCount = 3;
 					}
 				}
 
-				if(difficulty == 4 && crop == seesaws) {
+				if(difficulty == 4 && seesawCount == maxsaw) {
 					return i + 2;
 				}
 			}
