@@ -20,7 +20,7 @@ namespace DralaTix.Game.CubeMapper
 
         public int TemplateLayoutIndex;
         public string VisualizeTriggerName;
-        public void Construct(GameManager refGame, FaceColor faceTop, FaceColor faceFront, FaceColor faceRight, FaceColor faceBot, FaceColor faceLeft, FaceColor faceBac)
+        public void Construct(GameManager refGame, FaceColor faceTop, FaceColor faceFront, FaceColor faceRight, FaceColor faceBot, FaceColor faceLeft, FaceColor faceBack)
         {
             RefGame = refGame;
             FaceTop.SetColor(RefGame, faceTop);
@@ -28,7 +28,7 @@ namespace DralaTix.Game.CubeMapper
             FaceLeft.SetColor(RefGame, faceLeft);
             FaceRight.SetColor(RefGame, faceRight);
             FaceBot.SetColor(RefGame, faceBot);
-            FaceBack.SetColor(RefGame, faceBac);
+            FaceBack.SetColor(RefGame, faceBack);
         }
         public void ApplyDataToTargetCube(Cube targetCube, FacePosition topFacePos, int rotationCount)
         {
@@ -489,7 +489,7 @@ namespace DralaTix.Game.CubeMapper
         public FaceColor FaceBack;
         public FaceColor FaceBot;
 
-        public CubeData(FaceColor faceTop, FaceColor faceFront, FaceColor faceRight, FaceColor faceBack, FaceColor faceLeft, FaceColor faceBot, int RotationCount)
+        public CubeData(FaceColor faceTop, FaceColor faceFront, FaceColor faceRight, FaceColor faceBack, FaceColor faceLeft, FaceColor faceBot, int rotationCount)
         {
             FaceTop = faceTop;
             FaceFront = faceFront;
@@ -498,7 +498,7 @@ namespace DralaTix.Game.CubeMapper
             FaceBack = faceBack;
             FaceBot = faceBot;
 
-            for (int i = 0; i < RotationCount; i++)
+            for (int i = 0; i < rotationCount; i++)
             {
                 FaceColor temp = FaceFront;
                 FaceFront = FaceRight;
