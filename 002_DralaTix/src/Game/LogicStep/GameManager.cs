@@ -4,7 +4,7 @@ namespace DralaTix.Game.LogicStep {
     using UnityEngine;
     using UnityEngine.UI;
 
-    using Byte_IntSecure = DralaTix.Misc.IntSecure;
+    using DralaTix.Misc;
 
     public class GameManager : MonoBehaviour
     {
@@ -18,14 +18,14 @@ namespace DralaTix.Game.LogicStep {
         // --------------------------------------------------
 
         private List<DralaTix.Game.LogicStep.ladder.DifferItemInfo> differItemInfos;
-        private Byte_IntSecure curAnswerIndex; // index of the items to be taken for the answer
-        private Byte_IntSecure levelController;
+        private IntSecure curAnswerIndex; // index of the items to be taken for the answer
+        private IntSecure levelController;
         private bool wonLastGame;
 
-        private Byte_IntSecure level;
-        private Byte_IntSecure score;
-        private Byte_IntSecure gamesLeft;
-        public Byte_IntSecure MaxLevelReached;
+        private IntSecure level;
+        private IntSecure score;
+        private IntSecure gamesLeft;
+        public IntSecure MaxLevelReached;
 
         public readonly int MaxPossibleLevel = 6;
 

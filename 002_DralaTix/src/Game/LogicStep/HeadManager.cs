@@ -4,8 +4,6 @@ namespace DralaTix.Game.LogicStep {
     using DralaTix.Misc;
     using UnityEngine;
 
-	using Byte_IntSecure = DralaTix.Misc.IntSecure;
-
     public class HeadManager : DralaTix.GameMisc.BaseHeadManager
     {
 		public GameManager GameMGR;
@@ -38,10 +36,10 @@ namespace DralaTix.Game.LogicStep {
 
         public class GameStatScore
         {
-            public Byte_IntSecure RankScore;
-            public Byte_IntSecure Highscore;
-            public Byte_IntSecure LastLevelPlayed;
-            public Byte_IntSecure MaxLevelReached;
+            public IntSecure RankScore;
+            public IntSecure Highscore;
+            public IntSecure LastLevelPlayed;
+            public IntSecure MaxLevelReached;
 
             public GameStatScore(int rankScore, int highscore, int lastLevelPlayed, int maxLevelReached)
             {
