@@ -66,9 +66,9 @@ namespace DralaTix.Game.AlphabetSort
             {
                 if (this.IsMasterLevel)
                 {
-                    return 50f;
+                    return GameManager.OrgPlayTimeMaster;
                 }
-                return 30f;
+                return GameManager.OrgPlayTimeNonMaster;
             }
         }
 
@@ -145,12 +145,12 @@ namespace DralaTix.Game.AlphabetSort
             this.Level = level;
             if (level == 2)
             {
-                this.Score = this.ScoreIncrement * 12 * 4;
+                this.Score = this.ScoreIncrement * GameManager.OrgStrikesBack * 4;
             }
             else if (level == 3)
             {
-                this.Score = this.ScoreIncrement * 12 * 4;
-                this.Score += this.ScoreIncrement * 12 * 3;
+                this.Score = this.ScoreIncrement * GameManager.OrgStrikesBack * 4;
+                this.Score += this.ScoreIncrement * GameManager.OrgStrikesBack * 3;
                 this.MiscRef.StrikeBar.gameObject.SetActive(false);
                 this.MiscRef.StrikeItem.gameObject.SetActive(false);
                 this.MiscRef.BonusUI.gameObject.SetActive(true);
@@ -160,7 +160,7 @@ namespace DralaTix.Game.AlphabetSort
             this.MiscRef.TimeBar.TweenToFull(0.5f);
             if (!this.IsMasterLevel)
             {
-                this.MiscRef.StrikeBar.MaxValue = 12f;
+                this.MiscRef.StrikeBar.MaxValue = GameManager.OrgStrikesBack;
                 this.MiscRef.StrikeBar.TweenToFull(0.5f);
             }
             this.StartLevel(0);
@@ -171,7 +171,7 @@ namespace DralaTix.Game.AlphabetSort
             this.mixLevel = mixLevel;
             this.MiscRef.TimeBar.SetMaxTime(this.OrgPlayTime);
             this.MiscRef.TimeBar.TweenToFull(0.5f);
-            this.MiscRef.StrikeBar.MaxValue = 12f;
+            this.MiscRef.StrikeBar.MaxValue = GameManager.OrgStrikesBack;
             this.MiscRef.StrikeBar.TweenToFull(0.5f);
             string characterRange = this.GetCharacterRange();
             char startLetter = characterRange[0];
@@ -567,7 +567,7 @@ namespace DralaTix.Game.AlphabetSort
                 else
                 {
                     this.Score -= this.ScoreIncrement;
-                    bool flag4 = this.MiscRef.StrikeBar.CurValue + 1f > 12f;
+                    bool flag4 = this.MiscRef.StrikeBar.CurValue + 1f > GameManager.OrgStrikesBack;
                     if (flag4)
                     {
                         this.Score += this.ScoreIncrement;

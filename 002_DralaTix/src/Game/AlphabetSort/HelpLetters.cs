@@ -110,9 +110,9 @@ namespace DralaTix.Game.AlphabetSort
             this.LetterFrom = startLetter.ToString();
             this.LetterTo = endLetter.ToString();
             string[] array = new string[26];
-            for (int i = 0; i < "ABCDEFGHIJKLMNOPQRSTUVWXYZ".Length; i++)
+            for (int i = 0; i < GameManager.Letters.Length; i++)
             {
-                array[i] = "ABCDEFGHIJKLMNOPQRSTUVWXYZ"[i].ToString();
+                array[i] = GameManager.Letters[i].ToString();
             }
             bool flag = Screen.height > Screen.width;
             if (flag)
