@@ -124,7 +124,7 @@ namespace DralaTix.Game.LogicStep {
             float posY = -SpaceHeight;
             bool flyFromLeft = true;
 
-            for (int n = 0; n < ((ItemDifferTypeCount * 3) + 1); n++)
+            for (int n = 0; n < ItemCount; n++)
             {
                 SpawnItem(itemNumbers[n], flyFromLeft, posY, ItemHeight, flyInTime);
                 flyFromLeft = !flyFromLeft;
