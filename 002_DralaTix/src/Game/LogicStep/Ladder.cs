@@ -77,7 +77,7 @@ namespace DralaTix.Game.LogicStep {
         public float ItemHeight { get
         {
             float ladderArea = ((RectTransform)RectT.parent).GetComponent<RectTransform>().rect.height;
-            float percentage = Mathf.Clamp((float)ladderArea / TotalItemCount, MinRowHeight, MaxRowHeight);
+            float percentage = Mathf.Clamp(ladderArea / TotalItemCount, MinRowHeight, MaxRowHeight);
             percentage -= percentage * ItemSpacePercent;
 
             return percentage;
