@@ -333,12 +333,10 @@ namespace DralaTix.Game.AlphabetSort
 
         public string GetCharacterRange()
         {
-            bool flag = this.Level == 1;
             string result;
-            if (flag)
+            if (this.Level == 1)
             {
-                int num = this.mixLevel;
-                switch (num)
+                switch ((int)this.mixLevel)
                 {
                     case 0:
                         return "AG";
@@ -354,11 +352,9 @@ namespace DralaTix.Game.AlphabetSort
             }
             else
             {
-                bool flag2 = this.Level == 2;
-                if (flag2)
+                if (this.Level == 2)
                 {
-                    int num2 = this.mixLevel;
-                    switch (num2)
+                    switch ((int)this.mixLevel)
                     {
                         case 0:
                             result = "AN";
@@ -389,16 +385,14 @@ namespace DralaTix.Game.AlphabetSort
             {
                 list.Add(GameManager.CharIndexDictionary[this.fourChars[i]]);
             }
-            bool flag = charIndex < list[0];
             int result;
-            if (flag)
+            if (charIndex < list[0])
             {
                 result = 0;
             }
             else
             {
-                bool flag2 = charIndex > list[list.Count - 1];
-                if (flag2)
+                if (charIndex > list[list.Count - 1])
                 {
                     result = list.Count;
                 }
@@ -406,8 +400,7 @@ namespace DralaTix.Game.AlphabetSort
                 {
                     for (int j = 0; j < list.Count; j++)
                     {
-                        bool flag3 = charIndex > list[j] && charIndex < list[j + 1];
-                        if (flag3)
+                        if (charIndex > list[j] && charIndex < list[j + 1])
                         {
                             return j + 1;
                         }
@@ -425,14 +418,12 @@ namespace DralaTix.Game.AlphabetSort
             List<char> list2 = new List<char>();
             for (int i = 0; i < GameManager.Letters.Length; i++)
             {
-                bool flag = GameManager.CharIndexDictionary[GameManager.Letters[i]] >= GameManager.CharIndexDictionary[characterRange[0]] && GameManager.CharIndexDictionary[GameManager.Letters[i]] <= GameManager.CharIndexDictionary[characterRange[1]];
-                if (flag)
+                if (GameManager.CharIndexDictionary[GameManager.Letters[i]] >= GameManager.CharIndexDictionary[characterRange[0]] && GameManager.CharIndexDictionary[GameManager.Letters[i]] <= GameManager.CharIndexDictionary[characterRange[1]])
                 {
                     list2.Add(GameManager.Letters[i]);
                 }
             }
-            bool isMasterLevel = this.IsMasterLevel;
-            if (isMasterLevel)
+            if (this.IsMasterLevel)
             {
                 this.curChar = list2[UnityEngine.Random.Range(1, list2.Count - 1)];
             }
@@ -460,8 +451,7 @@ namespace DralaTix.Game.AlphabetSort
         {
             this.ActionButtons.Hide();
             this.HelpLetters.Hide();
-            bool flag = this.CurChar != null;
-            if (flag)
+            if (this.CurChar != null)
             {
                 this.CurChar.Fadeout();
             }
@@ -478,10 +468,9 @@ namespace DralaTix.Game.AlphabetSort
         {
             this.ActionButtons.SetIsEnabled(false);
             this.HelpLetters.Hide();
-            bool flag = this.CurChar == null;
+            bool isFirstChar = this.CurChar == null;
             this.SetNewRandomChars();
-            bool flag2 = this.CurChar != null;
-            if (flag2)
+            if (this.CurChar != null)
             {
                 this.CurChar.Fadeout();
             }
@@ -490,8 +479,7 @@ namespace DralaTix.Game.AlphabetSort
             this.CurChar.RectT.offsetMax = new Vector2(0f, 0f);
             this.CurChar.RectT.localPosition = new Vector3(0f, 0f);
             this.CurChar.Text.text = this.curChar.ToString();
-            bool flag3 = flag;
-            if (flag3)
+            if (isFirstChar)
             {
                 this.ActionButtons.SetChars(this.fourChars);
                 this.ActionButtons.Show(delegate ()
@@ -517,14 +505,11 @@ namespace DralaTix.Game.AlphabetSort
         public void ButtonClick(int index)
         {
             int correctIndex = this.GetCorrectIndex();
-            bool flag = index == correctIndex;
-            if (flag)
+            if (index == correctIndex)
             {
-                bool isMasterLevel = this.IsMasterLevel;
-                if (isMasterLevel)
+                if (this.IsMasterLevel)
                 {
-                    bool flag2 = this.ComboBonus.IncrementComboCount();
-                    if (flag2)
+                    if (this.ComboBonus.IncrementComboCount())
                     {
                         SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Core.Bonus);
                     }
@@ -542,8 +527,7 @@ namespace DralaTix.Game.AlphabetSort
                     this.ActionButtons.Blink(index, this.ActionButtons.Color_Correct);
                     this.Score += this.ScoreIncrement;
                     this.MiscRef.StrikeBar.CurValue--;
-                    bool flag3 = this.MiscRef.StrikeBar.CurValue <= 0f;
-                    if (flag3)
+                    if (this.MiscRef.StrikeBar.CurValue <= 0f)
                     {
                         this.OnGameDone();
                     }
@@ -558,8 +542,7 @@ namespace DralaTix.Game.AlphabetSort
                 SoundManager.Inst.PlaySound(SoundManager.Inst.Prefabs_Core.Fail);
                 this.ActionButtons.Blink(correctIndex, this.ActionButtons.Color_Correct);
                 this.ActionButtons.Blink(index, this.ActionButtons.Color_InCorrect);
-                bool isMasterLevel2 = this.IsMasterLevel;
-                if (isMasterLevel2)
+                if (this.IsMasterLevel)
                 {
                     this.ComboBonus.ResetComboCount();
                     this.ProcessNewChar();
@@ -567,8 +550,7 @@ namespace DralaTix.Game.AlphabetSort
                 else
                 {
                     this.Score -= this.ScoreIncrement;
-                    bool flag4 = this.MiscRef.StrikeBar.CurValue + 1f > GameManager.OrgStrikesBack;
-                    if (flag4)
+                    if (this.MiscRef.StrikeBar.CurValue + 1f > GameManager.OrgStrikesBack)
                     {
                         this.Score += this.ScoreIncrement;
                     }
@@ -576,8 +558,7 @@ namespace DralaTix.Game.AlphabetSort
                     this.ProcessNewChar();
                 }
             }
-            bool isMasterLevel3 = this.IsMasterLevel;
-            if (isMasterLevel3)
+            if (this.IsMasterLevel)
             {
                 this.MiscRef.BonusUI.UpdateComboCount(this.ComboBonus);
             }
