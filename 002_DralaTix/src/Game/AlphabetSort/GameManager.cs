@@ -380,27 +380,27 @@ namespace DralaTix.Game.AlphabetSort
         private int GetCorrectIndex()
         {
             int charIndex = GameManager.CharIndexDictionary[this.curChar];
-            List<int> list = new List<int>();
+            List<int> fourCharIndices = new List<int>();
             for (int i = 0; i < this.fourChars.Length; i++)
             {
-                list.Add(GameManager.CharIndexDictionary[this.fourChars[i]]);
+                fourCharIndices.Add(GameManager.CharIndexDictionary[this.fourChars[i]]);
             }
             int result;
-            if (charIndex < list[0])
+            if (charIndex < fourCharIndices[0])
             {
                 result = 0;
             }
             else
             {
-                if (charIndex > list[list.Count - 1])
+                if (charIndex > fourCharIndices[fourCharIndices.Count - 1])
                 {
-                    result = list.Count;
+                    result = fourCharIndices.Count;
                 }
                 else
                 {
-                    for (int j = 0; j < list.Count; j++)
+                    for (int j = 0; j < fourCharIndices.Count; j++)
                     {
-                        if (charIndex > list[j] && charIndex < list[j + 1])
+                        if (charIndex > fourCharIndices[j] && charIndex < fourCharIndices[j + 1])
                         {
                             return j + 1;
                         }
@@ -413,36 +413,36 @@ namespace DralaTix.Game.AlphabetSort
 
         public void SetNewRandomChars()
         {
-            List<char> list = new List<char>();
+            List<char> fourCharList = new List<char>();
             string characterRange = this.GetCharacterRange();
-            List<char> list2 = new List<char>();
+            List<char> rangeLetters = new List<char>();
             for (int i = 0; i < GameManager.Letters.Length; i++)
             {
                 if (GameManager.CharIndexDictionary[GameManager.Letters[i]] >= GameManager.CharIndexDictionary[characterRange[0]] && GameManager.CharIndexDictionary[GameManager.Letters[i]] <= GameManager.CharIndexDictionary[characterRange[1]])
                 {
-                    list2.Add(GameManager.Letters[i]);
+                    rangeLetters.Add(GameManager.Letters[i]);
                 }
             }
             if (this.IsMasterLevel)
             {
-                this.curChar = list2[UnityEngine.Random.Range(1, list2.Count - 1)];
+                this.curChar = rangeLetters[UnityEngine.Random.Range(1, rangeLetters.Count - 1)];
             }
             else
             {
-                this.curChar = list2[UnityEngine.Random.Range(0, list2.Count)];
+                this.curChar = rangeLetters[UnityEngine.Random.Range(0, rangeLetters.Count)];
             }
-            list2.Remove(this.curChar);
+            rangeLetters.Remove(this.curChar);
             for (int j = 0; j < 4; j++)
             {
-                int index = UnityEngine.Random.Range(0, list2.Count);
-                list.Add(list2[index]);
-                list2.RemoveAt(index);
+                int index = UnityEngine.Random.Range(0, rangeLetters.Count);
+                fourCharList.Add(rangeLetters[index]);
+                rangeLetters.RemoveAt(index);
             }
-            list.Sort();
+            fourCharList.Sort();
             StringBuilder stringBuilder = new StringBuilder();
-            for (int k = 0; k < list.Count; k++)
+            for (int k = 0; k < fourCharList.Count; k++)
             {
-                stringBuilder.Append(list[k]);
+                stringBuilder.Append(fourCharList[k]);
             }
             this.fourChars = stringBuilder.ToString();
         }
