@@ -28,8 +28,7 @@ namespace DralaTix.Game.AlphabetSort
         {
             base.gameObject.SetActive(true);
             this.onShowDone = onDone;
-            bool flag = !this.Animator.GetCurrentAnimatorStateInfo(0).IsName("Show");
-            if (flag)
+            if (!this.Animator.GetCurrentAnimatorStateInfo(0).IsName("Show"))
             {
                 this.Animator.SetTrigger("show");
             }
@@ -37,8 +36,7 @@ namespace DralaTix.Game.AlphabetSort
 
         public void Hide(Action onDone)
         {
-            bool flag = !this.Animator.GetCurrentAnimatorStateInfo(0).IsName("Hide");
-            if (flag)
+            if (!this.Animator.GetCurrentAnimatorStateInfo(0).IsName("Hide"))
             {
                 this.Animator.SetTrigger("hide");
             }
@@ -82,8 +80,7 @@ namespace DralaTix.Game.AlphabetSort
 
         public void SetIsEnabled(bool isEnabled)
         {
-            Button[] buttons = this.Buttons;
-            foreach (Button button in buttons)
+            foreach (Button button in this.Buttons)
             {
                 button.enabled = isEnabled;
             }

@@ -21,8 +21,7 @@ namespace DralaTix.Game.AlphabetSort
             this.GameScore = new GameScore(50, DralaTix.GameStats.AlphabetSort.CreateCustomValuesDic());
             this.GameScore.BlobValues["MaxLevelReached"] = this.OrgScore.MaxLevelReached;
             this.GameScore.Score = this.GameMGR.Score;
-            bool flag = !this.GameMGR.IsMasterLevel && this.GameMGR.DidWinAll;
-            if (flag)
+            if (!this.GameMGR.IsMasterLevel && this.GameMGR.DidWinAll)
             {
                 this.GameScore.BlobValues["MaxLevelReached"] = Mathf.Max((int)this.GameMGR.Level + 1, (int)this.OrgScore.MaxLevelReached);
             }

@@ -66,8 +66,7 @@ namespace DralaTix.Game.AlphabetSort
             {
                 for (int i = 0; i < this.Letters.Length; i++)
                 {
-                    bool flag = this.Letters[i] == this.LetterFrom[0];
-                    if (flag)
+                    if (this.Letters[i] == this.LetterFrom[0])
                     {
                         return i;
                     }
@@ -82,8 +81,7 @@ namespace DralaTix.Game.AlphabetSort
             {
                 for (int i = 0; i < this.Letters.Length; i++)
                 {
-                    bool flag = this.Letters[i] == this.LetterTo[0];
-                    if (flag)
+                    if (this.Letters[i] == this.LetterTo[0])
                     {
                         return i;
                     }
@@ -114,20 +112,17 @@ namespace DralaTix.Game.AlphabetSort
             {
                 array[i] = GameManager.Letters[i].ToString();
             }
-            bool flag = Screen.height > Screen.width;
-            if (flag)
+            if (Screen.height > Screen.width)
             {
                 array[14] = array[14].Insert(0, "\n");
             }
             int charIndex = GameManager.CharIndexDictionary[startLetter];
             int charIndex2 = GameManager.CharIndexDictionary[endLetter];
-            bool flag2 = focusedLetter != null;
-            if (flag2)
+            if (focusedLetter != null)
             {
                 int charIndex3 = GameManager.CharIndexDictionary[focusedLetter.Value];
                 array[charIndex3] = "<" + this.ColorTag_Focused + ">" + array[charIndex3] + "</color>";
-                bool flag3 = charIndex3 <= charIndex;
-                if (flag3)
+                if (charIndex3 <= charIndex)
                 {
                     if (charIndex < charIndex2)
                     {
@@ -137,16 +132,14 @@ namespace DralaTix.Game.AlphabetSort
                 }
                 else
                 {
-                    bool flag4 = charIndex3 >= charIndex2;
-                    if (flag4)
+                    if (charIndex3 >= charIndex2)
                     {
                         array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
                         array[charIndex2 - 1] += "</color>";
                     }
                     else
                     {
-                        bool flag5 = charIndex3 - 1 == charIndex;
-                        if (flag5)
+                        if (charIndex3 - 1 == charIndex)
                         {
                             array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
                             array[charIndex] += "</color>";
@@ -156,8 +149,7 @@ namespace DralaTix.Game.AlphabetSort
                             array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
                             array[charIndex3 - 1] += "</color>";
                         }
-                        bool flag6 = charIndex3 + 1 == charIndex2;
-                        if (flag6)
+                        if (charIndex3 + 1 == charIndex2)
                         {
                             array[charIndex2] = "<" + this.ColorTag_Highlight + ">" + array[charIndex2] + "</color>";
                         }
@@ -184,8 +176,7 @@ namespace DralaTix.Game.AlphabetSort
 
         public void UpdateTextColorsFormatting(string startEndFocus)
         {
-            bool flag = startEndFocus.Length == 3;
-            if (flag)
+            if (startEndFocus.Length == 3)
             {
                 this.UpdateTextColorsFormatting(startEndFocus[0], startEndFocus[1], new char?(startEndFocus[2]));
             }
@@ -207,13 +198,11 @@ namespace DralaTix.Game.AlphabetSort
 
         private void Update()
         {
-            bool keyDown = Input.GetKeyDown(KeyCode.Space);
-            if (keyDown)
+            if (Input.GetKeyDown(KeyCode.Space))
             {
                 this.Show();
             }
-            bool keyDown2 = Input.GetKeyDown(KeyCode.B);
-            if (keyDown2)
+            if (Input.GetKeyDown(KeyCode.B))
             {
                 this.Hide();
             }
