@@ -107,67 +107,67 @@ namespace DralaTix.Game.AlphabetSort
         {
             this.LetterFrom = startLetter.ToString();
             this.LetterTo = endLetter.ToString();
-            string[] array = new string[26];
+            string[] letterTexts = new string[26];
             for (int i = 0; i < GameManager.Letters.Length; i++)
             {
-                array[i] = GameManager.Letters[i].ToString();
+                letterTexts[i] = GameManager.Letters[i].ToString();
             }
             if (Screen.height > Screen.width)
             {
-                array[14] = array[14].Insert(0, "\n");
+                letterTexts[14] = letterTexts[14].Insert(0, "\n");
             }
-            int charIndex = GameManager.CharIndexDictionary[startLetter];
-            int charIndex2 = GameManager.CharIndexDictionary[endLetter];
+            int startIndex = GameManager.CharIndexDictionary[startLetter];
+            int endIndex = GameManager.CharIndexDictionary[endLetter];
             if (focusedLetter != null)
             {
-                int charIndex3 = GameManager.CharIndexDictionary[focusedLetter.Value];
-                array[charIndex3] = "<" + this.ColorTag_Focused + ">" + array[charIndex3] + "</color>";
-                if (charIndex3 <= charIndex)
+                int focusedIndex = GameManager.CharIndexDictionary[focusedLetter.Value];
+                letterTexts[focusedIndex] = "<" + this.ColorTag_Focused + ">" + letterTexts[focusedIndex] + "</color>";
+                if (focusedIndex <= startIndex)
                 {
-                    if (charIndex < charIndex2)
+                    if (startIndex < endIndex)
                     {
-                        array[charIndex + 1] = array[charIndex + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
-                        array[charIndex2] += "</color>";
+                        letterTexts[startIndex + 1] = letterTexts[startIndex + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                        letterTexts[endIndex] += "</color>";
                     }
                 }
                 else
                 {
-                    if (charIndex3 >= charIndex2)
+                    if (focusedIndex >= endIndex)
                     {
-                        array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
-                        array[charIndex2 - 1] += "</color>";
+                        letterTexts[startIndex] = letterTexts[startIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                        letterTexts[endIndex - 1] += "</color>";
                     }
                     else
                     {
-                        if (charIndex3 - 1 == charIndex)
+                        if (focusedIndex - 1 == startIndex)
                         {
-                            array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
-                            array[charIndex] += "</color>";
+                            letterTexts[startIndex] = letterTexts[startIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                            letterTexts[startIndex] += "</color>";
                         }
                         else
                         {
-                            array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
-                            array[charIndex3 - 1] += "</color>";
+                            letterTexts[startIndex] = letterTexts[startIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                            letterTexts[focusedIndex - 1] += "</color>";
                         }
-                        if (charIndex3 + 1 == charIndex2)
+                        if (focusedIndex + 1 == endIndex)
                         {
-                            array[charIndex2] = "<" + this.ColorTag_Highlight + ">" + array[charIndex2] + "</color>";
+                            letterTexts[endIndex] = "<" + this.ColorTag_Highlight + ">" + letterTexts[endIndex] + "</color>";
                         }
                         else
                         {
-                            array[charIndex3 + 1] = array[charIndex3 + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
-                            array[charIndex2] += "</color>";
+                            letterTexts[focusedIndex + 1] = letterTexts[focusedIndex + 1].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                            letterTexts[endIndex] += "</color>";
                         }
                     }
                 }
             }
             else
             {
-                array[charIndex] = array[charIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
-                array[charIndex2] += "</color>";
+                letterTexts[startIndex] = letterTexts[startIndex].Insert(0, "<" + this.ColorTag_Highlight + ">");
+                letterTexts[endIndex] += "</color>";
             }
             StringBuilder stringBuilder = new StringBuilder();
-            foreach (string value in array)
+            foreach (string value in letterTexts)
             {
                 stringBuilder.Append(value);
             }
