@@ -17,48 +17,39 @@ namespace DralaTix.Game.LogicStep
 
         private void Update()
         {
-            bool keyDown = Input.GetKeyDown(KeyCode.Return);
-            if (keyDown)
+            if (Input.GetKeyDown(KeyCode.Return))
             {
                 this.GameMGR.Click_StartGame();
             }
-            bool keyDown2 = Input.GetKeyDown(KeyCode.Alpha1);
-            if (keyDown2)
+            if (Input.GetKeyDown(KeyCode.Alpha1))
             {
                 this.GameMGR.Level = 1;
             }
-            bool keyDown3 = Input.GetKeyDown(KeyCode.Alpha2);
-            if (keyDown3)
+            if (Input.GetKeyDown(KeyCode.Alpha2))
             {
                 this.GameMGR.Level = 2;
             }
-            bool keyDown4 = Input.GetKeyDown(KeyCode.Alpha3);
-            if (keyDown4)
+            if (Input.GetKeyDown(KeyCode.Alpha3))
             {
                 this.GameMGR.Level = 3;
             }
-            bool keyDown5 = Input.GetKeyDown(KeyCode.Alpha4);
-            if (keyDown5)
+            if (Input.GetKeyDown(KeyCode.Alpha4))
             {
                 this.GameMGR.Level = 4;
             }
-            bool keyDown6 = Input.GetKeyDown(KeyCode.Alpha5);
-            if (keyDown6)
+            if (Input.GetKeyDown(KeyCode.Alpha5))
             {
                 this.GameMGR.Level = 5;
             }
-            bool keyDown7 = Input.GetKeyDown(KeyCode.Alpha6);
-            if (keyDown7)
+            if (Input.GetKeyDown(KeyCode.Alpha6))
             {
                 this.GameMGR.Level = 6;
             }
-            bool keyDown8 = Input.GetKeyDown(KeyCode.P);
-            if (keyDown8)
+            if (Input.GetKeyDown(KeyCode.P))
             {
                 MyDebug.Log(this.Keypad.GetNumber);
             }
-            bool keyDown9 = Input.GetKeyDown(KeyCode.Space);
-            if (keyDown9)
+            if (Input.GetKeyDown(KeyCode.Space))
             {
                 List<int> list = new List<int>();
                 for (int i = 0; i < 10; i++)
@@ -71,8 +62,7 @@ namespace DralaTix.Game.LogicStep
                     MyDebug.Log("AnswerItemSpawned Done");
                 }, list, 3);
             }
-            bool keyDown10 = Input.GetKeyDown(KeyCode.Q);
-            if (keyDown10)
+            if (Input.GetKeyDown(KeyCode.Q))
             {
                 List<DifferItemInfo> list2 = new List<DifferItemInfo>();
                 for (int j = 0; j < 20; j++)
@@ -81,8 +71,7 @@ namespace DralaTix.Game.LogicStep
                 }
                 this.Ladder.SpawnDifferItems(list2);
             }
-            bool keyDown11 = Input.GetKeyDown(KeyCode.W);
-            if (keyDown11)
+            if (Input.GetKeyDown(KeyCode.W))
             {
                 this.GameMGR.SpawnDifferItems();
             }
