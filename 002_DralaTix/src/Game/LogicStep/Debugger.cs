@@ -51,25 +51,25 @@ namespace DralaTix.Game.LogicStep
             }
             if (Input.GetKeyDown(KeyCode.Space))
             {
-                List<int> list = new List<int>();
+                List<int> itemNumbers = new List<int>();
                 for (int i = 0; i < 10; i++)
                 {
-                    list.Add(i);
+                    itemNumbers.Add(i);
                 }
                 this.Ladder.Construct(this.GameMGR, delegate () {
                     MyDebug.Log("ItemSpawned Done");
                 }, delegate () {
                     MyDebug.Log("AnswerItemSpawned Done");
-                }, list, 3);
+                }, itemNumbers, 3);
             }
             if (Input.GetKeyDown(KeyCode.Q))
             {
-                List<DifferItemInfo> list2 = new List<DifferItemInfo>();
+                List<DifferItemInfo> differItemInfos = new List<DifferItemInfo>();
                 for (int j = 0; j < 20; j++)
                 {
-                    list2.Add(new DifferItemInfo(MathOperator.Addition, 23));
+                    differItemInfos.Add(new DifferItemInfo(MathOperator.Addition, 23));
                 }
-                this.Ladder.SpawnDifferItems(list2);
+                this.Ladder.SpawnDifferItems(differItemInfos);
             }
             if (Input.GetKeyDown(KeyCode.W))
             {
