@@ -430,7 +430,7 @@ namespace DralaTix.Game.MemoryGridFlag
             int length1 = Tiles.GetLength(1);
 
             targetPoints = new HashSet<Point>();
-            List<int> list = new List<int>();
+            List<int> freeCellIndices = new List<int>();
             int count = 0;
             for (int y = 0; y < length1; y++)
                 for (int x = 0; x < length0; x++)
@@ -442,7 +442,7 @@ namespace DralaTix.Game.MemoryGridFlag
                         continue;
                     }
 
-                    list.Add(count);
+                    freeCellIndices.Add(count);
                     count++;
                 }
 
@@ -462,8 +462,8 @@ namespace DralaTix.Game.MemoryGridFlag
                     connectedPoint2 = new Point(0, y);
                     targetPoints.Add(connectedPoint1);
                     targetPoints.Add(connectedPoint2);
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
                     break;
                 case UnityEngine.UI.GridLayoutGroup.Corner.LowerRight:
                     x = UnityEngine.Random.Range(0, length0 - 1);
@@ -476,8 +476,8 @@ namespace DralaTix.Game.MemoryGridFlag
                     connectedPoint2 = new Point(length0 - 1, y);
                     targetPoints.Add(connectedPoint1);
                     targetPoints.Add(connectedPoint2);
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
                     break;
                 case UnityEngine.UI.GridLayoutGroup.Corner.UpperLeft:
                     x = UnityEngine.Random.Range(1, length0);
@@ -490,8 +490,8 @@ namespace DralaTix.Game.MemoryGridFlag
                     connectedPoint2 = new Point(0, y);
                     targetPoints.Add(connectedPoint1);
                     targetPoints.Add(connectedPoint2);
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
                     break;
                 case UnityEngine.UI.GridLayoutGroup.Corner.UpperRight:
                     x = UnityEngine.Random.Range(0, length0 - 1);
@@ -504,8 +504,8 @@ namespace DralaTix.Game.MemoryGridFlag
                     connectedPoint2 = new Point(length0 - 1, y);
                     targetPoints.Add(connectedPoint1);
                     targetPoints.Add(connectedPoint2);
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
-                    list.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint1));
+                    freeCellIndices.Remove(MiscObjects.GridBestFit.GetIndexFromPoint(connectedPoint2));
                     break;
             }
 
@@ -539,14 +539,14 @@ namespace DralaTix.Game.MemoryGridFlag
                     firstBlocker = false;
                 }
                 else
-                    randomIndex = UnityEngine.Random.Range(0, list.Count);
+                    randomIndex = UnityEngine.Random.Range(0, freeCellIndices.Count);
 
-                Point randomP = GetCellPointFromIndex(list[randomIndex]);
+                Point randomP = GetCellPointFromIndex(freeCellIndices[randomIndex]);
                 if (!isPointBlocking(nodes, randomP))
                 {
                     nodes[randomP.X, randomP.Y].RemoveAllConnections();
                     targetPoints.Add(randomP);
-                    list.RemoveAt(randomIndex);
+                    freeCellIndices.RemoveAt(randomIndex);
                 }
                 else
                 {
