@@ -587,46 +587,46 @@ namespace DralaTix.Game.MemoryGridFlag
 
         private Point GetGridCount()
         {
-            int counX;
+            int countX;
             int countY;
 
             if (Level <= 4)
             {
-                counX = 4;
+                countX = 4;
                 countY = 4;
             }
             else if (Level <= 6)
             {
-                counX = 4;
+                countX = 4;
                 countY = 5;
             }
             else if (Level <= 8)
             {
-                counX = 5;
+                countX = 5;
                 countY = 5;
             }
             else if (Level <= 9)
             {
-                counX = 5;
+                countX = 5;
                 countY = 6;
             }
             else if (Level <= 11)
             {
-                counX = 6;
+                countX = 6;
                 countY = 6;
             }
             else if (Level <= 13)
             {
-                counX = 6;
+                countX = 6;
                 countY = 7;
             }
             else
             {
-                counX = 6;
+                countX = 6;
                 countY = 8;
             }
 
-            return new Point(counX, countY);
+            return new Point(countX, countY);
         }
 
         private Point GetCellPointFromIndex(int cellIndex)
