@@ -21,7 +21,7 @@ namespace DralaTix.UI.Controller
 {
     public class Login2 : BaseController
     {
-        private const int MAX_ACCOUNTNAME_LEN = 20;
+        private const int MAX_ACCOUNTNAME_LEN = BrainPacket.Mid.Misc.AccountNameMaxLength;
         private const int MAX_PASSWORD_LEN = 20;
 
         public GameObject Prefab_Login2;
@@ -30,15 +30,15 @@ namespace DralaTix.UI.Controller
         void Awake()
         {
             ValidChars = new HashSet<char>();
-            for(int i = 48; i <= 57; i++)
+            for(int i = '0'; i <= '9'; i++)
             {
                 ValidChars.Add((char)i);
             }
-            for(int i = 65; i <= 90; i++)
+            for(int i = 'A'; i <= 'Z'; i++)
             {
                 ValidChars.Add((char)i);
             }
-            for (int i = 97; i <= 122; i++)
+            for (int i = 'a'; i <= 'z'; i++)
             {
                 ValidChars.Add((char)i);
             }
