@@ -41,7 +41,7 @@ namespace DralaTix.UI.Controller
 
         private GameCategory LoadSearchCategory()
         {
-            return (GameCategory)PlayerPrefs.GetInt("core_gameList_searchcategory", 4);
+            return (GameCategory)PlayerPrefs.GetInt("core_gameList_searchcategory", (int)GameCategory.Memory);
         }
         private void SaveSearchCategories(GameCategory searchCategory)
         {

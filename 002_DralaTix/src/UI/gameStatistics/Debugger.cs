@@ -40,7 +40,7 @@ namespace DralaTix.UI.gameStatistics
                 playerInfos.Add(new PlayerInfo(2, "hmm", null));
                 HashSet<PlayerInfo> set = new HashSet<PlayerInfo>();
 
-                gameStats.Construct(Direction.Right, 0.5f, playerInfos, set, Del_OnSelectPlayersDone, Del_LoadPlayerPortrait, Del_TryGetPlayerPortrait, new GenderAgeGroup(Gender.Both, AgeGroupEnum.All, 13, 79), Del_OnSelectNewFilter);
+                gameStats.Construct(Direction.Right, 0.5f, playerInfos, set, Del_OnSelectPlayersDone, Del_LoadPlayerPortrait, Del_TryGetPlayerPortrait, new GenderAgeGroup(Gender.Both, AgeGroupEnum.All, GenderAgeGroup.MinPossibleAge, GenderAgeGroup.MaxPossibleAge), Del_OnSelectNewFilter);
             }
             if (gameStats == null)
                 return;

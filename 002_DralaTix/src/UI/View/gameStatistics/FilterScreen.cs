@@ -86,7 +86,7 @@ namespace DralaTix.UI.View.gameStatistics
 
         public void Construct(GenderAgeGroup genderAgeGroup, Action<GraphType, GenderAgeGroup> del_ClickDone)
         {
-            MinMaxSlider_AgeGroup.Construct(13, 79, genderAgeGroup.FromAge, genderAgeGroup.ToAge, OnAgeGroupChange);
+            MinMaxSlider_AgeGroup.Construct(GenderAgeGroup.MinPossibleAge, GenderAgeGroup.MaxPossibleAge, genderAgeGroup.FromAge, genderAgeGroup.ToAge, OnAgeGroupChange);
 
             this.del_ClickDone = del_ClickDone;
             GenderAgeGroup = new GenderAgeGroup(genderAgeGroup.Gender, GenderAgeGroup.AgeGroupEnum, GenderAgeGroup.FromAge, GenderAgeGroup.ToAge);
