@@ -225,7 +225,7 @@ namespace DralaTix.UI.Controller
                         values.Add(new Vector2(gridValues[i].GenderAgeGroup.FromAge, gridValues[i].Median));
                     }
 
-                    MyDebug.Log("GoalScore: " + (int)(contract.YourMedian.Median * 23));
+                    MyDebug.Log("GoalScore: " + (contract.YourMedian.Median * 23));
 
                     view_GameStatistics.CreateMedianGraph(string.Empty, gridValues.ToArray(), playerMedianIndex);
                 }

@@ -152,7 +152,7 @@ namespace DralaTix.UI.Controller
                         //The server data will determine whether any same games you have played with a diff device and played farther with is new or not!
                         foreach (var kv in login.TotalGameDatas)
                         {
-                            var gameEnum = (GameEnum)kv.Key;
+                            var gameEnum = kv.Key;
                             if (kv.Value == null)
                             {
                                 CoreManager.Inst.GameStatMGR.GameStats[gameEnum].InitializeFirstTimeNewPlayer();
@@ -181,7 +181,7 @@ namespace DralaTix.UI.Controller
 
                         foreach (var kv in login.TotalGameDatas)
                         {
-                            var gameEnum = (GameEnum)kv.Key;
+                            var gameEnum = kv.Key;
                             if (kv.Value == null)
                             {
                                 CoreManager.Inst.GameStatMGR.GameStats[gameEnum].InitializeFirstTimeNewPlayer();

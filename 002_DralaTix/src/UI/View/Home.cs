@@ -32,7 +32,7 @@ namespace DralaTix.UI.View
 
         public void Destruct(Direction toDirection, float tweenTime)
         {
-            this.RectT.Tween_MoveToEdge(toDirection, tweenTime, LeanTweenType.easeOutQuad, (Action) delegate
+            this.RectT.Tween_MoveToEdge(toDirection, tweenTime, LeanTweenType.easeOutQuad, delegate
             {
                 Destroy(this.gameObject);
             });

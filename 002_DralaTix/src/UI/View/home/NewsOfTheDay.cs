@@ -133,9 +133,9 @@ namespace DralaTix.UI.View.home
                         height = width * heightRatio;
                     }
 
-                    (this.Image as Graphic).rectTransform.SetSize(width, height);
-                    (this.Image as Graphic).rectTransform.anchoredPosition = new Vector2(border, 0);
-                    curPosX = (this.Image as Graphic).rectTransform.GetPosRightAnchored() + 10;
+                    this.Image.rectTransform.SetSize(width, height);
+                    this.Image.rectTransform.anchoredPosition = new Vector2(border, 0);
+                    curPosX = this.Image.rectTransform.GetPosRightAnchored() + 10;
                 }
 
                 float textRectWidth = 750f;
@@ -189,8 +189,8 @@ namespace DralaTix.UI.View.home
                         width = height * widthRatio;
                     }
 
-                    (this.Image as Graphic).rectTransform.SetSize(width, height);
-                    (this.Image as Graphic).rectTransform.anchoredPosition = new Vector2(0, -border);
+                    this.Image.rectTransform.SetSize(width, height);
+                    this.Image.rectTransform.anchoredPosition = new Vector2(0, -border);
                     curPosY = Mathf.Abs(this.Image.rectTransform.GetPosBotAnchored()) + 10;
                 }
 
