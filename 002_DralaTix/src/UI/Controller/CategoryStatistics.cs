@@ -96,22 +96,22 @@ namespace DralaTix.UI.Controller {
 		}
 
 		void Offline_GetCategoryPercentileRanks(Action<int/*overall*/,List<CategoryStats>/*category*/> callback) {
-			var dict = new Dictionary<BrainPacket.Mid.GameEnum, int>();
+			var rankscores = new Dictionary<BrainPacket.Mid.GameEnum, int>();
 			foreach (var game in CoreManager.Inst.GameStatMGR.GameStats) {
-				dict.Add(game.Key, (int)game.Value.Rankscore);
+				rankscores.Add(game.Key, (int)game.Value.Rankscore);
 			}
 			NetManager.TotalCategory.GetPercentileRanksByScores(
-				dict,
-				obj => {
-					if (obj.HasError()) {
-						MyDebug.LogError(obj.GetErrorString());
+				rankscores,
+				catPRanks => {
+					if (catPRanks.HasError()) {
+						MyDebug.LogError(catPRanks.GetErrorString());
 						callback.Invoke(-1, null);
 					}else{
 						var stats = new List<CategoryStats>();
-						foreach (var pair in obj.GameCat_PercentileRanks) {
+						foreach (var pair in catPRanks.GameCat_PercentileRanks) {
 							stats.Add(new CategoryStats(pair.Key, pair.Value.PercentileRank));
 						}
-						callback.Invoke((int)obj.Total.PercentileRank, stats);
+						callback.Invoke((int)catPRanks.Total.PercentileRank, stats);
 					}
 				}
 			);
@@ -121,16 +121,16 @@ namespace DralaTix.UI.Controller {
 			NetManager.TotalCategory.GetPercentileRanks(
 				new BrainPacket.ToServer.TotalCategory.GetPercentileRanks(facebookID), 
 				catPRanks => {
-					var l = new List<CategoryStats>();
+					var stats = new List<CategoryStats>();
 					if (catPRanks.HasError()) {
 						MyDebug.LogError(catPRanks.GetErrorString());
-						callback.Invoke(-1, l);
+						callback.Invoke(-1, stats);
 						return;
 					}
 					foreach (var pair in catPRanks.GameCat_PercentileRanks) {
-						l.Add(new CategoryStats(pair.Key, pair.Value.PercentileRank));
+						stats.Add(new CategoryStats(pair.Key, pair.Value.PercentileRank));
 					}
-					callback.Invoke((int)catPRanks.Total.PercentileRank, l);
+					callback.Invoke((int)catPRanks.Total.PercentileRank, stats);
 				}
 			);
 		}
