@@ -161,20 +161,20 @@ namespace DralaTix.UI.Controller
         {
             view_TopPanel.Buttons_TopRight[1].interactable = false;
             view_GameStatistics.ShowLoading(true);
-            NetManager.Game.GetMedianGraph(gameEnum, (_) =>
+            NetManager.Game.GetMedianGraph(gameEnum, (rPacket) =>
             {
                 if (IsDead)
                     return;
 
-                if (_.HasError())
+                if (rPacket.HasError())
                 {
-                    view_GameStatistics.CreateMedianGraph( _.ErrorCode.ToString(), null, -1);
+                    view_GameStatistics.CreateMedianGraph( rPacket.ErrorCode.ToString(), null, -1);
                 }
                 else
                 {
                     List<GetMedianGraph.Item> gridValues = new List<GetMedianGraph.Item>();
 
-                    GetMedianGraph contract = _;
+                    GetMedianGraph contract = rPacket;
                     int playerMedianIndex = -1;
 
 
@@ -303,11 +303,11 @@ namespace DralaTix.UI.Controller
 
         void AddYourselfInPlayerInfoList(List<PlayerMarkLine> playerMarkLines)
         {
-            string per = IsChinese ? "你" : "You";
+            string you = IsChinese ? "你" : "You";
 
             playerMarkLines.Add(
                 new PlayerMarkLine(
-                    !CoreManager.Inst.IsOnline ? per : CoreManager.Inst.FacebookMGR.Account.Name,
+                    !CoreManager.Inst.IsOnline ? you : CoreManager.Inst.FacebookMGR.Account.Name,
                     PlayerColors[0], 
                     (int)CoreManager.Inst.GameStatMGR.GameStats[gameEnum].Rankscore, 
                     CoreManager.Inst.GameStatMGR.GameStats[gameEnum].Highscore.Score));
