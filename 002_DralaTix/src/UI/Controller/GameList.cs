@@ -54,15 +54,15 @@ namespace DralaTix.UI.Controller
 
             view_GameList.Destruct(Direction.Left, 0.5f);
 
-            var view_HomeCategory = UIMGR.SetCreateNewController<GamePage>(PrefabControls.GamePage);
-            view_HomeCategory.Construct(view_TopPanel, Direction.Right, 0.5f, gameEnum);
+            var gamePage = UIMGR.SetCreateNewController<GamePage>(PrefabControls.GamePage);
+            gamePage.Construct(view_TopPanel, Direction.Right, 0.5f, gameEnum);
         }
         private void Click_Back()
         {
             CoreManager.Inst.SoundMGR.PlaySound(CoreManager.Inst.SoundMGR.Prefabs_Click.Click);
             view_GameList.Destruct(Direction.Right, 0.5f);
-            var view_Home = UIMGR.SetCreateNewController<Home>(PrefabControls.Home);
-            view_Home.Construct(Direction.Left, view_TopPanel);
+            var home = UIMGR.SetCreateNewController<Home>(PrefabControls.Home);
+            home.Construct(Direction.Left, view_TopPanel);
         }
 
         private void OnSearchCategoryChanged(BrainPacket.Mid.GameCategory gameCat)
