@@ -114,13 +114,13 @@ namespace DralaTix.UI {
 				}
 			}else {
 				moveTo = new Vector2(0, StartAnchorPos.y - dir.y);
-				var startPos = EndPos; var endPos = StartPos;
+				var endPos = EndPos; var startPos = StartPos;
 				if (Direction == _Direction.DownToUp) {
-					if (moveTo.y < endPos) moveTo.y = endPos;
-					if (moveTo.y > startPos) moveTo.y = startPos;
-				}else {
-					if (moveTo.y > endPos) moveTo.y = endPos;
 					if (moveTo.y < startPos) moveTo.y = startPos;
+					if (moveTo.y > endPos) moveTo.y = endPos;
+				}else {
+					if (moveTo.y > startPos) moveTo.y = startPos;
+					if (moveTo.y < endPos) moveTo.y = endPos;
 				}
 			}
 			Handle.RectT.anchoredPosition = moveTo;
