@@ -154,8 +154,8 @@ namespace DralaTix.UI.View
                 int count = 0;
                 for (int i = 0; i < GameItemInfos.Count; i++)
                 {
-                    GameItemInfo gameMechanismInfo = this.GameItemInfos[i];
-                    if (gameMechanismInfo.GameEnum.GetGameCategoryByGame() == CurSearchCategory)
+                    GameItemInfo gameItemInfo = this.GameItemInfos[i];
+                    if (gameItemInfo.GameEnum.GetGameCategoryByGame() == CurSearchCategory)
                     {
                         count++;
                     }
