@@ -29,15 +29,15 @@ namespace DralaTix.UI.View.home
             }
             if (Input.GetKeyDown(KeyCode.Alpha2))
             {
-                DralaTix.Core.NetManager.Misc.GetHomeNews((obj) =>
+                DralaTix.Core.NetManager.Misc.GetHomeNews((homeNews) =>
                 {
-                    Debug.Log("IsX the same: " + (x == obj.JsonObject));
+                    Debug.Log("IsX the same: " + (x == homeNews.JsonObject));
                     Debug.Log("x.Length: " + x.Length);
-                    Debug.Log("json.Length: " + obj.JsonObject.Length);
+                    Debug.Log("json.Length: " + homeNews.JsonObject.Length);
 
                     
 
-                    NewsObject newsOfTheDay = JsonConvert.DeserializeObject<NewsObject>(obj.JsonObject);
+                    NewsObject newsOfTheDay = JsonConvert.DeserializeObject<NewsObject>(homeNews.JsonObject);
                     if (newsOfTheDay.HasImage())
                     {
                         Texture2D tex2D = new Texture2D(newsOfTheDay.Width, newsOfTheDay.Height);
