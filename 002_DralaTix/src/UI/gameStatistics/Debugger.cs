@@ -38,9 +38,9 @@ namespace DralaTix.UI.gameStatistics
                 playerInfos = new List<PlayerInfo>();
                 playerInfos.Add(new PlayerInfo(1, "dasdas", null));
                 playerInfos.Add(new PlayerInfo(2, "hmm", null));
-                HashSet<PlayerInfo> set = new HashSet<PlayerInfo>();
+                HashSet<PlayerInfo> selectedPlayers = new HashSet<PlayerInfo>();
 
-                gameStats.Construct(Direction.Right, 0.5f, playerInfos, set, Del_OnSelectPlayersDone, Del_LoadPlayerPortrait, Del_TryGetPlayerPortrait, new GenderAgeGroup(Gender.Both, AgeGroupEnum.All, GenderAgeGroup.MinPossibleAge, GenderAgeGroup.MaxPossibleAge), Del_OnSelectNewFilter);
+                gameStats.Construct(Direction.Right, 0.5f, playerInfos, selectedPlayers, Del_OnSelectPlayersDone, Del_LoadPlayerPortrait, Del_TryGetPlayerPortrait, new GenderAgeGroup(Gender.Both, AgeGroupEnum.All, GenderAgeGroup.MinPossibleAge, GenderAgeGroup.MaxPossibleAge), Del_OnSelectNewFilter);
             }
             if (gameStats == null)
                 return;
