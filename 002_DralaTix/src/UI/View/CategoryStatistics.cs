@@ -127,7 +127,7 @@ namespace DralaTix.UI.View
             ShowHide_Error.Hide();
             searchPlayerStats(playerInfo.FacebookID, Callback_SetStats);
         }
-        private void Callback_SetStats(ulong facebookID, int overall, List<CategoryStats2> states)
+        private void Callback_SetStats(ulong facebookID, int overall, List<CategoryStats2> stats)
         {
             if (CurFacebookID != facebookID)
             {
@@ -135,15 +135,15 @@ namespace DralaTix.UI.View
                 return;
             }
 
-            Offline_SetStats(overall, states);
+            Offline_SetStats(overall, stats);
         }
-        public void Offline_SetStats(int overall, List<CategoryStats2> states)
+        public void Offline_SetStats(int overall, List<CategoryStats2> stats)
         {
             ShowHide_Loading.Hide();
             if (overall == -1) { ShowHide_Error.Show(); return; }
 
             CategoryItem_Overall.SetPercent(overall);
-            foreach (var item in states)
+            foreach (var item in stats)
             {
                 CategoryItemDic[item.GameCategory].SetPercent(item.Percent);
             }

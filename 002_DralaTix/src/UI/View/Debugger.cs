@@ -53,12 +53,12 @@ namespace DralaTix.UI.View
             else if (getPlayerStatsDelay == 1) { getPlayerStatsDelay = 4; }
             yield return new WaitForSeconds(getPlayerStatsDelay);
 
-            List<CategoryStats2> states = new List<CategoryStats2>();
+            List<CategoryStats2> stats = new List<CategoryStats2>();
             for (int i = 0; i < Enum.GetValues(typeof(GameCategory)).Length; i++)
             {
-                states.Add(new CategoryStats2((GameCategory)i, UnityEngine.Random.Range(0, 101)));
+                stats.Add(new CategoryStats2((GameCategory)i, UnityEngine.Random.Range(0, 101)));
             }
-            callback(facebookID, -1, states);
+            callback(facebookID, -1, stats);
         }
 
         private void ConstructOnline()
@@ -78,12 +78,12 @@ namespace DralaTix.UI.View
             else if (getPlayerStatsDelay == 0.5f) { getPlayerStatsDelay = 4; }
             yield return new WaitForSeconds(getPlayerStatsDelay);
 
-            List<CategoryStats2> states = new List<CategoryStats2>();
+            List<CategoryStats2> stats = new List<CategoryStats2>();
             for (int i = 0; i < Enum.GetValues(typeof(GameCategory)).Length; i++)
             {
-                states.Add(new CategoryStats2((GameCategory)i, UnityEngine.Random.Range(0, 101)));
+                stats.Add(new CategoryStats2((GameCategory)i, UnityEngine.Random.Range(0, 101)));
             }
-            Statistics.Offline_SetStats(-1, states);
+            Statistics.Offline_SetStats(-1, stats);
         }
     }
 }
