@@ -119,32 +119,30 @@ namespace DralaTix.UI.Controller
                 }
                 else
                 {
-                    GetRankscoreGraph contract = rPacket;
-                    
                     List<PlayerMarkLine> playerMarks = new List<PlayerMarkLine>();
                     AddYourselfInPlayerInfoList(playerMarks);
                     
                     if (CoreManager.Inst.IsOnline)
                     {
-                        for (int i = 0; i < contract.PlayerScores.Length; i++)
+                        for (int i = 0; i < rPacket.PlayerScores.Length; i++)
                         {
-                            int rankscore = contract.PlayerScores[i].ValueA;
-                            int score = contract.PlayerScores[i].ValueB;
+                            int rankscore = rPacket.PlayerScores[i].ValueA;
+                            int score = rPacket.PlayerScores[i].ValueB;
                             ulong fbPlayerID = searchPlayers[i];
                             string name = CoreManager.Inst.FacebookMGR.Account.Friends[fbPlayerID].Name;
                             playerMarks.Add(new PlayerMarkLine(name, PlayerColors[i + 1], rankscore, score));
                         }
                     }
 
-                    if (contract.Scores == null || contract.PlayerCount == null)
+                    if (rPacket.Scores == null || rPacket.PlayerCount == null)
                     {
                         view_GameStatistics.CreateRankscoreGraph(string.Empty, 0, 1000, 0, 1, new Vector2[] { new Vector2(0, 0), new Vector2(1000, 0) }, playerMarks.ToArray(), genderAgeGroup);
                     }
                     else
                     {
                         List<Vector2> values = new List<Vector2>();
-                        for (int i = 0; i < contract.PlayerCount.Length; i++)
-                            values.Add(new Vector2(contract.Scores[i], contract.PlayerCount[i]));
+                        for (int i = 0; i < rPacket.PlayerCount.Length; i++)
+                            values.Add(new Vector2(rPacket.Scores[i], rPacket.PlayerCount[i]));
 
                         int minRS = (int)values.Select(item => item.x).Min();
                         int minPC = (int)values.Select(item => item.y).Min();
@@ -174,7 +172,6 @@ namespace DralaTix.UI.Controller
                 {
                     List<GetMedianGraph.Item> gridValues = new List<GetMedianGraph.Item>();
 
-                    GetMedianGraph contract = rPacket;
                     int playerMedianIndex = -1;
 
 
@@ -187,13 +184,13 @@ namespace DralaTix.UI.Controller
                         return 1;
                     }
 
-                    for (int i = 0; i < contract.Medians.Length; i++)
+                    for (int i = 0; i < rPacket.Medians.Length; i++)
                     {
-                        GetMedianGraph.Item value = contract.Medians[i];
+                        GetMedianGraph.Item value = rPacket.Medians[i];
 
-                        if (contract.YourMedian.GenderAgeGroup.FromAge == value.GenderAgeGroup.FromAge &&
-                        contract.YourMedian.GenderAgeGroup.Gender == value.GenderAgeGroup.Gender && 
-                        contract.YourMedian.GenderAgeGroup.AgeGroupEnum == value.GenderAgeGroup.AgeGroupEnum)
+                        if (rPacket.YourMedian.GenderAgeGroup.FromAge == value.GenderAgeGroup.FromAge &&
+                        rPacket.YourMedian.GenderAgeGroup.Gender == value.GenderAgeGroup.Gender && 
+                        rPacket.YourMedian.GenderAgeGroup.AgeGroupEnum == value.GenderAgeGroup.AgeGroupEnum)
                         {
                             if (playerMedianIndex != -1)
                             {
@@ -203,7 +200,7 @@ namespace DralaTix.UI.Controller
 
                             playerMedianIndex = i;
 
-                            GetMedianGraph.Item youItem = contract.YourMedian;
+                            GetMedianGraph.Item youItem = rPacket.YourMedian;
                             youItem.Median = (int)((double)CoreManager.Inst.GameStatMGR.GameStats[gameEnum].Rankscore / 23);
 
                             gridValues.Add(youItem);
@@ -225,7 +222,7 @@ namespace DralaTix.UI.Controller
                         values.Add(new Vector2(gridValues[i].GenderAgeGroup.FromAge, gridValues[i].Median));
                     }
 
-                    MyDebug.Log("GoalScore: " + (contract.YourMedian.Median * 23));
+                    MyDebug.Log("GoalScore: " + (rPacket.YourMedian.Median * 23));
 
                     view_GameStatistics.CreateMedianGraph(string.Empty, gridValues.ToArray(), playerMedianIndex);
                 }
@@ -255,16 +252,14 @@ namespace DralaTix.UI.Controller
                 }
                 else
                 {
-                    GetPlayerScores contract = rPacket;
-
                     List<PlayerMarkLine> playerMarks = new List<PlayerMarkLine>();
 
                     AddYourselfInPlayerInfoList(playerMarks);
 
-                    for (int i = 0; i < contract.PlayerScores.Length; i++)
+                    for (int i = 0; i < rPacket.PlayerScores.Length; i++)
                     {
-                        int rankscore = contract.PlayerScores[i].ValueA;
-                        int score = contract.PlayerScores[i].ValueB;
+                        int rankscore = rPacket.PlayerScores[i].ValueA;
+                        int score = rPacket.PlayerScores[i].ValueB;
                         string name = CoreManager.Inst.FacebookMGR.Account.Friends[playerIDs[i]].Name;
                         playerMarks.Add(new PlayerMarkLine(name, PlayerColors[i + 1], rankscore, score));
                     }
