@@ -12,7 +12,6 @@ using BrainPacket.Mid;
 using BrainPacket.ToClient.Login;
 using BrainPacket.ToClient.Login2;
 using BrainPacket.ToServer.Login;
-using DralaTix.Misc;
 
 namespace DralaTix.UI.Controller
 {

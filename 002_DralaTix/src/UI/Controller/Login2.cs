@@ -13,7 +13,6 @@ using BrainPacket.Mid;
 using BrainPacket.ToClient.Login;
 using BrainPacket.ToClient.Login2;
 using BrainPacket.ToServer.Login;
-using DralaTix.Misc;
 using DralaTix.UI.View.login2;
 using MyLib.ValueTypes;
 
